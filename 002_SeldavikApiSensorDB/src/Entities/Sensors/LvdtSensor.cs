@@ -1,0 +1,20 @@
+using Seldavik.Api.SensorDB.Entities.Scalings;
+using Seldavik.Api.SensorDB.Enums;
+
+namespace Seldavik.Api.SensorDB.Entities.Sensors
+{
+    [System.Serializable]
+    public class LvdtSensor : Sensor
+    {
+        public LvdtSensor()
+        {
+            ElectricalUnit = "mV/V";
+            // Default maps 0 to 1 mV/V onto 0 to 100 %, a placeholder until calibrated.
+            Scaling = new TwoPointScaling(0, 1, "%", 0, 100);
+            
+        }
+
+        public override SensorType SensorType => 
+            SensorType.Lvdt;
+    }
+}

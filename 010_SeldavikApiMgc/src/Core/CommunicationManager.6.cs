@@ -1,0 +1,21 @@
+#region Using
+
+using System;
+using Seldavik.Api.Utils;
+using Seldavik.Api.Common;
+using Seldavik.Api.Scan;
+using Seldavik.Api.SensorDB;
+using RC = Seldavik.Api.Utils.ResourceCatalog.ResourceIDs;
+
+#endregion
+
+// suppress the XML comment warning
+#pragma warning disable 1591
+
+namespace Seldavik.Api.Mgc.Core
+{
+    internal partial class CommunicationManager : IDisposable
+    {
+
+    }
+}

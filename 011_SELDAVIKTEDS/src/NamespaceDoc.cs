@@ -1,0 +1,7 @@
+namespace SELDAVIK.TEDS {
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    class NamespaceDoc {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Seldavik.Api.Common.Entities.Signals
+{
+    /// <summary>
+    /// Base class for digital signals.
+    /// </summary>
+    public  abstract class DigitalSignal : Signal
+    {
+    }
+}

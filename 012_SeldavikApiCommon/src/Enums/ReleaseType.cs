@@ -1,0 +1,10 @@
+namespace Seldavik.Api.Common.Enums
+{
+    public enum ReleaseType
+    {
+        /// <summary>
+        /// Zero selects all releases; one selects the latest.
+        /// </summary>
+        All = 0, Latest = 1
+    }
+}

@@ -1,0 +1,12 @@
+namespace Seldavik.Api.Common.Enums
+{
+    public enum TransportMode
+    {
+        /// <summary>
+        /// Zero selects IEEE transport; the others select UDP by IP version.
+        /// </summary>
+        IEEE = 0,
+        UdpIpV4 = 1,
+        UdpIpV6 = 2
+    }
+}

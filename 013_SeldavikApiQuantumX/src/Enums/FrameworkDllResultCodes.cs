@@ -1,0 +1,503 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+
+namespace Seldavik.Api.QuantumX.Enums
+{
+   /// <summary>
+   /// Each member's numeric value is the code the device firmware returns, so a value must never be
+   /// renumbered; a changed number would map a firmware result to the wrong name and description.
+   /// The sign carries the severity: negative values are errors and positive values are warnings.
+   /// The Description attribute holds the text shown to the user and is read through reflection, so
+   /// it has to stay a compile-time constant string on every member.
+   /// </summary>
+   public enum FrameworkDllResultCodes
+   {       
+       /// <summary>
+       /// Members are not sorted by value, and ranges from different subsystems sit next to each
+       /// other. A new code can go anywhere, but its value must not repeat an existing member's
+       /// value. Casting a repeated value back to the enum would pick just one of the names.
+       /// </summary>
+       [Description("Warning: Module not ready for field bus acquisition.")] WarnModuleNotReadyForFieldbusAcq = 1515710,
+       [Description("Error: ECAT function blocked setting PDO Status.")] ErrEcatFunctionblockSetPdoStatus = -1515708,
+       [Description("Error: ECAT function blocked setting PDO number.")] ErrEcatFunctionblockSetPdoIndex = -1515707,
+       [Description("Error: ECAT function block create problem.")] ErrEcatFunctionblockCreateProblem = -1515706,
+       [Description("Error: Invalid ECAT RT Signal.")] ErrEcatRtsignaleNotValid = -1515705,
+       /// <summary>
+       /// Some warnings carry an explicit plus sign and others do not. Both forms give the same
+       /// positive value, so the sign is only there for readability.
+       /// </summary>
+       [Description("Warning: Invalid ECAT Demux Signal.")] WarnEcatDemuxSignaleNotValid = +1515704,
+       [Description("Warning: ECAT module parameter not ready.")] WarnEcatModuleParamNotReady = +1515703,
+       [Description("Error: ECAT module status unreadable. Adjust the maximum ISO limit.")] ErrEcatModuleStatusNotReadable = -1515702,
+       [Description("Warning: ECAT firmware signal list size corrected. Adjust the maximum ISO Limit.")] WarnEcatCorrectedFwSignaleListSize = +1515701,
+       [Description("Error: ECAT firmware signals limit reached. Failure to reach the maximum ISO limit.")] ErrEcatCountOfFwSignalsLimitReached = -1515700,
+       /// <summary>
+       /// The numbers fall into subsystem bands by magnitude. For example, 1515700–1515710 covers
+       /// ECAT, 1015005–1015033 covers sync, and 1014200–1014285 covers CAN. Keeping a new code
+       /// inside its band keeps related results together when sorted by absolute value.
+       /// </summary>
+       [Description("Error: Unable to reach the NTP server.")] ErrNtpServerNotReached = -1515600,
+       /// <summary>
+       /// These two NEC codes appear after each other even though -1018006 is the lower value. The
+       /// order here has no meaning; only the numbers matter.
+       /// </summary>
+       [Description("Error: Wrong NEC channel number.")] ErrFwNoNecChannel = -1018005,
+       [Description("Error: NEC download failed.")] ErrFwNoNecDownload = -1018006,
+       [Description("Error: Wrong MSP channel number.")] ErrFwNoMspChannel = -1018000,
+       [Description("Warning: Excitation calibration data is missing.")] WarnExcitationcalibrationDataMissing = 1017998,
+       [Description("Warning: CAL calibration data is missing.")] WarnCalcalibrationDataMissing = +1017997,
+       [Description("Error: The Initialization values in the MSP are corrupted.")] ErrMspDataCorrupt = -1017996,
+       [Description("Error: Original adjustment values were loaded by the MSP.")] ErrInitjustFromMsp = -1017995,
+       [Description("Error: No valid original adjustment values available (MSP).")] ErrNoValidInitjust = -1017993,
+       [Description("Error: Original adjustment values could not be saved.")] ErrStoringInitjust = -1017992,
+       [Description("Error: Original adjustment values could not be read.")] ErrGettingInitjust = -1017991,
+       [Description("Error: PLL read voltage outside of valid range.")] ErrPllvolOutofrange = -1017990,
+       [Description("Error: PLL tension read corrupted.")] ErrPllvolCorrupt = -1017989,
+       [Description("Error: PLL Voltage was loaded by the MSP.")] ErrPllvolFromMsp = -1017988,
+       [Description("Error: Data address BUS test failed.")] ErrDataAddrBustest = -1017987,
+       [Description("Error: unsupported Data rate domain.")] ErrDataRateDomainNotSupported = -1016100,
+       /// <summary>
+       /// Two members can share the same description text while keeping different values. Code that
+       /// maps text back to a member cannot rely on the description being unique.
+       /// </summary>
+       [Description("Error: The file name is too long.")] ErrSysFilename = -1016050,
+       [Description("Error: The file name is too long.")] ErrSysFileTooLarge = -1016049,
+       [Description("Error: Wrong transfer parameters, eg: Null Pointer.")] ErrSysBadDelivery = -1016045,
+       [Description("Error: System error opening log file.")] ErrSysOpenlogfile = -1016040,
+       [Description("Error: Framework has not been started.")] ErrSysFrameworkStart = -1016035,
+       [Description("Error: Watchdog could not be opened.")] ErrSysOpenCloseWd = -1016030,
+       [Description("Error: Invalid time.")] ErrSysInvalidTime = -1016025,
+       [Description("Error: Too many events System error.")] ErrSysTooManyEvents = -1016003,
+       [Description("Error: Creating object System error.")] ErrSysCreatingObject = -1016002,
+       [Description("Error: SPI driver opening failed.")] ErrSpiOpenDriver = -1015050,
+       [Description("Error: DAC waking failed.")] ErrSpiWakeupDac = -1015049,
+       [Description("Error: Driver writing digits impossible.")] ErrSpiWriteDriverDigits = -1015048,
+       [Description("Error: Unable to write a command to the driver.")] ErrSpiWriteDriverCommand = -1015047,
+       [Description("Error: Voltage outside of the allowed range.")] ErrSpiVoltOutofRange = -1015040,
+       [Description("Error: Error setting the PLL-DAC")] ErrSpiPlldac = -1015039,
+       [Description("Error: File error opening the synchronization driver.")] ErrSyncOpenDriver = -1015033,
+       [Description("Error: Any time source daemon error.")] ErrSyncAnyTsdProblem = -1015032,
+       [Description("Error: Not all modules are ready. Invalid time source data.")] ErrSyncNotAllModulesReady = -1015031,
+       [Description("Error: Invalid time source data.")] ErrSyncTimesourceDataNotValid = -1015030,
+       [Description("Error: Time source EtherCAT activation problem.")] ErrSyncActivateEthercat = -1015029,
+       [Description("Error: Time source IRIG activation problem.")] ErrSyncActivateIrig = -1015028,
+       [Description("Error: Time source PTP activation problem")] ErrSyncActivatePtp = -1015027,
+       [Description("Error: Time source NTP activation problem.")] ErrSyncActivateNtp = -1015026,
+       [Description("Error: Time source Auto activation problem.")] ErrSyncActivateAuto = -1015025,
+       [Description("Error: Syntax error in IP subnet mask parameter.")] ErrParamIpSubnetmaskSyntax = -1015024,
+       [Description("Error: Syntax error in IP Address parameter.")] ErrParamIpAddressSyntax = -1015023,
+       [Description("Error: Unsupported Time source choice parameter.")] ErrParamSyncTimesourceNotSupported = -1015022,
+       [Description("Error: The cycle counts between master and slave were too different for too long.")] ErrSyncCyclediffTooLarge = -1015021,
+       [Description("Error: Free channel synchronization.")] ErrSyncFreeChannel = -1015019,
+       [Description("Error: Receive running context synchronization.")] ErrSyncRecvCtxRunning = -1015017,
+       [Description("Error: Allocation Tx. synchronization.")] ErrSyncAllocTx = -1015014,
+       [Description("Error: Free Tx. synchronization.")] ErrSyncFreeTx = -1015013,
+       [Description("Error: Allocation Rx. synchronization.")] ErrSyncAllocRx = -1015012,
+       [Description("Error: Free Rx. synchronization.")] ErrSyncFreeRx = -1015011,
+       [Description("Error: Driver synchronization.")] ErrSyncDriver = -1015010,
+       [Description("Error: Device is not synchronized with master.")] ErrSyncNotInSync = -1015009,
+       [Description("Error: Initial voltage synchronization.")] ErrSyncInitVoltage = -1015008,
+       [Description("Error: Adjustment PLL synchronization.")] ErrSyncAdjustPll = -1015007,
+       [Description("Error: Empty synchronization buffer.")] ErrSyncSyncbufEmpty = -1015006,
+       [Description("Error: Context synchronization.")] ErrSyncCtx = -1015005,
+       [Description("Error: Setting initial calibration adjustment facts.")] ErrAdjSetInitCalFacts = -1014999,
+       [Description("Error: Setting actual calibration adjustment facts.")] ErrAdjSetActJustFacts = -1014998,
+       [Description("Error: Getting actual calibration adjustment facts.")] ErrAdjGetActJustFacts = -1014997,
+       [Description("Error: Getting initial calibration adjustment facts.")] ErrAdjGetInitCalFacts = -1014996,
+       [Description("Error: Getting initial measurement adjustment facts.")] ErrAdjGetInitMeasFacts = -1014995,
+       [Description("Error: Invalid measurement range for the automatic adjustment algorithm.")] ErrAdjMeasrangeInvalid = -1014994,
+       [Description("Error: The measured value for the automatic adjustment algorithm is out of the measuring range.")] ErrAdjMeasrangeOverrun = -1014993,
+       [Description("Error: Wrong Connector number for the automatic adjustment.")] ErrAdjWrongConnector = -1014992,
+       [Description("Error: Wrong thermal connector.")] ErrThermoWrongConnector = -1014982,
+       [Description("Error: Wrong connector.")] ErrConnWrongConnector = -1014801,
+       [Description("Error: Null connector instance.")] ErrConnInstanceNull = -1014800,
+       /// <summary>
+       /// These two analog output codes have identical descriptions. They can only be told apart by
+       /// their values, -1014603 and -1014602.
+       /// </summary>
+       [Description("Error: Analog output overflow due to over-control of ETC input signal.")] ErrAnalogoutNoconn = -1014603,
+       [Description("Error: Analog output overflow due to over-control of ETC input signal.")] ErrAnalogoutSigovfl = -1014602,
+       [Description("Error: Analog output short-circuit.")] ErrAnalogoutOccf = -1014601,
+       [Description("Error: Analog output overflow due to ETC scaling.")] ErrAnalogoutOvfl = -1014600,
+       [Description("Error: Unsupported decoder number in signal reference.")] ErrSignalreferenceDecoderindexNotSupported = -1014515,
+       [Description("Error: Unsupported local decoder number in signal reference.")] ErrSignalreferenceDecoderindexLocalNotSupported = -1014514,
+       [Description("Error: Unsupported signal generator number in signal reference.")] ErrSignalreferenceSignalgeneratorindexNotSupported = -1014513,
+       [Description("Error: Unsupported local signal generator number in signal reference.")] ErrSignalreferenceSignalgeneratorindexLocalNotSupported = -1014512,
+       [Description("Error: Unsupported local digital IO number in signal reference.")] ErrSignalreferenceDigitalioindexLocalNotSupported = -1014511,
+       [Description("Error: Unsupported local peak number in Signal reference.")] ErrSignalreferencePeakindexLocalNotSupported = -1014510,
+       [Description("Error: Unsupported local Math number in signal reference.")] ErrSignalreferenceMathindexLocalNotSupported = -1014509,
+       [Description("Error: Unsupported local alarm number in signal reference.")] ErrSignalreferenceAlarmindexLocalNotSupported = -1014508,
+       [Description("Error: Unsupported local connector in signal reference.")] ErrSignalreferenceConnectorLocalNotSupported = -1014507,
+       [Description("Error: Unsupported local signal number in signal reference.")] ErrSignalreferenceSignalindexLocalNotSupported = -1014506,
+       [Description("Error: Could not create signal reference.")] ErrSignalreferenceCannotCreate = -1014505,
+       /// <summary>
+       /// An error and a warning can share one magnitude. Here -1014504 and +1014504 report the
+       /// same condition, and the sign alone sets the severity. Math.Abs on either gives 1014504,
+       /// so any lookup by magnitude must also keep the sign.
+       /// </summary>
+       [Description("Error: Unknown signal reference.")] ErrSignalreferenceUnknown = -1014504,
+       [Description("Warning: Unknown signal reference.")] WarnSignalreferenceUnknown = +1014504,
+       [Description("Error: Identical on and off level parameters.")] ErrParamLevelsIdentical = -1014503,
+       [Description("Error: Unsupported connector in signal reference.")] ErrSignalreferenceConnectorNotSupported = -1014502,
+       [Description("Warning: Reached maximum ISO signal number.")] WarnMaxIsoSignalindexReached = +1014501,
+       [Description("Error: Unsupported signal number in signal reference.")] ErrSignalreferenceSignalindexNotSupported = -1014500,
+       [Description("Error: Unsupported number.")] ErrIndexNotSupported = -1014499,
+       [Description("Error: Unsupported signal type or syntax error in signal reference.")] ErrSignalreferenceSignaltypeNotSupportedOrSyntaxError = -1014498,
+       [Description("Warning: Empty signal reference.")] WarnSignalreferenceEmpty = +1014497,
+       [Description("Error: Syntax error in module reference.")] ErrModulereferenceSyntax = -1014496,
+       [Description("Error: Unsupported peak number in signal reference.")] ErrSignalreferencePeakindexNotSupported = -1014495,
+       [Description("Error: Unsupported math number in signal reference.")] ErrSignalreferenceMathindexNotSupported = -1014494,
+       [Description("Error: Unsupported alarm number in signal reference.")] ErrSignalreferenceAlarmindexNotSupported = -1014493,
+       [Description("Error: The module reference is not local.")] ErrModulereferenceNotLocal = -1014492,
+       [Description("Error: The module reference is not external.")] ErrModulereferenceNotExternal = -1014491,
+       [Description("Error: Syntax error in signal reference.")] ErrSignalreferenceSyntax = -1014490,
+       [Description("Error: Unavailable physical unit.")] ErrPhysunitNotAvailable = -1014489,
+       [Description("Error: Not allowed asynchronous signal or syntax error in signal reference.")] ErrSignalreferenceAsyncsignalNotAllowedOrSyntaxError = -1014488,
+       [Description("Error: Unsupported digital IO number in signal reference.")] ErrSignalreferenceDigitalioindexNotSupported = -1014487,
+       [Description("Error: In IOCTL device.")] ErrIoctlDevice = -1014414,
+       [Description("Error: The device is not opened.")] ErrDeviceNotOpen = -1014413,
+       [Description("Error: The device is closed.")] ErrCloseDevice = -1014412,
+       [Description("Error: The Device is already opened.")] ErrDeviceAlreadyOpen = -1014411,
+       [Description("Error: The device is opened.")] ErrOpenDevice = -1014410,
+       [Description("Error: HAL has not been initialized. Null Information parameter.")] ErrPinfoNull = -1014406,
+       [Description("Error: Null pointer.")] ErrPointerNull = -1014405,
+       [Description("Error: No valid parameterization has been set yet.")] ErrParamsettingsNull = -1014404,
+       [Description("Error: Editing Synchronization signal parameters.")] ErrParamCalcsyncsignal = -1014403,
+       [Description("Error: HAL has not been initialized. Null Platform parameter.")] ErrPplatformNull = -1014402,
+       [Description("Error: HAL has not been initialized. Null Amplifier parameter.")] ErrPampNull = -1014401,
+       [Description("Error: HAL has not been initialized. Null Analog parameter.")] ErrPanalogNull = -1014400,
+       [Description("Error: TEDS data could not be read correctly. Probably no TEDS is connected.")] ErrTedsData = -1014374,
+       [Description("Error: Unavailable signal generator unit.")] ErrNoSignalGeneratorUnitAvailable = -1014348,
+       [Description("Error: Unavailable gate unit.")] ErrNoGateUnitAvailable = -1014347,
+       [Description("Error: Unavailable peak unit.")] ErrNoPeakUnitAvailable = -1014346,
+       [Description("Error: Unavailable math unit.")] ErrNoMathUnitAvailable = -1014345,
+       [Description("Error: Unavailable alarm unit.")] ErrNoAlarmUnitAvailable = -1014344,
+       [Description("Error: Unavailable digital IO.")] ErrNoDigitalIoAvailable = -1014343,
+       [Description("Error: Unavailable CAN connectors.")] ErrNoCanConnectorsAvailable = -1014342,
+       [Description("Error: Unavailable analog output connectors.")] ErrNoAnalogOutConnectorsAvalibale = -1014341,
+       [Description("Error: Unavailable analog input connectors.")] ErrNoAnalogInConnectorsAvailable = -1014340,
+       [Description("Error: External adaptor handling.")] ErrHandlingExternalAdaptor = -1014334,
+       [Description("Error: Unsupported sensor type mode.")] ErrModeNotSupportedBySensortype = -1014333,
+       /// <summary>
+       /// The same pattern applies to the sensor type mode, external adaptor, control, value and
+       /// mode pairs that follow. Each pair uses ±n for one condition reported as either an error
+       /// or a warning.
+       /// </summary>
+       [Description("Warning: Unsupported sensor type mode.")] WarnModeNotSupportedBySensortype = +1014333,
+       [Description("Error: Unavailable with external adaptor.")] ErrNotAvailableIfExternalAdaptorPresent = -1014332,
+       [Description("Warning: Unavailable with external adaptor.")] WarnNotAvailableIfExternalAdaptorPresent = +1014332,
+       [Description("Error: Executing control.")] ErrExecuteControl = -1014330,
+       [Description("Warning: Executing control.")] WarnExecuteControl = +1014330,
+       [Description("Error: Unsupported value.")] ErrValueNotSupported = -1014324,
+       [Description("Warning: Unsupported value.")] WarnValueNotSupported = +1014324,
+       [Description("Error: Unavailable without external adaptor.")] ErrAvailableOnlyWithExternalAdaptor = -1014323,
+       [Description("Warning: Unavailable without external adaptor.")] WarnAvailableOnlyWithExternalAdaptor = +1014323,
+       [Description("Error: Unsupported sensor type control.")] ErrControlNotSupportedBySensortype = -1014322,
+       [Description("Error: Unsupported connector control.")] ErrControlNotSupportedAtConnector = -1014321,
+       [Description("Error: Unsupported control.")] ErrControlNotSupported = -1014320,
+       [Description("Warning: Unsupported control.")] WarnControlNotSupported = +1014320,
+       [Description("Error: Unsupported mode.")] ErrModeNotSupported = -1014319,
+       [Description("Warning: Unsupported mode.")] WarnModeNotSupported = +1014319,
+       [Description("Error: Key not found.")] ErrKeyNotFound = -1014318,
+       [Description("Error: No space left.")] ErrNoSpaceLeft = -1014317,
+       [Description("Error: Unsupported assembly size.")] ErrAssemblySizeNotSupported = -1014316,
+       [Description("Warning: Control not performed because peak mode is controlled by internal signal.")] WarnCtrlPeakmodeSignalctrl = +1014310,
+       [Description("Warning: control not performed because run mode is controlled by internal signal.")] WarnCtrlRunmodeSignalctrl = +1014309,
+       [Description("Error: Unable to set the signal generator.")] ErrCtrlUnableToSetSignalgenerator = -1014308,
+       [Description("Error: Unable to control the alarm unit.")] ErrCtrlUnableToControlAlarmUnit = -1014307,
+       [Description("Error: Unable to control the peak unit.")] ErrCtrlUnableToControlPeakUnit = -1014306,
+       [Description("Error: Unable to zero the unit.")] ErrCtrlUnableToSetZero = -1014305,
+       [Description("Error: Unable to control the math unit.")] ErrCtrlUnableToControlMathUnit = -1014304,
+       [Description("Error: Unable to control the signal generator.")] ErrCtrlUnableToControlSignalGenerator = -1014303,
+       [Description("Error: Unspecified control error.")] ErrCtrlUnspecified = -1014302,
+       [Description("Error: Wrong security code.")] ErrWrongSecurityCode = -1014301,
+       [Description("Error: Wrong control parameter.")] ErrCtrlWrongPar = -1014300,
+       [Description("Error: Protected CAL point type.")] ErrCalpointTypeProtected = -1014299,
+       [Description("Error: Enabling or disabling raw CAN receiver.")] ErrCanRawReceiverEnableDisable = -1014285,
+       [Description("Error: Loading over CAN resource.")] ErrCanResourceOverload = -1014284,
+       [Description("Error: Unsupported 64 bit transmission type source change.")] ErrTransmissiontypeSourcechangeNoSupport64Bit = -1014282,
+       [Description("Error: Wrong CAN number.")] ErrCanWrongIndex = -1014281,
+       [Description("Error: Unsupported error type value on CAN.")] ErrCanValueOnErrorTypeNotSupported = -1014280,
+       [Description("Error: Unsupported data format error type value on CAN.")] ErrCanValueOnErrorTypeNotSupportedByDataformat = -1014279,
+       [Description("Error: Setting CAN bit rate.")] ErrCanSetBitrate = -1014274,
+       [Description("Warning: CAN bit rate was changed.")] WarnCanBitrateChanged = +1014273,
+       [Description("Warning: CAN bit rate sample point was changed.")] WarnCanBitrateSamplepointratioChanged = +1014272,
+       [Description("Error: CAN decoder timeout.")] ErrCanAnyDecoderTimeout = -1014271,
+       [Description("Warning: CAN decoder timeout.")] WarnCanAnyDecoderTimeout = +1014271,
+       [Description("Error: CAN decoder signal loss.")] ErrCanAnyDecoderLossOfSignal = -1014270,
+       [Description("Warning: CAN decoder signal loss.")] WarnCanAnyDecoderLossOfSignal = +1014270,
+       [Description("Error: Inactive CAN mapping massage.")] ErrCanMappingMassageInactive = -1014269,
+       [Description("Error: Overlapping CAN mapping sources.")] ErrCanMappingSourcesOverlap = -1014268,
+       [Description("Warning: Undefined CAN mapping sources.")] WarnCanMappingNoSourceDefined = +1014266,
+       [Description("Error: Only one mapping source is possible.")] ErrOnlyOneMappingsourcePossible = -1014265,
+       [Description("Warning: Timer has been set to the miminum possible value.")] WarnTimerSetToMinimumPossible = +1014264,
+       [Description("Warning: signal length was changed.")] WarnSignallengthChanged = +1014261,
+       [Description("Error: Setting CAN CPP.")] ErrCanCcp = -1014259,
+       [Description("Error: Writting CAN signal.")] ErrCanWriteCansignal = -1014258,
+       [Description("Error: CAN invalid transmission signal reference.")] ErrCanTransmitSignalreferenceInvalid = -1014257,
+       [Description("Error: The CAN transmission module reference is not local.")] ErrCanTransmitModulereferenceNotLocal = -1014256,
+       [Description("Error: Invalid CAN transmission parameters.")] ErrCanTransmitMsg = -1014255,
+       [Description("Warning: CAN transmission type was changed.")] WarnCanTransmissiontypeChanged = +1014254,
+       [Description("Error: Unsupported CAN transmission type.")] ErrCanTransmissiontypeNotSupported = -1014253,
+       [Description("Error: Unsupported CAN connector.")] ErrCanConnectorNotSupported = -1014252,
+       [Description("Error: Unparameterized or Unactivated CAN channel transmission.")] ErrCanTransmitChannel = -1014250,
+       [Description("Error: User defined CAN message could not be directly sent.")] ErrCanTransmitUserdefMsg = -1014245,
+       [Description("Error: Unsupported CAN byte order transmission table.")] ErrCanTransmitByteorderNotSupported = -1014244,
+       [Description("Error: Incorrect CAN transmission table.")] ErrCanTransmitTable = -1014243,
+       /// <summary>
+       /// The limits written in these descriptions come from the firmware's checks: a byte value
+       /// above 255, a decoder length above 64, and a start bit above 63. If the device's limits
+       /// change, the text has to be updated by hand, because nothing here enforces the numbers.
+       /// </summary>
+       [Description("Error: Incorrect CAN byte transmission value (larger than 255).")] ErrCanTransmitBytevalue = -1014242,
+       [Description("Error: Too many CAN byte transmission values.")] ErrCanTransmitBytecount = -1014241,
+       [Description("Error: The new CAN transmission table could not be set via IOCTL.")] ErrCanTransmitterUserdefMsgSetTable = -1014240,
+       [Description("Error: Too large CAN decoder mode length (larger than 64).")] ErrCanDecoderModelength64 = -1014238,
+       [Description("Error: Too high CAN decoder mode start (higher than 63).")] ErrCanDecoderModestartbit63 = -1014237,
+       [Description("Error: Too large CAN decoder length (larger than 64).")] ErrCanDecoderLength64 = -1014236,
+       [Description("Error: Too high CAN decoder start (higher than 63).")] ErrCanDecoderStartbit63 = -1014235,
+       [Description("Error: Too long CAN identifier.")] ErrCanCombinationIdentifierFrameformat = -1014234,
+       [Description("Error: Unavailable CAN channel number.")] ErrCanChannelno = -1014233,
+       /// <summary>
+       /// The long validation messages describe decoder table checks done on the device. The 64 and
+       /// 32 bit lengths match the sizes of a double and a float.
+       /// </summary>
+       [Description("Error: Validation of the CAN decoder table showed that the result of the sum of the mode start bit with the mode length is invalid.")] ErrCanDecoderModeStartbitLength = -1014232,
+       [Description("Error: Validation of the CAN decoder table showed that the result of the sum of the start bit with the length is invalid.")] ErrCanCombinationStartbitLength = -1014231,
+       [Description("Error: Validation of the CAN decoder table showed that the length of the raw data to be evaluated is not equal to 64, although the raw data should be treated as double.")] ErrCanDecoderFormatDouble = -1014230,
+       [Description("Error: Validation of the CAN decoder table showed that the length of the raw data to be evaluated is not equal to 32, although the raw data should be treated as float.")] ErrCanDecoderFormatFloat = -1014229,
+       [Description("Error: Validation of the CAN decoder table showed that the data types for the raw data and signal values are not the same, although the length of the raw data to be evaluated is greater than 32.")] ErrCanDecoderFormat32 = -1014228,
+       [Description("Error: Validation of the CAN decoder table showed that the number lies outside of a signal ring buffer.")] ErrCanDecoderRbufnoInvalid = -1014227,
+       [Description("Error: Validation of the CAN decoder table showed that a signal ring buffer should be used twice.")] ErrCanDecoderRbufnoUsedTwice = -1014226,
+       [Description("Error: Current CAN decoder table could not be fetched via IOCTL.")] ErrCanDecoderGetTable = -1014225,
+       [Description("Error: The new CAN decoder table could not be set via IOCTL.")] ErrCanDecoderSetTable = -1014224,
+       [Description("Error: Full CAN decoder table.")] ErrCanDecoderTableFull = -1014223,
+       [Description("Error: Unable to deactivate CAN decoder.")] ErrCanDecoderDisable = -1014222,
+       [Description("Error: Unable to activate CAN decoder.")] ErrCanDecoderEnable = -1014221,
+       [Description("Error: Invalid CAN decoder table decoding instructions.")] ErrCanDecoderTableNotValid = -1014220,
+       [Description("Error: Parameterizing a CAN signal.")] ErrCanDecoderParamCanSignal = -1014219,
+       [Description("Error: CAN controller stopped responding.")] ErrCanNoResponse = -1014218,
+       [Description("Warning: CAN controller requests reset.")] WarnCanResetRequest = +1014217,
+       [Description("Error: CAN transmitter controller or ring buffer overrun.")] ErrCanTransmitterOverrun = -1014216,
+       [Description("Error: CAN bus transmitter error.")] ErrCanBusErrorTransmitter = -1014215,
+       /// <summary>
+       /// This name says "Error" but the value is negative, so it is counted as an error. The
+       /// warning with the same meaning is the +1014214 member below. Severity comes from the sign,
+       /// never from the name or the description prefix.
+       /// </summary>
+       [Description("Error: CAN bus transmitter warning.")] ErrCanBusWarningTransmitter = -1014214,
+       [Description("Warning: CAN bus transmitter warning.")] WarnCanBusWarningTransmitter = +1014214,
+       [Description("Error: CAN rceiver controller or ring buffer overrun.")] ErrCanReceiverOverrun = -1014213,
+       [Description("Error: CAN bus off.")] ErrCanBusOff = -1014212,
+       [Description("Error: CAN bus receiver error.")] ErrCanBusErrorReceiver = -1014211,
+       [Description("Error: CAN bus receiver warning.")] ErrCanBusWarningReceiver = -1014210,
+       [Description("Warning: CAN bus receiver warning.")] WarnCanBusWarningReceiver = +1014210,
+       [Description("Error: Initializing the CAN signal buffers parameters.")] ErrCanInitCansignalParams = -1014209,
+       [Description("Error: Unable to fetch CAN bitrate from driver.")] ErrCanGetBitrate = -1014208,
+       [Description("Error: Unable to fetch CAN status from driver.")] ErrCanGetState = -1014207,
+       [Description("Error: Invalid or unopened CAN driver handle.")] ErrCanInvalidHandle = -1014206,
+       [Description("Error: Inexistant CAN device number.")] ErrCanIndex = -1014205,
+       [Description("Error: IOCTL CAN driver general error.")] ErrCanIoctl = -1014204,
+       [Description("Error: Unsupported CAN bit rate.")] ErrCanBitrateNotSupported = -1014203,
+       [Description("Error: Unable to deactivate CAN controller.")] ErrCanDisable = -1014202,
+       [Description("Error: Unable to activate CAN controller.")] ErrCanEnable = -1014201,
+       [Description("Error: CAN driver failed to open.")] ErrCanOpendrv = -1014200,
+       [Description("Error: Reading or writing LED parameters FBFS data.")] ErrFbfsAccessLed = -1014191,
+       [Description("Error: Reading or writing CAN parameters FBFS data.")] ErrFbfsAccessCan = -1014190,
+       [Description("Error: Setting DAQ carrier frequence mode.")] ErrDaqSetCarrierfreqMode = -1014143,
+       [Description("Error: Setting freezed flag.")] ErrDaqSetFreezedFlag = -1014142,
+       [Description("Error: Setting RTMEAS mode.")] ErrDaqSetRtmeasmode = -1014141,
+       [Description("Error: The desired measurement start is too far in the past.")] ErrDaqTrigtime = -1014140,
+       [Description("Error: Unknown DAQ trigger.")] ErrDaqTriggerunknown = -1014139,
+       [Description("Error: DAQ ISO signal list version mismatch.")] ErrDaqIsosignallistVersion = -1014138,
+       [Description("Error: DAQ amplifier null parameter.")] ErrDaqAmpNull = -1014137,
+       [Description("Error: DAQ driver null parameter (the driver has not been initialized).")] ErrDaqRtdriverNull = -1014133,
+       [Description("Error: Undefined DAQ channel type.")] ErrDaqWrongChanType = -1014131,
+       [Description("Warning: Scaling analog output gain if analog input level in table.")] WarnScalingAnalogoutGainIfAnaloginLintable = +1014128,
+       [Description("Error: Reading DAQ demodulation information.")] ErrDaqGetDemodInfo = -1014127,
+       [Description("Error: Setting the DAQ error buffer.")] ErrDaqSetErrorbuf = -1014125,
+       [Description("Error: Setting the DAQ PT element coefficients in the real-time driver.")] ErrDaqDrvSetPtCoeffs = -1014124,
+       [Description("Error: Setting the DAQ cold junction thermocouple in the real-time driver.")] ErrDaqDrvSetColdjunction = -1014123,
+       [Description("Error: Setting the DAQ actual just coefficients in the real-time driver.")] ErrDaqDrvSetInitjust = -1014122,
+       [Description("Error: Unsupported polynomial scaling when analog output is enabled.")] ErrScalingPolynomNotSupportedIfAnalogoutEnabled = -1014121,
+       [Description("Error: Too many coefficients for polynomial scaling.")] ErrScalingPolynomTooMuchCoeffs = -1014120,
+       [Description("Error: Too few coefficients for polynomial scaling.")] ErrScalingPolynomNotEnoughCoeffs = -1014119,
+       [Description("Error: Too many segments for polynomial scaling.")] ErrScalingPolynomTooMuchSegments = -1014118,
+       [Description("Error: Too many poins for linear table scaling.")] ErrScalingLintableTooMuchPoints = -1014117,
+       [Description("Error: Too few segments for polynomial scaling.")] ErrScalingPolynomNotEnoughSegments = -1014116,
+       [Description("Error: Accessing RT analog driver.")] ErrAccessRtdriver = -1014115,
+       [Description("Error: Too few poins for linear table scaling.")] ErrScalingLintableNotEnoughPoints = -1014114,
+       [Description("Error: Setting DAQ internal scaling.")] ErrDaqScalingInternal = -1014113,
+       [Description("Error: Impossible scaling type for this signal type.")] ErrDaqScaletype = -1014112,
+       [Description("Error: Wrong channel number.")] ErrWrongChannelIndex = -1014111,
+       [Description("Error: Wrong signal number.")] ErrWrongSigIndex = -1014110,
+       [Description("Error: Wrong connector number.")] ErrWrongConnector = -1014109,
+       [Description("Error: Original DAQ adjustment parameter not found.")] ErrDaqInitjustNotfound = -1014108,
+       [Description("Error: DAQ calibration point number does not match the current amplifier setting.")] ErrDaqInitjustPointnr = -1014107,
+       [Description("Error: Wrong DAQ clock adjustment parameter.")] ErrDaqInitjustWrongpar = -1014106,
+       [Description("Error: Too long DAQ signal identifier.")] ErrDaqSigidLen = -1014105,
+       [Description("Error: Unknown DAQ signal identifier.")] ErrDaqSigidUnknown = -1014102,
+       [Description("Error: Parameterizing a DAQ filter.")] ErrDaqFilter = -1014100,
+       [Description("Error: Unavailable DAQ signal.")] ErrDaqSignalNotAvailable = -1014099,
+       [Description("Error: Setting a DAQ function block type.")] ErrDaqAddFbtype = -1014098,
+       [Description("Error: Creating a DAQ function block instance.")] ErrDaqAddFbInstance = -1014097,
+       [Description("Error: Setting a DAQ function block input.")] ErrDaqSetFbInput = -1014096,
+       [Description("Error: Impossible to select DAQ signal output rate.")] ErrDaqOutrate = -1014095,
+       [Description("Error: Setting DAQ ring buffer parameters.")] ErrDaqSetBufferPars = -1014094,
+       [Description("Error: Setting DAQ zero value.")] ErrDaqSetZeroval = -1014093,
+       [Description("Error: Setting DAQ FIFO reader parameters.")] ErrDaqFifoParams = -1014092,
+       [Description("Error: Setting DAQ FIFO reader CAL parameters.")] ErrDaqFiforeaderCalParams = -1014091,
+       [Description("Error: Setting DAQ scaling parameters.")] ErrDaqScalingParams = -1014090,
+       [Description("Error: Setting DAQ isochronous transfer module identifier.")] ErrDaqSetIsoModuleId = -1014089,
+       [Description("Error: Setting DAQ isochronous transfer.")] ErrDaqSetIsoTransmit = -1014088,
+       [Description("Error: Reading DAQ isochronous transfer.")] ErrDaqGetIsoTransmit = -1014087,
+       [Description("Error: DAQ Buffer overflow occured. Data was not read from the buffer in time.")] ErrDaqOverrun = -1014085,
+       [Description("Error: Undefined DAQ error.")] ErrDaqUndefined = -1014082,
+       [Description("Error: FIFO synchronization error.")] ErrDaqFifoSync = -1014070,
+       /// <summary>
+       /// -1014060 is listed before -1014061. Order does not matter, but both values must stay
+       /// distinct.
+       /// </summary>
+       [Description("Error: DAQ overload.")] ErrDaqOverload = -1014060,
+       [Description("Error: DAQ processing limit.")] ErrDaqProcess = -1014061,
+       [Description("Error: Critical high voltage")] ErrCriticalHighVoltage = -1014056, 
+       [Description("Error: DAQ processing limit (OCCF).")] ErrDaqOccf = -1014055,
+       [Description("Error: DAQ transducer supply limit.")] ErrDaqLimse = -1014050,
+       [Description("Error: No DAQ signal subscribed.")] ErrDaqNosignalsubscribed = -1014030,
+       [Description("Error: The DAQ buffer size for the transferred measured data to the service is too small.")] ErrDaqBuffersize = -1014025,
+       [Description("Error: The DAQ amplifier channel to this source signal is switched off.")] ErrDaqAmpoff = -1014023,
+       [Description("Error: Failed opening the DAQ driver for the real-time part.")] ErrDaqOpenrtdrv = -1014010,
+       [Description("Error: Measurement already running for this client.")] ErrDaqSubscrRunning = -1014006,
+       [Description("Error: No DAQ subscription has been created for this UUID.")] ErrDaqSubscrUuid = -1014005,
+       /// <summary>
+       /// The description gives the call order the firmware expects for a subscription: open, then
+       /// add signals, then finish. It is returned when that sequence is broken.
+       /// </summary>
+       [Description("Error: Subscription is in the wrong state: always follow the sequence openSubscription(), addSignal() and finishSubscription().")] ErrDaqSubscrState = -1014004,
+       [Description("Error: Subscription not possible (there are already too many measurements).")] ErrDaqSubscrition = -1014002,
+       [Description("Error: Unsupported data format.")] ErrDataFormatNotSupported = -1010000,
+       [Description("Error: Status services. There was a problem with the composer.")] ErrSrvStatComposer = -1004305,
+       [Description("Error: No restart function is suspended.")] ErrMthdSysNorestartfkt = -1004260,
+       [Description("Error: Wrong channel type.")] ErrMthdSysWrongchantype = -1004242,
+       [Description("Error: Wrong channel.")] ErrMthdSysWrongchan = -1004240,
+       [Description("Error: Invalid firmware file.")] ErrMthdSysInvalidfwfile = -1004208,
+       [Description("Error: File not found.")] ErrMthdSysFilenotfound = -1004201,
+       [Description("Error: Opening file.")] ErrOpenfile = -1004200,
+       [Description("Error: Writing file.")] ErrWriteFile = -1004199,
+       [Description("Error: Reading file.")] ErrReadFile = -1004198,
+       [Description("Error: XML setting parse refused.")] ErrParseXmlSettingRefused = -1004160,
+       [Description("Error: Unexpexted parameter type.")] ErrParWrongType = -1004153,
+       /// <summary>
+       /// Severity is decided by the sign of the value, not by the "Error:" or "Warning:" prefix in
+       /// the text. This member has a positive value, so a sign-based check treats it as a warning.
+       /// </summary>
+       [Description("Error: No default settings available for this view.")] WarnParNodefset = +1004148,
+       [Description("Error: Parameter view identifier already exists.")] ErrParViewidInuse = -1004146,
+       [Description("Error: Reading parameter value.")] ErrParReadingVal = -1004144,
+       [Description("Warning: Empty parameter value.")] WarnParEmptyVal = +1004143,
+       [Description("Error: Unknown view.")] ErrParViewinvalid = -1004142,
+       [Description("Error: Context handler in the wrong XPath state.")] ErrParWrongxpathstate = -1004140,
+       [Description("Error: Error in an XPath.")] ErrParXpathinvalid = -1004138,
+       [Description("Error: No root in XPath.")] ErrParNoroot = -1004136,
+       [Description("Warning: Parsing the XML parameters.")] WarnParParsing = +1004134,
+       /// <summary>
+       /// Parse warning and parse error use neighbouring magnitudes, 1004134 and 1004135, rather
+       /// than one shared ±n. Do not assume every warning has an error with the same absolute
+       /// value.
+       /// </summary>
+       [Description("Error: Parsing the XML parameters.")] ErrParParsing = -1004135,
+       [Description("Error: Wrong address for multiplexer.")] ErrParInvalidaddr = -1004118,
+       [Description("Warning: Unknown tag name in this context.")] WarnParTagunkown = +1004112,
+       [Description("Error: Unknown tag name in this context.")] ErrParTagunkown = -1004111,
+       [Description("Error: Parameter value outside of the valid range.")] ErrParOutofrange = -1004110,
+       [Description("Warning: Parameter value outside of the valid range.")] WarnParOutofrange = +1004110,
+       [Description("Error: Wrong attribute.")] ErrParInvalidattr = -1004109,
+       [Description("Warning: Readonly parameter.")] WarnParReadonly = +1004108,
+       [Description("Error. Wrong value for selected parameter.")] ErrParChoiceinvalid = -1004107,
+       [Description("Error: Error in XML parameterization, context lost.")] ErrParCntxtlost = -1004106,
+       [Description("Error: Invalid syntax in selected values.")] ErrParChoicevaluesyntaxinvalid = -1004105,
+       [Description("Error: Parameterization contains errors and was rejected, original parameters could not be restored.")] ErrParRestorefailed = -1004104,
+       [Description("Error: Parameterization contains errors and was rejected.")] ErrParXmlinvalid = -1004103,
+       [Description("Error: TX container too small for the transferred amount of data.")] ErrTxtelcontainerTooSmall = -1003001,
+       [Description("Error: eXpat parser could not interpret the provided data.")] ErrParseProcessingData = -1002002,
+       [Description("Error: eXpat parser has invalid data.")] ErrParseInvalidData = -1002001,
+       [Description("Error: File could not be restored from flash.")] ErrUtilFileRestore = -1001140,
+       [Description("Error: Invalid handle for file item.")] ErrUtilInvalidFilehandle = -1001136,
+       [Description("Error: Converting string.")] ErrUtilStrconvert = -1001132,
+       [Description("Error: String does not match the pattern.")] ErrUtilNoPatternMatch = -1001131,
+       [Description("Error: Wait on event flag provided timeout.")] ErrEvflgTimeout = -1001130,
+       [Description("Error: Event flag usage of threads parameter.")] ErrEvflgPthreads = -1001128,
+       [Description("Error: Access timers with wrong handler.")] ErrUtilTimerInvalid = -1001125,
+       /// <summary>
+       /// This code has a positive value, so a sign-based check treats it as a warning. Its
+       /// magnitude, 1001025, is outside the 10011xx band used by the surrounding utility codes.
+       /// </summary>
+       [Description("Error: Unregister of still running timer.")] WarnUtilTimerWasrunning = +1001025,
+       [Description("Error: Unsupported module desired language.")] ErrUtilLanguage = -1001110,
+       [Description("Error: TAG is undefined in XML Composer.")] ErrComposerTagNotDefined = -1001002,
+       [Description("Error: No network adapter.")] ErrNetNetworkadapter = -1000680,
+       [Description("Error: UDP binding to device.")] ErrUdpBindtodevice = -1000658,
+       [Description("Error: UDP binding error.")] ErrUdpBind = -1000656,
+       [Description("Error: Setting UDP socket broadcast.")] ErrUdpSetbroadcast = -1000654,
+       [Description("Error: Setting UDP reusable address.")] ErrUdpSetreuseadr = -1000652,
+       [Description("Error: Opening UDP socket.")] ErrUdpOpensock = -1000650,
+       [Description("Error: TCP binding.")] ErrTcpBind = -1000644,
+       [Description("Error: TCP listening.")] ErrTcpListen = -1000642,
+       [Description("Error: Checking TCP IP address.")] ErrTcpCheckip = -1000638,
+       [Description("Error: Getting TCP IP address.")] ErrTcpGetadr = -1000636,
+       [Description("Error: Getting TCP IP port.")] ErrTcpGetport = -1000635,
+       [Description("Error: Setting TCP socket NODELAY option.")] ErrTcpSetnodelay = -1000632,
+       [Description("Error: Setting TCP socket NONBLOCKIN option.")] ErrTcpSetnonblock = -1000630,
+       [Description("Error: Opening TCP socket.")] ErrTcpOpensock = -1000628,
+       [Description("Error: Connecting to TCP socket.")] ErrTcpConnect = -1000626,
+       [Description("Error: Acepting from TCP socket.")] ErrTcpAccept = -1000624,
+       [Description("Error: Connecting to a TCP participant.")] ErrTcpConnectFailed = -1000620,
+       [Description("Error: Attempting to connect to an already connected IP address.")] ErrTcpIpadrAlreadyConnected = -1000615,
+       [Description("Error: TCP unknown address.")] ErrTcpAdrUnknown = -1000612,
+       [Description("Error: TCP socket EINTR.")] ErrTcpSocketEintr = -1000604,
+       [Description("Error: TCP socket HUP.")] ErrTcpSocketHup = -1000603,
+       [Description("Error: TCP connected socket descriptor.")] ErrTcpSocketDescriptor = -1000602,
+       [Description("Error: Receiving from interface.")] ErrConRec = -1000524,
+       [Description("Error: Sending to interface.")] ErrConSending = -1000522,
+       [Description("Error: Invalid telegram type connection handler.")] ErrConInvalidTeltype = -1000510,
+       [Description("Error: Unsuccessful initial address resolution.")] ErrConAdrresiniFailed = -1000504,
+       [Description("Error: Unknown UUID.")] ErrConConhndlrUuidunknown = -1000500,
+       [Description("Error: Reading a RxTelContainer header in a transaction.")] ErrTransReadinghdr = -1000430,
+       [Description("Error: Transaction not found.")] ErrTransNotfound = -1000420,
+       [Description("Error: Canceled transaction.")] ErrTransCanceled = -1000419,
+       [Description("Error: Sending segmented request to device has timed out.")] ErrTransSendReqTimeout = -1000416,
+       /// <summary>
+       /// The three transaction timeout codes are listed out of numeric order: -1000416, -1000417,
+       /// -1000418. The 3 s in the acknowledge text is part of the user message, not a setting used
+       /// here.
+       /// </summary>
+       [Description("Error: Transaction acknowledge has timed out. The device did not acknowlegde the request in time (3s).")] ErrTransAckTimeout = -1000417,
+       [Description("Error: Transaction response has timed out. The device acknowlegde the request but did not start sending the reponse in time.")] ErrTransReqTimeout = -1000418,
+       [Description("Error: Wrong telegram format.")] ErrTransInvalidTelformat = -1000414,
+       /// <summary>
+       /// The requestor and responder protocol errors differ by one, -1000404 and -1000405.
+       /// Swapping them would report the wrong side of the transaction.
+       /// </summary>
+       [Description("Error: Transaction request received an invalid protocol.")] ErrTransRequestorWrongprottype = -1000404,
+       [Description("Error: Transaction responder received an invalid protocol.")] ErrTransResponderWrongprottype = -1000405,
+       [Description("Error: Invalid transaction destination.")] ErrTransNotForUs = -1000406,
+       [Description("Error: No JustFacts checksum stored in the MSP, which has not yet been called via calibrating control.")] ErrNoMspChksum = -1000301,
+       [Description("Error: Unknown control.")] ErrSrvControl = -1000300,
+       [Description("Error: No data is available.")] ErrSrvNodata = -1000275,
+       [Description("Error: No response.")] ErrSrvNoresponseYet = -1000271,
+       [Description("Error: No request telegram to be sent.")] ErrSrvReqrmthdNoreqtel = -1000265,
+       [Description("Error: Parameters passed incorrectly.")] ErrSrvParamerror = -1000255,
+       [Description("Error: Unknown answered command.")] ErrSrvMthdoutUnknownmthd = -1000203,
+       [Description("Error: Received answer does not match sent SRV or MTHD command.")] ErrSrvMthdoutWrongansw = -1000202,
+       [Description("Error: Too small provided data buffer for receive data (with outgoing command).")] ErrSrvMthdoutToomuch = -1000201,
+       [Description("Error: Unknown service in clCmdWorker.")] ErrSrvUnknownsrv = -1000107,
+       [Description("Error: Unknown command in clCmdWorker.")] ErrSrvUnknownmthd = -1000106,
+       /// <summary>
+       /// -1000000 is the smallest magnitude in the set and the last member listed. It is a normal
+       /// error code, not a sentinel or a bound, so ranges of codes should not be computed from the
+       /// first or last member.
+       /// </summary>
+       [Description("Error: Invalid index.")] ErrIndexOutOfRange = -1000000,
+   }
+}

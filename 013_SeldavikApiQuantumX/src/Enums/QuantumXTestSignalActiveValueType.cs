@@ -1,0 +1,24 @@
+namespace Seldavik.Api.QuantumX.Enums
+{
+    /// <summary>
+    /// Values for evaluating module function "SignalConditioningReference.Activation"
+    /// </summary>
+    public enum QuantumXTestSignalActiveValueType
+    {
+        /// <summary>
+        /// The device returns "NOTSUPPORTED" when reading a component of a type that does not support reading
+        /// the signal conditioning activation state.
+        /// </summary>
+        NotSupported = -1,
+
+        /// <summary>
+        /// Test signal is inactive.
+        /// </summary>
+        NotActive = 0,
+
+        /// <summary>
+        /// Test signal is active.
+        /// </summary>
+        Active = 1,
+    }
+}
