@@ -8,6 +8,7 @@ using NLog.Config;
 using NLog.Layouts;
 using NLog.Targets;
 using NLog.Targets.Wrappers;
+using ILogger = Seldavik.Api.Logging.Logger.ILogger;
 
 namespace Seldavik.Api.Logging.Factories
 {
