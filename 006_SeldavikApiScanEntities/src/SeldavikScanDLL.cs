@@ -33,11 +33,12 @@ namespace Seldavik.Api.Scan.Entities
         /// </summary>
         private const int DEV_UUID_LEN = 48;
         /// <summary>
-        /// Type, label and family each get 16 bytes, so at most 15 characters are kept.
+        /// Type and label each get 16 bytes, so at most 15 characters are kept; family gets 32,
+        /// enough for "GenericStreaming".
         /// </summary>
         private const int DEV_TYPE_LEN = 16;
         private const int DEV_LABEL_LEN = 16;
-        private const int DEV_FAMILY_LEN = 16;
+        private const int DEV_FAMILY_LEN = 32;
         /// <summary>
         /// 24 bytes, so at most 23 characters of firmware version are kept.
         /// </summary>
@@ -46,7 +47,7 @@ namespace Seldavik.Api.Scan.Entities
         private const int IFACE_TYPE_LEN = 16;
         private const int IFACE_CONF_LEN = 16;
         private const int IFACE_DESC_LEN = 128;
-        private const int SERV_TYPE_LEN = 16;
+        private const int SERV_TYPE_LEN = 32;
         /// <summary>
         /// This constant is not applied to any field in this file.
         /// </summary>
@@ -283,8 +284,8 @@ namespace Seldavik.Api.Scan.Entities
         internal struct stSELDAVIK_Scan_Service
         {
             /// <summary>
-            /// The type text is followed by two 16-bit fields. After 16 bytes of text no padding is
-            /// needed, so each element is 20 bytes.
+            /// The type text (32 bytes, enough for "seldavikProtocol") is followed by two 16-bit
+            /// fields. No padding is needed, so each element is 36 bytes.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = SERV_TYPE_LEN)]
             public string Type;
