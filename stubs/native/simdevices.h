@@ -78,7 +78,7 @@ static int sim_load(void)
 }
 
 /* The first value of key, or NULL. */
-static const char *sim_get(const sim_device *d, const char *key)
+__attribute__((unused)) static const char *sim_get(const sim_device *d, const char *key)
 {
     int i;
     for (i = 0; i < d->count; i++)
@@ -87,7 +87,7 @@ static const char *sim_get(const sim_device *d, const char *key)
 }
 
 /* Every value of key (in file order) into out; returns how many there are. */
-static int sim_get_all(const sim_device *d, const char *key, const char **out, int max)
+__attribute__((unused)) static int sim_get_all(const sim_device *d, const char *key, const char **out, int max)
 {
     int i, n = 0;
     for (i = 0; i < d->count; i++)
@@ -96,7 +96,7 @@ static int sim_get_all(const sim_device *d, const char *key, const char **out, i
 }
 
 /* The device whose key has the given value, or NULL. */
-static sim_device *sim_find(const char *key, const char *value)
+__attribute__((unused)) static sim_device *sim_find(const char *key, const char *value)
 {
     int i;
     sim_load();
@@ -108,7 +108,7 @@ static sim_device *sim_find(const char *key, const char *value)
 }
 
 /* The port of the device's service of the given type, or -1. */
-static int sim_service_port(const sim_device *d, const char *type)
+__attribute__((unused)) static int sim_service_port(const sim_device *d, const char *type)
 {
     const char *all[16];
     int i, n = sim_get_all(d, "service", all, 16);
