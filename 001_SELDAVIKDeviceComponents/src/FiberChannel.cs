@@ -295,9 +295,7 @@ namespace SELDAVIK.DeviceComponents
                     xmlTool.GetEntryObject("Sensor", ref mSensor);
                     xmlTool.GetEntryObject("SyncSignal", ref mSyncSignal);
                     xmlTool.GetEntryObject("ZeroOffset", ref mZeroOffset);
-                    // The lookup name is "Testsignal" with a lower-case s, so it only finds an
-                    // element written under that exact spelling.
-                    xmlTool.GetEntryObject("Testsignal", ref mTestSignal);
+                    xmlTool.GetEntryObject("TestSignal", ref mTestSignal);
                 }
             }
             catch (Exception ex)
