@@ -10,6 +10,7 @@ using Seldavik.Api.SensorDB.DbSpecific;
 using System.Threading;
 using Seldavik.Api.SensorDB.Utils;
 using Seldavik.Api.Logging;
+using Logger = Seldavik.Api.Logging.Logger;
 using Seldavik.Api.SensorDB.Helper;
 using System.Reflection;
 

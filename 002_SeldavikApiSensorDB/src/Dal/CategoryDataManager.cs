@@ -8,7 +8,6 @@ using System.Linq;
 using System.Text;
 using Seldavik.Api.SensorDB.Dal.Utils;
 using Seldavik.Api.SensorDB.Entities;
-using Seldavik.Api.SensorDB.Types;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text;
-using Seldavik.Api.SensorDB.Dal.Repository;
 using Seldavik.Api.SensorDB.Dal.Utils;
 using Seldavik.Api.SensorDB.Entities;
 

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using Seldavik.Api.Logging;
 using Seldavik.Api.Logging.Logger;
-using Seldavik.Api.SensorDB.Dal.Repository;
 using Seldavik.Api.SensorDB.Dal.Utils;
 using Seldavik.Api.SensorDB.Entities;
 

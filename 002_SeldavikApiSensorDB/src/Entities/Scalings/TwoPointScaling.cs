@@ -37,7 +37,7 @@ namespace Seldavik.Api.SensorDB.Entities.Scalings
             string engineeringUnit, 
             decimal engineeringP1,
             decimal engineeringP2,            
-            bool isEngineeringRangeRms)            
+            bool isEngineeringRangeRms = false)            
         {
             ElectricalP1 = electricalP1;
             ElectricalP2 = electricalP2;
