@@ -16,7 +16,21 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// Supplied by current.
         /// </summary>
-        Current
+        Current,
+
+        /// <summary>
+        /// The sensor has no active supply.
+        /// </summary>
+        None = 2,
+
+        /// <summary>
+        /// Supplied by battery or service supply.
+        /// </summary>
+        BattService = 3,
+
+        no = None,
+        No_active_supply = None,
+        Off = None
     }
 
     /// <summary>
@@ -32,7 +46,10 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// Data is stored big endian.
         /// </summary>
-        Motorola
+        Motorola,
+
+        LittleEndian = Intel,
+        BigEndian = Motorola
     }
 
     /// <summary>
@@ -63,7 +80,12 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The sensor has six wires.
         /// </summary>
-        SixWire = 6
+        SixWire = 6,
+
+        P3Wire = ThreeWire,
+        P4Wire = FourWire,
+        _4_Wire = FourWire,
+        _6_Wire = SixWire
     }
 
     /// <summary>
@@ -106,7 +128,11 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// Specifies a localized CAN mode specific to a mode-dependent signal
         /// </summary>
-        Mode
+        Mode,
+
+        StandardSignal = Standard,
+        ModeDependentSignal = ModeDependent,
+        ModeSignal = Mode
     }
 
     /// <summary>
@@ -132,7 +158,32 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// Indicates that C-Scanner shall select the carrier frequency to be used for measuring from the settings in the XC.OUTPUT section.
         /// </summary>
-        Value
+        Value,
+
+        /// <summary>
+        /// The carrier frequency is fixed and cannot be matched to other devices.
+        /// </summary>
+        Fixed = 4,
+
+        /// <summary>
+        /// The carrier frequency is variable.
+        /// </summary>
+        Variable = 5,
+
+        /// <summary>
+        /// The carrier frequency is given to other devices to match.
+        /// </summary>
+        AutomatchProvider = 6,
+
+        /// <summary>
+        /// The carrier frequency is matched to the one of another device.
+        /// </summary>
+        AutomatchConsumer = 7,
+
+        none = Dc,
+        Disabled = Dc,
+        Specified = Value,
+        KHz10 = Value
     }
 
     /// <summary>
@@ -148,7 +199,16 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The type of the current from the sensor is AC.
         /// </summary>
-        AC
+        AC,
+
+        /// <summary>
+        /// The sensor input is single-ended.
+        /// </summary>
+        SingleEnded = 2,
+
+        no = DC,
+        Off = DC,
+        AcOnly = AC
     }
 
     /// <summary>
@@ -165,7 +225,31 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The digital input is single-ended, i.e. has only one terminal the digital input value is given by the voltage between the terminal and ground. 
         /// </summary>
-        SingleEnded
+        SingleEnded,
+
+        /// <summary>
+        /// The digital input is active when low.
+        /// </summary>
+        ActiveLow = 2,
+
+        /// <summary>
+        /// The digital input is active when high.
+        /// </summary>
+        ActiveHigh = 3,
+
+        /// <summary>
+        /// The digital input is active on a pulse.
+        /// </summary>
+        ActivePulse = 4,
+
+        /// <summary>
+        /// The digital input is active on a level.
+        /// </summary>
+        ActiveLevel = 5,
+
+        LowActive = ActiveLow,
+        PNP = ActiveLow,
+        NPN = ActiveHigh
     }
 
     /// <summary>
@@ -186,7 +270,14 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The defined as fast.
         /// </summary>
-        Fast
+        Fast,
+
+        /// <summary>
+        /// The discharge is switched off.
+        /// </summary>
+        Off = 3,
+
+        Moderate1 = Medium
     }
 
     /// <summary>
@@ -218,7 +309,13 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The polarity is inverted.
         /// </summary>
-        Inverted
+        Inverted,
+
+        Normal = NotInverted,
+        Positive = NotInverted,
+        ActiveHigh = NotInverted,
+        Negative = Inverted,
+        ActiveLow = Inverted
     }
 
     /// <summary>
@@ -249,7 +346,15 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The potentiometer has six wires.
         /// </summary>
-        SixWire = 6
+        SixWire = 6,
+
+        /// <summary>
+        /// The potentiometer has four or three wires.
+        /// </summary>
+        FourThreeWire = 7,
+
+        Off = NotSet,
+        _6_Wire = SixWire
     }
 
     /// <summary>
@@ -291,7 +396,13 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The period contains the information (quantity) for the pwm and will be given in Hz.
         /// </summary>
-        Period
+        Period,
+
+        General = DutyCycle,
+        Signed = DutyCycle,
+        Unipolar = DutyCycle,
+        PulseWidth = Duration,
+        ActiveHiPulse = Duration
     }
 
     /// <summary>
@@ -327,7 +438,32 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// The value is stored as 64 bit floating point number in IEEE 754 notation
         /// </summary>
-        Float64
+        Float64,
+
+        /// <summary>
+        /// The value is stored as 8 bit signed integer
+        /// </summary>
+        Int8 = 6,
+
+        /// <summary>
+        /// The value is stored as 8 bit unsigned integer
+        /// </summary>
+        UInt8 = 7,
+
+        /// <summary>
+        /// The value is stored as 16 bit signed integer
+        /// </summary>
+        Int16 = 8,
+
+        /// <summary>
+        /// The value is stored as 16 bit unsigned integer
+        /// </summary>
+        UInt16 = 9,
+
+        UnsignedInt = UnsignedInt32,
+        SignedInt = SignedInt32,
+        Int32 = SignedInt32,
+        Float = Float32
     }
 
     /// <summary>
@@ -399,7 +535,37 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// Scaling is disabled.
         /// </summary>
-        Off = 7
+        Off = 7,
+
+        /// <summary>
+        /// Scaling is performed in two standardized points.
+        /// </summary>
+        TwoPointStandardized = 8,
+
+        /// <summary>
+        /// Scaling is performed in two standardized points plus one.
+        /// </summary>
+        TowPointPlusOneStandardized = 9,
+
+        /// <summary>
+        /// Scaling is performed in four standardized points.
+        /// </summary>
+        FourPointStandardized = 10,
+
+        /// <summary>
+        /// Scaling is performed in four standardized points plus one.
+        /// </summary>
+        FourPointPlusOneStandardized = 11,
+
+        /// <summary>
+        /// Scaling is performed as simple scaling.
+        /// </summary>
+        Simple = 12,
+
+        None = NotSupported,
+        TwoPointScaling = TwoPoint,
+        GageFactor = Gage,
+        Can = CanBus
     }
 
     /// <summary>
@@ -420,7 +586,14 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// Secondary signal is static.
         /// </summary>
-        Static
+        Static,
+
+        None = Off,
+        none = Off,
+        Unconnected = Off,
+        Direction = Dynamic,
+        PhaseShifted = Dynamic,
+        Enable = Static
     }
 
     /// <summary>
@@ -436,7 +609,10 @@ namespace Seldavik.Api.SensorDB.Enums
         /// <summary>
         /// SSI coding is dual.
         /// </summary>
-        Dual
+        Dual,
+
+        gray = Gray,
+        binary = Dual
     }
 
     /// <summary>
