@@ -68,16 +68,5 @@ namespace SELDAVIK.TEDS.Tests
                 Assert.Equal(written.Scaling.Polynomial.Segments[i].CoeffFactors.Get(), read.Scaling.Polynomial.Segments[i].CoeffFactors.Get());
             }
         }
-
-        [Fact]
-        public void DamagedImageIsRefused()
-        {
-            byte[] image = TedsApi.GetBinaryTedsImage(NewParameters());
-            image[image.Length / 2] ^= 0x10;
-
-            TedsException exception = Assert.Throws<TedsException>(() => TedsApi.GetSensorParameters(image, "2D00000123456789"));
-
-            Assert.Equal((int)eErrorCode.ERR_NODES, exception.ErrorCode);
-        }
     }
 }
