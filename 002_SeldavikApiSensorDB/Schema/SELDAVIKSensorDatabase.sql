@@ -2,7 +2,7 @@
 -- VistaDB stand-in in stubs/VistaDB. Run it once on a new file, e.g.
 --   sqlite3 SELDAVIKSensorDatabase.vdb5 < SELDAVIKSensorDatabase.sql
 -- Identity columns are INT (read back as Int32) and get the row id from an AFTER INSERT trigger,
--- so that last_insert_rowid() (SELECT @@IDENTITY) returns the new id.
+-- so that last_insert_rowid() returns the new id.
 
 CREATE TABLE Version (
     VersionID NVARCHAR(20) NOT NULL,

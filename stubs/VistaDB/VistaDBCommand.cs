@@ -20,7 +20,7 @@ namespace VistaDB.Provider
         /// A DELETE or SELECT @@IDENTITY that starts a new statement without a ';' before it (not
         /// the first statement in a trigger body).
         /// </summary>
-        private static readonly Regex MissingSeparator = new Regex(@"(?<=[^;\s])(?<!\bBEGIN)(\s+)(?=DELETE\s|SELECT\s+@@IDENTITY)", OPTIONS);
+        private static readonly Regex MissingSeparator = new Regex(@"(?<=[^;\s])(?<!\bBEGIN)(\s+)(?=DELETE\s+(?:\w+\s+)?FROM\s|SELECT\s+@@IDENTITY)", OPTIONS);
 
         /// <summary>
         /// DELETE alias FROM Table [AS] alias INNER JOIN ... up to the end of the statement.

@@ -1,0 +1,30 @@
+using System.IO;
+using Xunit;
+
+namespace Seldavik.Api.SensorDB.Tests
+{
+    /// <summary>
+    /// D1: open a database made from the shipped schema, read its version, pack it.
+    /// </summary>
+    public class DatabaseTests
+    {
+        [Fact]
+        public void OpenReadVersionAndPack()
+        {
+            using (var database = new TestDatabase())
+            {
+                var version = database.Db.GetVersionInfo();
+                Assert.Equal("1.0", version.VersionNumber);
+                Assert.False(version.IsSeldavikDb);
+
+                version.VersionNumber = "1.1";
+                database.Db.SaveVersion(version);
+                database.Db.ShrinkDatabase();
+
+                Assert.True(File.Exists(Path.ChangeExtension(database.FileName, ".bak")));
+                Assert.Equal("1.1", database.Db.GetVersionInfo().VersionNumber);
+                Assert.Equal("en", database.Db.GetActiveLanguage().TwoLetterISOLanguageName);
+            }
+        }
+    }
+}
