@@ -40,7 +40,7 @@ END;
 CREATE TABLE Sensor (
     SensorID INT UNIQUE,
     SensorTypeID INT NOT NULL,
-    UniqueName NVARCHAR(40) NOT NULL UNIQUE,
+    UniqueName NVARCHAR(100) NOT NULL UNIQUE,
     TranslationID INT NOT NULL,
     CategoryID INT NOT NULL,
     CategoryPositionNo INT NOT NULL DEFAULT 0,
