@@ -20,6 +20,11 @@ namespace Seldavik.Api.SensorDB
             switch (scalingType)
             {
                 case ScalingType.NotSupported:
+                case ScalingType.TwoPointStandardized:
+                case ScalingType.TowPointPlusOneStandardized:
+                case ScalingType.FourPointStandardized:
+                case ScalingType.FourPointPlusOneStandardized:
+                case ScalingType.Simple:
                     scaling = new NotSupportedScaling();
                     break;
                 case ScalingType.TwoPoint:
