@@ -176,8 +176,9 @@ namespace Seldavik.Api.SensorDB.Entities.Scalings
 
             List<ScalingPoint> pointsFound = null;
 
-            // Equal first two Y values fall through to the decreasing search.
-            if (sortedPoints[0].Y < sortedPoints[1].Y)
+            // Electrical values (X) always rise after sorting. For engineering values, equal first
+            // two Y values fall through to the decreasing search.
+            if (findBy == FindBy.ElectricalValue || sortedPoints[0].Y < sortedPoints[1].Y)
             {
                 pointsFound = FindStrictlyIncreasingIntervalPoints(givenValue, sortedPoints, findBy);
             }
