@@ -1077,9 +1077,10 @@ namespace Seldavik.Api.SensorDB
 
         /// <summary>
         /// Returns true only when the requested language exists. In that case the name is stored
-        /// exactly as passed, even though the comparison uses its lower-case form. Otherwise the
-        /// fallback language's name is stored and the method returns false. If there is no fallback
-        /// either, the previous name is kept. A null name throws inside the try and is wrapped.
+        /// in its lower-case form, the form the comparison and the stored translations use.
+        /// Otherwise the fallback language's name is stored and the method returns false. If there
+        /// is no fallback either, the previous name is kept. A null name throws inside the try and
+        /// is wrapped.
         /// </summary>
         bool ISensorDB.SetActiveLanguage(string twoLetterISOLanguageName)
         {
@@ -1091,7 +1092,7 @@ namespace Seldavik.Api.SensorDB
                 // So a stored name in upper case never matches.
                 if (ThisInterface.GetLanguages().Exists(l => l.TwoLetterISOLanguageName.Equals(twoLetterISOLanguageName.ToLower())))
                 {
-                    _connectionInfo.TwoLetterISOLanguageName = twoLetterISOLanguageName;
+                    _connectionInfo.TwoLetterISOLanguageName = twoLetterISOLanguageName.ToLower();
                     retVal = true;
                 }
                 else

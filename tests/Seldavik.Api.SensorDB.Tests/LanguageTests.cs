@@ -39,6 +39,10 @@ namespace Seldavik.Api.SensorDB.Tests
                 db.InsertSensor(second);
                 Assert.Equal(new[] { "de", "en" }, db.GetTranslations(second).Select(t => t.TwoLetterISOLanguageName).OrderBy(n => n));
 
+                // The language name is matched and used in any case.
+                Assert.True(db.SetActiveLanguage("DE"));
+                Assert.Equal("Spannungseingang", db.GetSensor(sensor.SensorID).Description);
+
                 Assert.False(db.SetActiveLanguage("fr"));
                 Assert.Equal("en", db.GetActiveLanguage().TwoLetterISOLanguageName);
                 Assert.Equal("Voltage input", db.GetSensor(sensor.SensorID).Description);
