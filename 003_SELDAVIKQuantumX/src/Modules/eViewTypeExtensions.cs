@@ -5,7 +5,7 @@ namespace SELDAVIK.QuantumX.Modules
 
     using SELDAVIK.DeviceComponents;
 
-    using QXFramework;
+    using static QXFramework;
 
 
     /// <summary>
