@@ -144,6 +144,21 @@ namespace Seldavik.Api.SensorDB.Tests
         }
 
         [Fact]
+        public void ThermoCoupleTypesAreListedInsertedAndDeleted()
+        {
+            using (var database = new TestDatabase())
+            {
+                var db = database.Db;
+                db.InsertThermoCoupleType("K");
+                db.InsertThermoCoupleType("J");
+                Assert.Equal(new[] { "J", "K" }, db.GetThermoCoupleTypes());
+
+                db.DeleteThermoCoupleType("K");
+                Assert.Equal(new[] { "J" }, db.GetThermoCoupleTypes());
+            }
+        }
+
+        [Fact]
         public void SensorsWithMissingOrMismatchedPartsAreRefused()
         {
             using (var database = new TestDatabase())
