@@ -1,12 +1,10 @@
 using System;
 using Seldavik.Api.Common.Entities.Connectors;
 using Seldavik.Api.Common.Entities.Signals;
-using Seldavik.Api.Common.Informs;
 using Seldavik.Api.Logging;
 using System.Collections.Generic;
 using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.Common.Enums;
-using Seldavik.Api.Scan.Exceptions;
 using Seldavik.Api.Mgc.Enums;
 
 namespace Seldavik.Api.Mgc

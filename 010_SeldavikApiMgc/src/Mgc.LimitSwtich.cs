@@ -1,5 +1,4 @@
 using Seldavik.Api.Common.Entities.Signals;
-using Seldavik.Api.Common.Informs;
 using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.Mgc.Enums;
 

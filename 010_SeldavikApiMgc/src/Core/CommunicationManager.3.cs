@@ -4,7 +4,6 @@ namespace Seldavik.Api.Mgc.Core {
 	using Seldavik.Api.SensorDB.Enums;
 	using Seldavik.Api.Mgc.Enums;
 	using Seldavik.Api.Utils;
-	using Seldavik.Api.SensorDB.Sedona;
 	using Seldavik.Api.SensorDB.Entities.Scalings;
 	using Seldavik.Api.SensorDB;
 	using Seldavik.Api.SensorDB.Entities.Sensors;

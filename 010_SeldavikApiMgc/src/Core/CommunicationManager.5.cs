@@ -11,20 +11,13 @@ using Seldavik.Api.Common.Entities.Scalings;
 using Seldavik.Api.Common.Entities.Signals;
 
 using Seldavik.Api.Mgc;
-using Seldavik.Api.Mgc.Synchronizer;
-using Seldavik.Api.Mgc.Communicator;
-using Seldavik.Api.Mgc.Concentrator;
 using Seldavik.Api.Mgc.Channels;
 using Seldavik.Api.Mgc.Connectors;
 using Seldavik.Api.Mgc.Enums;
-using Seldavik.Api.Mgc.Listener;
 using Seldavik.Api.Mgc.Signals;
 
-using Seldavik.Api.Mgc.Common;
 
-using Seldavik.Api.Utils.ExceptionProcessing;
 
-using Seldavik.Api.Logging.Protocol;
 
 using Seldavik.Api.SensorDB;
 using Seldavik.Api.SensorDB.Enums;

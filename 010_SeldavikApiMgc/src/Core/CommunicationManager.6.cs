@@ -5,7 +5,6 @@ using Seldavik.Api.Utils;
 using Seldavik.Api.Common;
 using Seldavik.Api.Scan;
 using Seldavik.Api.SensorDB;
-using RC = Seldavik.Api.Utils.ResourceCatalog.ResourceIDs;
 
 #endregion
 

@@ -15,19 +15,11 @@ using Seldavik.Api.Utils;
 using Seldavik.Api.Logging.Logger;
 using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Connectors;
-using Seldavik.Api.Utils.Communication.Messages;
-using Seldavik.Api.Utils.Communication.Queries;
-using Seldavik.Api.Common.Entities.Setters.SettingSetterGetter;
-using Seldavik.Api.Common.Entities.Setters;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Statuses;
-using Seldavik.Api.Common.Entities.Properties;
-using Seldavik.Api.Common.Entities.Setters.SettingProperties;
 using Seldavik.Api.Common.Enums;
-using Seldavik.Api.Mgc.Entities.Sensors;
 using Seldavik.Api.SensorDB.Entities;
 using Seldavik.Api.Common;
-using Seldavik.Api.Utils.Extensions;
 
 namespace Seldavik.Api.Mgc.Core
 {

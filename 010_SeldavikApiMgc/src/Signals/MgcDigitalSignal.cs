@@ -1,8 +1,6 @@
 using Seldavik.Api.Mgc.Enums;
 using Seldavik.Api.Common;
-using Seldavik.Api.Common.Attributes;
 using Seldavik.Api.Common.Entities.Signals;
-using Seldavik.Api.Common.Interfaces;
 using Seldavik.Api.Mgc;
 using System.Linq;
 using Newtonsoft.Json;

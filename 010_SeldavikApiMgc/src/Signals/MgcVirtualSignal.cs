@@ -1,11 +1,9 @@
 using Seldavik.Api.Mgc.Enums;
 using Seldavik.Api.Common;
 using Seldavik.Api.Common.Entities.Signals;
-using Seldavik.Api.Common.Interfaces;
 using Seldavik.Api.Mgc;
 using Newtonsoft.Json;
 using Seldavik.Api.Utils;
-using Seldavik.Api.Common.Attributes;
 
 namespace Seldavik.Api.Mgc.Signals
 {
