@@ -5,6 +5,7 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Minus one means the connection state cannot be reported.
         /// </summary>
-        NotSupported = -1, NotConnected = 0, IsConnected = 1        
+        NotSupported = -1, NotConnected = 0, IsConnected = 1,
+        ChannelIsNotConnected = NotConnected, ChannelIsConnected = IsConnected        
     }
 }

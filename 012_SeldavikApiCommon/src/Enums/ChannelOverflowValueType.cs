@@ -5,6 +5,7 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Minus one means overflow state cannot be reported.
         /// </summary>
-        NotSupported = -1, NoMeasValOverflow = 0, MeasValOverflow = 1        
+        NotSupported = -1, NoMeasValOverflow = 0, MeasValOverflow = 1,
+        ChannelHasNoOverflow = NoMeasValOverflow, ChannelHasOverflow = MeasValOverflow        
     }
 }

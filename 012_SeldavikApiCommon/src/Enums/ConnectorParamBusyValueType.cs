@@ -5,6 +5,7 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Minus one means busy state cannot be reported.
         /// </summary>
-        NotSupported = -1, NotBusy = 0, Busy = 1        
+        NotSupported = -1, NotBusy = 0, Busy = 1,
+        ParametrizationIsNotActive = NotBusy, ParametrizationIsActive = Busy        
     }
 }

@@ -5,6 +5,7 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Minus one means the device cannot report busy state.
         /// </summary>
-        NotSupported = -1, NotBusy = 0, Busy = 1
+        NotSupported = -1, NotBusy = 0, Busy = 1,
+        ClearUiBlockingLayer = NotBusy, DeviceIsBusy = Busy
     }
 }

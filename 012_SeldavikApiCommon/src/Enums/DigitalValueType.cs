@@ -5,6 +5,6 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Low is zero and High is one, matching logic levels.
         /// </summary>
-        Low = 0, High = 1
+        Low = 0, High = 1, LOW = Low
     }
 }

@@ -6,6 +6,8 @@ namespace Seldavik.Api.Common.Enums
         /// Input is zero; output is one.
         /// </summary>
         In = 0,
-        Out = 1
+        Out = 1,
+        Input = In,
+        Output = Out
     }
 }

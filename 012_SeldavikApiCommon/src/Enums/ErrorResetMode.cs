@@ -5,6 +5,6 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Minus one marks devices without error reset support.
         /// </summary>
-        NotSupported = -1, OnRead = 0, Delayed = 1
+        NotSupported = -1, OnRead = 0, Delayed = 1, Off = NotSupported
     }
 }

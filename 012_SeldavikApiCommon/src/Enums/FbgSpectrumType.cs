@@ -5,6 +5,6 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Numbering starts at one; zero is not a defined value.
         /// </summary>
-        Fiber = 1, Etalon = 2, GasCell = 3
+        Fiber = 1, Etalon = 2, GasCell = 3, ConnectedSensor = Fiber
     }
 }

@@ -5,6 +5,6 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Here zero, not minus one, means not supported.
         /// </summary>
-        NotSupported = 0, Table = 1, Off = 2
+        NotSupported = 0, Table = 1, Off = 2, LinTable = Table, None = Off
     }
 }

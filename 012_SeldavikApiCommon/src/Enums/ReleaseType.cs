@@ -5,6 +5,10 @@ namespace Seldavik.Api.Common.Enums
         /// <summary>
         /// Zero selects all releases; one selects the latest.
         /// </summary>
-        All = 0, Latest = 1
+        All = 0, Latest = 1,
+        /// <summary>
+        /// Older releases only, without the latest one.
+        /// </summary>
+        LEGACY = 2
     }
 }

@@ -6,6 +6,8 @@ namespace Seldavik.Api.Common.Enums
         /// Zero means samples are evenly spaced in time.
         /// </summary>
         Equidistant = 0, 
-        NonEquidistant = 1
+        NonEquidistant = 1,
+        Synchronous = Equidistant, DecimateValues = Equidistant, None = Equidistant,
+        Asynchronous = NonEquidistant
     }
 }

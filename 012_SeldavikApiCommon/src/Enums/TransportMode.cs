@@ -7,6 +7,9 @@ namespace Seldavik.Api.Common.Enums
         /// </summary>
         IEEE = 0,
         UdpIpV4 = 1,
-        UdpIpV6 = 2
+        UdpIpV6 = 2,
+        LayerIEEE_802_3 = IEEE,
+        LayerUDP_IPv4 = UdpIpV4,
+        LayerUDP_IPv6 = UdpIpV6
     }
 }

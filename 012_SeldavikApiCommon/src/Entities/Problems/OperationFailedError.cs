@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Seldavik.Api.Utils;
-using Seldavik.Api.Common.Entities.Devices;
 using Seldavik.Api.Common.Entities.Connectors;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Signals;

@@ -1,5 +1,4 @@
 using Seldavik.Api.SensorDB.Entities;
-using Seldavik.Api.Common.Entities.Devices;
 using Seldavik.Api.Common.Entities.Connectors;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Signals;

@@ -50,7 +50,7 @@ namespace Seldavik.Api.Common.Entities.Problems
         /// <param name="exception">The exception that was thrown.</param>
         /// <param name="settingType">The setting type.</param>
         /// <param name="propertyName">Name of the Property.</param>
-        public UnexpectedError(Device device, Connector connector, Exception exception, SettingType settingType, string propertyName = null)
+        public UnexpectedError(Device device, Connector connector, Exception exception, SettingType settingType = SettingType.Connector, string propertyName = null)
             : base(device, connector, settingType, propertyName)
         {
             // Stored as given; the property name, when passed, is handed to the base class, and

@@ -85,7 +85,7 @@ namespace Seldavik.Api.Common.Entities.Problems
         /// <param name="settingType">SettingType, which has thrown the warning.</param>
         /// <param name="propertyName">PropertyName, which has thrown the warning.</param>
         /// <param name="demandedValue">Value that has been demanded to be set.</param>
-        public ValueNotSetError(Device device, Sensor sensor, SettingType settingType, string propertyName, string demandedValue)
+        public ValueNotSetError(Device device, Sensor sensor, SettingType settingType, string propertyName, string demandedValue = null)
             : base(device, sensor, settingType, propertyName)
         {
             DemandedValue = demandedValue;

@@ -91,10 +91,10 @@ namespace Seldavik.Api.Common.Entities.Signals
             // Resets counts and arrays, but the first-only flags survive the reset.
             _genericMeasurementValues.ResetBuffers();
 
-            // Prevents client from receiving multiple values at one Read by default if synchChannelUsage is not Data
-            if (SynchronousMode != MeasurementChannelUsage.Data)
+            // Prevents client from receiving multiple values at one Read by default if the signal is not equidistant
+            if (SynchronousMode != SynchronousMode.Equidistant)
             {
-                // Outside Data synchronous mode, full timestamp and state arrays are always
+                // Outside equidistant mode, full timestamp and state arrays are always
                 // returned.
                 _genericMeasurementValues.IsFirstTimeStampOnlyRequested = false;
                 _genericMeasurementValues.IsFirstStatusOnlyRequested = false;
