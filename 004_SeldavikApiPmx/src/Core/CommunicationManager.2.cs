@@ -404,9 +404,8 @@ namespace Seldavik.Api.Pmx.Core
             NtpTimeSource time = _pmxDevice.TimeSource as NtpTimeSource;
             if (time == null)
             {
-                // Any time source other than auto or NTP is reported as unsupported. DIGITALIOSLOT
-                // is cast to SettingType to give the setting type.
-                problemsDuringAssign.Add(new TypeNotSupportedError(_pmxDevice, (SettingType)DIGITALIOSLOT, _pmxDevice.TimeSource.ToString()));
+                // Any time source other than auto or NTP is reported as unsupported.
+                problemsDuringAssign.Add(new TypeNotSupportedError(_pmxDevice, SettingType.TimeSource, _pmxDevice.TimeSource.ToString()));
                 return;
             }
 
@@ -425,6 +424,8 @@ namespace Seldavik.Api.Pmx.Core
             // Unlike the assign methods, a rejected output throws instead of adding to a problem
             // list. Only an exact "?" reply is treated as rejected.
             string toReceive = "";
+            SelectSlot(digitalSignal.Slot);
+            SelectConnectorOfSelectedSlot(digitalSignal.Position);
             if (value == DigitalValueType.High)
             {
                 toReceive = SendMessage(string.Format(SET_DIGITAL_OUTHIGH, digitalSignal.MaskedBitValue.ToString()));

@@ -509,7 +509,7 @@ namespace Seldavik.Api.Pmx.Core
           }
 
           // now fill the signal-specific arrays
-          signals[signalIndex].SetMeasurementValues(this._tempTimeStamps, this._tempMeasVals, this._tempStatus, numberOfMeasValuesInBuffer);
+          this.SetMeasurementValuesOfSignal(signals[signalIndex], numberOfMeasValuesInBuffer);
         }
 
         // now we are done
@@ -557,87 +557,87 @@ namespace Seldavik.Api.Pmx.Core
           // Codes not listed here are ignored, so an unknown code never produces an entry.
           switch (singleValue)
           {
-            // Accelerometer
+            // current ±20 mA, 4..20 mA
             case (427):
             case (435):
-              if (!supportedSensorTypes.Contains(SensorType.accelerationMeasuringDevice))
+              if (!supportedSensorTypes.Contains(SensorType.Current))
               {
-                supportedSensorTypes.Add(SensorType.accelerationMeasuringDevice);
+                supportedSensorTypes.Add(SensorType.Current);
               }
 
               break;
 
-            // bridge/poti/loadcell/load torque
+            // full/half bridge, inductive or not
             case (350):
             case (351):
             case (356):
             case (357):
-              if (!supportedSensorTypes.Contains(SensorType.bridgeOrPotiOrLoadcell))
+              if (!supportedSensorTypes.Contains(SensorType.BridgeSensor))
               {
-                supportedSensorTypes.Add(SensorType.bridgeOrPotiOrLoadcell);
+                supportedSensorTypes.Add(SensorType.BridgeSensor);
               }
 
               break;
 
-            // ChargeAmplifier 20pC
+            // thermocouple
             case (380):
-              if (!supportedSensorTypes.Contains(SensorType.chargeAmplifier20pC))
+              if (!supportedSensorTypes.Contains(SensorType.Thermocouple))
               {
-                supportedSensorTypes.Add(SensorType.chargeAmplifier20pC);
+                supportedSensorTypes.Add(SensorType.Thermocouple);
               }
 
               break;
 
-            // ChargeAmplifier 100nC
+            // potentiometer
             case (385):
-              if (!supportedSensorTypes.Contains(SensorType.chargeAmplifier100nC))
+              if (!supportedSensorTypes.Contains(SensorType.Potentiometer))
               {
-                supportedSensorTypes.Add(SensorType.chargeAmplifier100nC);
+                supportedSensorTypes.Add(SensorType.Potentiometer);
               }
 
               break;
 
-            // Lvdt
+            // voltage
             case (426):
-              if (!supportedSensorTypes.Contains(SensorType.lvdt))
+              if (!supportedSensorTypes.Contains(SensorType.Voltage))
               {
-                supportedSensorTypes.Add(SensorType.lvdt);
+                supportedSensorTypes.Add(SensorType.Voltage);
               }
 
               break;
 
-            // IEPE
+            // frequency
             case (520):
-              if (!supportedSensorTypes.Contains(SensorType.Iepe))
+              if (!supportedSensorTypes.Contains(SensorType.Frequency))
               {
-                supportedSensorTypes.Add(SensorType.Iepe);
+                supportedSensorTypes.Add(SensorType.Frequency);
               }
 
               break;
 
-            // eddy current
+            // counter
             case (525):
-              if (!supportedSensorTypes.Contains(SensorType.eddyCurrent))
+              if (!supportedSensorTypes.Contains(SensorType.Counter))
               {
-                supportedSensorTypes.Add(SensorType.eddyCurrent);
+                supportedSensorTypes.Add(SensorType.Counter);
               }
 
               break;
 
-            // IEPE acceleration
+            // PWM
             case (527):
-              if (!supportedSensorTypes.Contains(SensorType.Iepe_Acceleration))
+              if (!supportedSensorTypes.Contains(SensorType.PWM))
               {
-                supportedSensorTypes.Add(SensorType.Iepe_Acceleration);
+                supportedSensorTypes.Add(SensorType.PWM);
               }
 
               break;
 
-            // 580 ChargeAmplifier 1pC
+            // SSI
             case (580):
-              if (!supportedSensorTypes.Contains(SensorType.chargeAmplifier1pC))
+              if (!supportedSensorTypes.Contains(SensorType.SSI))
               {
-                supportedSensorTypes.Add(SensorType.chargeAmplifier1pC);
+                supportedSensorTypes.Add(SensorType.SSI);
               }
 
               break;
@@ -673,7 +673,7 @@ namespace Seldavik.Api.Pmx.Core
       string engineeringUnitString = "";
       try
       {
-        engineeringUnitString = EnumConverter<EngineeringUnit>.ToAdditionalValueFromValue((int)engineeringUnit);
+        engineeringUnitString = (string)EnumConverter<EngineeringUnit>.ToAdditionalValueFromValue((int)engineeringUnit);
       }
       catch (Exception)
       {
@@ -712,7 +712,7 @@ namespace Seldavik.Api.Pmx.Core
         {
           // int.Parse throws on an empty or non-numeric field, so an empty reply makes the whole
           // call throw.
-          supportedFilterFrequencies.Add(EnumConverter<FilterFrequency>.ToAdditionalValueFromValue(int.Parse(frequency)));
+          supportedFilterFrequencies.Add((decimal)EnumConverter<FilterFrequency>.ToAdditionalValueFromValue(int.Parse(frequency)));
         }
       }
       catch (Exception)

@@ -487,9 +487,8 @@ namespace Seldavik.Api.Pmx.Core
                 // Invariant formatting keeps the decimal point as '.' whatever the current
                 // culture.
                 valueArray[0] = valueArray[0] / 1000.0;
-                // Unlike the other digital sensors, this writes the enum value directly rather
-                // than mapping PNP to 0 and everything else to 1.
-                valueArray[1] = (int)frequencySensor.DigitalInputType;
+                // PNP is sent as 0, and any other input type is sent as 1.
+                valueArray[1] = frequencySensor.DigitalInputType == DigitalInputType.PNP ? 0 : 1;
                 valueArray[2] = frequencySensor.IsTerminationEnabled ? 1 : 0;
                 var command = string.Format(
                         "SAF{0},{1},{2}",

@@ -3,9 +3,7 @@ using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Connectors;
 using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Entities.Signals;
-using Seldavik.Api.Common.DiModel.Generic;
 using Seldavik.Api.Common.Enums;
-using Seldavik.Api.Common.Event;
 using Seldavik.Api.Logging;
 using Seldavik.Api.Pmx.Connectors;
 using Seldavik.Api.Pmx.Enums;
@@ -18,8 +16,6 @@ using Seldavik.Api.SensorDB.Enums;
 using Seldavik.Api.Utils;
 using System;
 using System.Collections.Generic;
-using Seldavik.Api.Pmx.DeviceModel;
-using Seldavik.Api.Common.Enums.Exceptions;
 
 namespace Seldavik.Api.Pmx.Core
 {

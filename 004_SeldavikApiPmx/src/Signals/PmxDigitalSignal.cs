@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Signals;
-using Seldavik.Api.Pmx.Settings;
 using Newtonsoft.Json;
 
 namespace Seldavik.Api.Pmx.Signals
