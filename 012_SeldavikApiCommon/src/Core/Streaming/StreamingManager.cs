@@ -1,7 +1,6 @@
 using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.ConnectionInfos;
-using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.Logging;
