@@ -6,8 +6,9 @@ namespace SELDAVIK.DeviceComponents
     public enum eModuleStatus : uint
     {
         /// <summary>
-        /// Parameter state of a module; its value has bit 0x40 set while parameters are not up to date.
+        /// Status bits of a connector (one entry per connector); its value has bit 0x40 set while the
+        /// connector's parameters are not up to date.
         /// </summary>
-        ReadyParam = 0x00000040,
+        ReadyParam = 0x00008000,
     }
 }

@@ -212,6 +212,7 @@ namespace SELDAVIK.QuantumX
                 if (mLastProblems.Count > 0)
                 {
                     EndStreaming();
+                    mSubscriptions.Clear();
                     throw new StartDAQFailedException("StartDAQ failed: " + mLastProblems[0].Message, new List<DAQProblem>(mLastProblems));
                 }
 
