@@ -16,6 +16,9 @@ namespace Seldavik.Api.Example
 
         public static int Main()
         {
+            // The simulated TCP devices (stubs/DeviceServer) stand in for real amplifiers on the network.
+            Seldavik.Stubs.DeviceServer.DeviceServer.EnsureStarted();
+
             var environment = DaqEnvironment.GetInstance();
             Console.WriteLine("Device families: " + string.Join(", ", environment.FamilyNames));
 
