@@ -1,10 +1,19 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Seldavik.Api.Common;
+using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.ConnectionInfos;
+using Seldavik.Api.Common.Entities.Filters;
+using Seldavik.Api.Common.Entities.Problems;
+using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Pmx.Channels;
 using Seldavik.Api.Pmx.Connectors;
+using Seldavik.Api.Pmx.Signals;
+using Seldavik.Api.SensorDB;
+using Seldavik.Api.SensorDB.Enums;
 using Seldavik.Api.SensorDB.Entities.Scalings;
 using Seldavik.Api.SensorDB.Entities.Sensors;
 using Xunit;
@@ -42,6 +51,165 @@ namespace Seldavik.Api.Pmx.Tests
                 Assert.Equal("2,2,16", digital.Last().GetUniqueID());
                 Assert.Equal(2, device.Connectors.OfType<PmxAnalogOutConnector>().Count());
                 Assert.Equal(2, device.Connectors.OfType<PmxVirtualConnector>().Count());
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+    
+        // P2
+        [Fact]
+        public void ConnectorSettingsGoToTheDeviceAndARejectedValueIsAProblem()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var connector = device.Connectors.OfType<PmxAnalogInConnector>().Single(c => c.Position == 2);
+                var channel = (PmxAnalogInChannel)connector.Channels[0];
+                var signal = (PmxAnalogInSignal)channel.Signals[0];
+                channel.Sensor = SensorFactory.CreateSensor(SensorType.Voltage);
+                channel.Sensor.Scaling = new TwoPointScaling(0, 10, "N", 0, 500);
+                signal.Name = "Force";
+                signal.SelectedFilter = new BesselFilter { Frequency = 30 };
+                channel.Zero = new Zero(1000, 0, false);
+                channel.AutoCalibrationMode = AutoCalibrationMode.Unlocked;
+
+                Assert.True(device.AssignConnector(connector, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
+                Assert.Equal(20m, signal.SelectedFilter.Frequency);
+                Assert.Equal(AutoCalibrationMode.UnlockedFixed, channel.AutoCalibrationMode);
+                Assert.Equal(new[] { "Name", "Frequency", "AutoCalibrationMode" }, problems.OfType<ValueAdaptedWarning>().Select(warning => warning.PropertyName));
+                device.ReadSingleMeasurementValue(new List<Signal> { signal });
+                Assert.InRange(signal.GetSingleMeasurementValue().Value, -1250, -750);
+
+                var bridgeChannel = (PmxAnalogInChannel)device.Connectors[0].Channels[0];
+                ((BridgeSensor)bridgeChannel.Sensor).Impedance = 50m;
+                Assert.False(device.AssignSensor(bridgeChannel, out problems));
+                Assert.Contains(problems, problem => problem is ValueNotSetError && problem.Message.Contains("Impedance"));
+
+                DaqEnvironment.GetInstance().Disconnect(device);
+                device = SimulatedPmx.ScanAndConnect(false);
+                channel = (PmxAnalogInChannel)device.Connectors[1].Channels[0];
+                Assert.Equal("Force", channel.Name);
+                var scaling = Assert.IsType<TwoPointScaling>(Assert.IsType<VoltageSensor>(channel.Sensor).Scaling);
+                Assert.Equal(new[] { 0m, 10m, 0m, 500m }, new[] { scaling.ElectricalP1, scaling.ElectricalP2, scaling.EngineeringP1, scaling.EngineeringP2 });
+                Assert.Equal("N", scaling.EngineeringUnit);
+                Assert.IsType<BridgeSensor>(((PmxAnalogInChannel)device.Connectors[0].Channels[0]).Sensor);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+    
+        // P3
+        [Fact]
+        public void OutputsAreSetAndAnAnalogOutputFollowsItsInputSignal()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var pins = device.Connectors.OfType<PmxDigitalConnector>().Select(c => (PmxDigitalSignal)c.Channels[0].Signals[0]).ToList();
+                var outputPin3 = pins.Single(pin => pin.GetUniqueID() == "DigOutput3");
+                device.SetDigitalIO(outputPin3, DigitalValueType.High);
+                Assert.Equal(4, device.GetDigitalOutBitMask());
+                device.ReadSingleMeasurementValueOfAllSignals();
+                Assert.Equal(1.0, outputPin3.GetSingleMeasurementValue().Value);
+                Assert.Equal(0.0, pins.Single(pin => pin.GetUniqueID() == "DigOutput4").GetSingleMeasurementValue().Value);
+                device.SetDigitalIO(outputPin3, DigitalValueType.Low);
+                Assert.Equal(0, device.GetDigitalOutBitMask());
+                Assert.Throws<InvalidOperationException>(() => device.SetDigitalIO(pins.Single(pin => pin.GetUniqueID() == "DigInput3"), DigitalValueType.High));
+
+                var outputs = device.Connectors.OfType<PmxAnalogOutConnector>().Select(c => (PmxAnalogOutChannel)c.Channels[0]).ToList();
+                device.SetAnalogOut((AnalogOutSignal)outputs[0].Signals[0], 2.5m);
+                var input = device.Connectors[1].Channels[0].Signals[0];
+                Assert.True(device.SetInputSignalReference(outputs[1], device, input, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
+                Assert.Equal("1,2", outputs[1].InputSignalReference);
+                device.ReadSingleMeasurementValueOfAllSignals();
+                Assert.Equal(2.5, outputs[0].Signals[0].GetSingleMeasurementValue().Value);
+                Assert.Equal(input.GetSingleMeasurementValue().Value, outputs[1].Signals[0].GetSingleMeasurementValue().Value);
+                Assert.NotEqual(0.0, input.GetSingleMeasurementValue().Value);
+
+                Assert.True(device.RemoveInputSignalReference(outputs[1], out problems));
+                device.ReadSingleMeasurementValue(new List<Signal> { outputs[1].Signals[0] });
+                Assert.Equal(0.0, outputs[1].Signals[0].GetSingleMeasurementValue().Value);
+                Assert.False(device.SetInputSignalReference(outputs[1], null, input, out problems));
+                Assert.IsType<TypeNotSupportedError>(Assert.Single(problems));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+    
+        // P4
+        [Fact]
+        public void SingleValuesAreReadLiveForOneSignalOrAllSignals()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var voltage = device.Connectors[1].Channels[0].Signals[0];
+                var current = device.Connectors[2].Channels[0].Signals[0];
+                device.ReadSingleMeasurementValueOfAllSignals();
+                Assert.Equal(MeasurementValueState.Valid, voltage.GetSingleMeasurementValue().State);
+                Assert.InRange(voltage.GetSingleMeasurementValue().Value, -5, 5);
+                Assert.InRange(current.GetSingleMeasurementValue().Value, -10, 10);
+                var inputPins = device.Connectors.OfType<PmxDigitalConnector>().Where(c => c.Direction == DirectionType.Input)
+                    .Select(c => c.Channels[0].Signals[0]).ToList();
+                Assert.All(inputPins, pin => Assert.Contains(pin.GetSingleMeasurementValue().Value, new[] { 0.0, 1.0 }));
+
+                device.ReadSingleMeasurementValue(new List<Signal> { voltage });
+                var first = voltage.GetSingleMeasurementValue();
+                System.Threading.Thread.Sleep(200);
+                device.ReadSingleMeasurementValue(new List<Signal> { voltage });
+                var second = voltage.GetSingleMeasurementValue();
+                Assert.NotEqual(first.Value, second.Value);
+                Assert.True(second.Timestamp > first.Timestamp);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        // P5
+        [Fact]
+        public void ContinuousMeasurementDeliversEveryGroupAndTheDigitalPins()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var voltage = device.Connectors[1].Channels[0].Signals[0];
+                var current = device.Connectors[2].Channels[0].Signals[0];
+                current.SampleRate = 10m;
+                var pins = device.Connectors.OfType<PmxDigitalConnector>().Where(c => c.Direction == DirectionType.Input).Take(3)
+                    .Select(c => c.Channels[0].Signals[0]).ToList();
+                var signals = new List<Signal> { voltage, current }.Concat(pins).ToList();
+
+                var measurement = new DaqMeasurement();
+                measurement.AddSignals(device, signals);
+                measurement.PrepareDaq();
+                measurement.StartDaq();
+                System.Threading.Thread.Sleep(600);
+                measurement.FillMeasurementValues();
+                measurement.StopDaq();
+
+                double now = (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+                foreach (var signal in signals)
+                {
+                    var values = signal.ContinuousMeasurementValues;
+                    Assert.True(values.UpdatedValueCount > 1, signal.Name);
+                    var timestamps = values.Timestamps.Take(values.UpdatedValueCount).ToList();
+                    Assert.InRange(timestamps[0], now - 10, now);
+                    Assert.All(timestamps.Zip(timestamps.Skip(1), (a, b) => b - a), step => Assert.Equal(1 / (double)signal.SampleRate, step, 4));
+                }
+                var voltageValues = voltage.ContinuousMeasurementValues.Values.Take(voltage.ContinuousMeasurementValues.UpdatedValueCount).ToList();
+                Assert.All(voltageValues, value => Assert.InRange(value, -5, 5));
+                Assert.True(voltageValues.Distinct().Count() > 1);
+                Assert.All(pins, pin => Assert.All(pin.ContinuousMeasurementValues.Values.Take(pin.ContinuousMeasurementValues.UpdatedValueCount),
+                    value => Assert.Contains(value, new[] { 0.0, 1.0 })));
+                Assert.Equal(2, pins[0].ContinuousMeasurementValues.Values.Take(pins[0].ContinuousMeasurementValues.UpdatedValueCount).Distinct().Count());
             }
             finally
             {

@@ -23,15 +23,18 @@ namespace Seldavik.Api.Pmx.Tests
         }
 
         /// <summary>
-        /// A scanned instance of the device, reset to its start settings and connected through
-        /// DaqEnvironment.
+        /// A scanned instance of the device, connected through DaqEnvironment and (unless told
+        /// otherwise) reset to its start settings.
         /// </summary>
-        internal static PmxDevice ScanAndConnect()
+        internal static PmxDevice ScanAndConnect(bool reset = true)
         {
             var device = Scan();
             Xunit.Assert.True(DaqEnvironment.GetInstance().Connect(device, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
-            device.Reset(out problems);
-            Xunit.Assert.Empty(problems);
+            if (reset)
+            {
+                device.Reset(out problems);
+                Xunit.Assert.Empty(problems);
+            }
             return device;
         }
     }
