@@ -129,7 +129,7 @@ namespace Seldavik.Api.Mgc.Core {
 							}
 							bridgeSensor.IsInductive = Seldavik.Api.Mgc.Utils.MgcSensorMapper.IsInductive(sensorAdditionalFunctionCode);
 							bridgeSensor.Impedance = Seldavik.Api.Mgc.Utils.MgcSensorMapper.GetImpedance(sensorAdditionalFunctionCode);
-							bridgeSensor.PreferredExcitationVoltage = EnumConverter<ExcitationAmplitude>.ToAdditionalValueFromValue(sensorAdaptationCode);
+							bridgeSensor.PreferredExcitationVoltage = (decimal)EnumConverter<ExcitationAmplitude>.ToAdditionalValueFromValue(sensorAdaptationCode);
 							// Minimum and maximum excitation are set to the preferred value, so
 							// the bridge describes one fixed excitation rather than a range.
 							bridgeSensor.MinExcitationVoltage = bridgeSensor.PreferredExcitationVoltage;
@@ -235,7 +235,7 @@ namespace Seldavik.Api.Mgc.Core {
 						case SensorType.Potentiometer:
 							PotentiometerSensor potentiometerSensor = (PotentiometerSensor)SensorFactory.CreateSensor(SensorType.Potentiometer);
 
-							potentiometerSensor.PreferredExcitationVoltage = EnumConverter<ExcitationAmplitude>.ToAdditionalValueFromValue(sensorAdaptationCode);
+							potentiometerSensor.PreferredExcitationVoltage = (decimal)EnumConverter<ExcitationAmplitude>.ToAdditionalValueFromValue(sensorAdaptationCode);
 							potentiometerSensor.Scaling = scaling;
 							potentiometerSensor.Wiring = PotentiometerSensorWiring.Off;
 							// The nominal resistance is always fixed at 1000. It is not read from

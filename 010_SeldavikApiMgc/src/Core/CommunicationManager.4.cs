@@ -643,11 +643,11 @@ namespace Seldavik.Api.Mgc.Core
                 var inputString = SendMessage(GET_DIGITAL_IN);
 
                 // result:":232:48:" For the example: Slot 1 = 232/Slot 2 = 48
-                var inputStrings = inputString.Split(':');
+                var inputStrings = inputString.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                 var outputString = SendMessage("ROP?");
-                var outputStrings = outputString.Split(':');
-                // Values split on ':' are parsed with int.Parse, so an empty part (such as a
-                // leading or trailing colon) or a non-numeric reply throws FormatException to the
+                var outputStrings = outputString.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                // Values split on ':' (empty parts of the leading and trailing colon dropped) are
+                // parsed with int.Parse, so a non-numeric reply throws FormatException to the
                 // caller.
                 foreach (var s in inputStrings)
                 {

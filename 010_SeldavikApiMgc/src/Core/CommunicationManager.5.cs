@@ -672,10 +672,9 @@ namespace Seldavik.Api.Mgc.Core
         {
             try
             {
-                // The first reply, which follows the pin selection, and the mode reply are
-                // concatenated as strings before parsing. E.g. replies "" and "1" give 1, while
-                // "0" and "1" give "01", which is also 1.
-                return (DigitalOutMode)int.Parse(SendMessage(string.Format("PAR130,{0}", pin)) + SendMessage(GET_DIGITAL_OUT_MODE));
+                // The pin is selected first; only the mode reply is parsed.
+                SendMessage(string.Format("PAR130,{0}", pin));
+                return (DigitalOutMode)int.Parse(SendMessage(GET_DIGITAL_OUT_MODE));
             }
             catch (Exception)
             {

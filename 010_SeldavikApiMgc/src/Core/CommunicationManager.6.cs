@@ -15,6 +15,12 @@ namespace Seldavik.Api.Mgc.Core
 {
     internal partial class CommunicationManager : IDisposable
     {
-
+        /// <summary>
+        /// Closes the connection to the device.
+        /// </summary>
+        public void Dispose()
+        {
+            Disconnect();
+        }
     }
 }

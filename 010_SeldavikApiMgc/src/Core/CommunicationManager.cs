@@ -104,8 +104,12 @@ namespace Seldavik.Api.Mgc.Core
                     case TriggerOperationMode.TriggerSlave:
                         redSyncMode = SyncModeType.Slave;
                         break;
+                    // AssignSyncMode writes the master code for Sync
                     case TriggerOperationMode.TriggerMaster:
-                        redSyncMode = SyncModeType.Master;
+                        redSyncMode = SyncModeType.Sync;
+                        break;
+                    case (TriggerOperationMode)SyncOption.InternalNTPServer:
+                        redSyncMode = SyncModeType.InternalNtpServer;
                         break;
                     // Unknown mode values fall through to the same result as StandAlone.
                     default:
@@ -317,9 +321,8 @@ namespace Seldavik.Api.Mgc.Core
 
                     string[] xfattrs = response.Split(',');
                     // The reply is read as a comma list with the transfer length at index 1 and
-                    // the block length at index 2. A reply with exactly two fields passes this
-                    // check, but then reading index 2 throws.
-                    if (xfattrs.GetLength(0) > 1)
+                    // the block length at index 2.
+                    if (xfattrs.GetLength(0) > 2)
                     {
                         int.TryParse(xfattrs[1], out decodeTransferLength);
                         int.TryParse(xfattrs[2], out decodeBlockLength);
@@ -431,17 +434,16 @@ namespace Seldavik.Api.Mgc.Core
                     }
 
                     string[] xfattrs = response.Split(',');
-                    if (xfattrs.GetLength(0) > 1)
+                    if (xfattrs.GetLength(0) > 2)
                     {
                         int.TryParse(xfattrs[1], out decodeTransferLength);
                         int.TryParse(xfattrs[2], out xftransferbytesread);
                         if (decodeTransferLength > 0)
                         {
-                            // Here the block count comes from the device-reported size at index 2,
-                            // not from binaryTeds.Length, while the length sent in the prepare
-                            // step is binaryTeds.Length.
-                            xftransferblocks = xftransferbytesread / decodeTransferLength;
-                            xftransfermodulo = xftransferbytesread % decodeTransferLength;
+                            // The blocks cover binaryTeds.Length, the length sent in the prepare
+                            // step.
+                            xftransferblocks = binaryTeds.Length / decodeTransferLength;
+                            xftransfermodulo = binaryTeds.Length % decodeTransferLength;
                         }
                     }
                     else
@@ -479,7 +481,7 @@ namespace Seldavik.Api.Mgc.Core
                             {
                                 //process all in hex as handled on real ComReadMGCTeds950Bin implementation (fbmathlib)
                                 //converted teds string handling to string buffer
-                                sb.Append(binaryTeds[j + blockPartNumber * decodeTransferLength / 2].ToString("X2"));
+                                sb.Append(binaryTeds[(nthBlock - 1) * decodeTransferLength + j + blockPartNumber * decodeTransferLength / 2].ToString("X2"));
                             }
                             sb.Append('"');
                             teds = WRITE_BINARY_TEDS + ',' + (++decodeIndex).ToString() + ',' + sb.ToString();
@@ -495,16 +497,15 @@ namespace Seldavik.Api.Mgc.Core
                     {
                         sb.Clear();
                         sb.Append('"');
-                        // The remainder is sent in messages of up to half a transfer length. The
-                        // check on j flushes the message once j reaches half the transfer length,
-                        // so that first message holds one byte more than half. Bytes are indexed
-                        // from zero here, not from the end of the full blocks.
+                        // The remainder, the bytes after the full blocks, is sent in messages of up
+                        // to half a transfer length; the message is flushed once it holds half a
+                        // transfer length.
                         for (int j = 0; j < xftransfermodulo; j++)
                         {
                             //process all in hex as handled on real ComReadMGCTeds950Bin implementation (fbmathlib)
                             //converted teds string handling to string buffer
-                            sb.Append(binaryTeds[j].ToString("X2"));
-                            if (j == (decodeTransferLength / 2))
+                            sb.Append(binaryTeds[xftransferblocks * decodeTransferLength + j].ToString("X2"));
+                            if (j + 1 == (decodeTransferLength / 2))
                             {
                                 sb.Append('"');
                                 teds = WRITE_BINARY_TEDS + ',' + (++decodeIndex).ToString() + ',' + sb.ToString();

@@ -10,7 +10,7 @@ namespace Seldavik.Api.Mgc.Signals
    /// <summary>
    /// Class for Mgcplus virtual signals.
    /// </summary>
-   public class MgcVirtualSignal : VirtualSignal    
+   public class MgcVirtualSignal : VirtualSignal, IMgcSignal
    {
       /// <summary>
       /// Slot of the MGCplus amplifier where this signal belongs to
