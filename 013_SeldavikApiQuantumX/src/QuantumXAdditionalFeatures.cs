@@ -574,7 +574,7 @@ namespace Seldavik.Api.QuantumX
                 _device.ValidateDeviceConnection();
                 try
                 {
-                    _device.ComManager.FlashLed(ledBlinking);
+                    _device.ComManager.FlashLed((LedFlashMode)ledBlinking);
                 }
                 catch (Exception e)
                 {
@@ -620,7 +620,7 @@ namespace Seldavik.Api.QuantumX
                 _device.ValidateDeviceConnection();
                 try
                 {
-                    _device.ComManager.FlashLed(connectorToUse, ledBlinking);
+                    _device.ComManager.FlashLed(connectorToUse, (LedFlashMode)ledBlinking);
                 }
                 catch (Exception e)
                 {

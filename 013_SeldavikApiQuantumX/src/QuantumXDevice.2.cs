@@ -5,29 +5,19 @@ using Seldavik.Api.Common;
 using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Connectors;
-using Seldavik.Api.Common.Entities.Function;
-using Seldavik.Api.Common.Entities.AcquisitionJobs;
 using Seldavik.Api.Common.Entities.Filters;
-using Seldavik.Api.Common.Entities.Identifiers;
-using Seldavik.Api.Common.Entities.MeasuringPoints;
 using Seldavik.Api.Common.Entities.Problems;
-using Seldavik.Api.Common.Entities.Scaling;
-using Seldavik.Api.Common.Entities.Settings;
 using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Entities.Statuses;
 using Seldavik.Api.Common.Entities.TimeSources;
 using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Common.Exceptions;
-using Seldavik.Api.Common.PtpUdpProxy;
 using Seldavik.Api.Logging;
 using Seldavik.Api.Logging.Logger;
 using Seldavik.Api.QuantumX.Channels;
 using Seldavik.Api.QuantumX.Connectors;
 using Seldavik.Api.QuantumX.Core;
-using Seldavik.Api.QuantumX.PacketHandling;
-using Seldavik.Api.QuantumX.Protocol;
 using Seldavik.Api.Scan;
-using Seldavik.Api.QuantumX.Protocol.Messages;
 using Seldavik.Api.SensorDB.Dal.Converter;
 using Seldavik.Api.SensorDB.Entities;
 using Seldavik.Api.SensorDB.Enums;
@@ -758,6 +748,64 @@ namespace Seldavik.Api.QuantumX
         {
             // Forwards with true as the flag argument of the overload.
             SetAnalogOut(analogOutSignal, true, value);
+        }
+
+        /// <summary>
+        /// Sets the output voltage of one analog output. The signal must belong to this device and
+        /// sit on an analog output connector.
+        /// </summary>
+        /// <param name="analogOutSignal">The signal of the analog output.</param>
+        /// <param name="validateConnection">True to check the device connection before sending.</param>
+        /// <param name="value">The output voltage.</param>
+        private void SetAnalogOut(AnalogOutSignal analogOutSignal, bool validateConnection, decimal value)
+        {
+            if (analogOutSignal == null)
+            {
+                throw new ArgumentNullException(nameof(analogOutSignal));
+            }
+
+            lock (this.SyncLock)
+            {
+                if (validateConnection)
+                {
+                    ValidateDeviceConnection();
+                }
+
+                if (!IsSignalPartOfDevice(analogOutSignal))
+                {
+                    throw new UnknownSignalException("Signal (" + analogOutSignal.GetUniqueID() + ") does not belong to this device!");
+                }
+
+                var aoc = FindConnector(analogOutSignal) as QuantumXAnalogOutConnector;
+                if (aoc == null)
+                {
+                    throw new InvalidOperationException("Connector of signal " + analogOutSignal.GetUniqueID() +
+                        " is not of type " + typeof(QuantumXAnalogOutConnector).Name + "!");
+                }
+
+                // Parameter order is connector xml address, then voltage, as the write control
+                // expects them.
+                List<string> paras = new List<string>();
+                paras.Add(aoc.XmlAddressPosition.ToString());
+                paras.Add(value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+                try
+                {
+                    _comManager.ExecuteWriteControl(CONTROL_NAME_SETANALOGOUTPUTVOLTAGE, paras);
+                    // No exception means device is reachable and context is valid.
+                    this.IsConnected = true;
+                }
+                catch (DeviceNotConnectedException)
+                {
+                    HandleDeviceNotConnectedException();
+                    throw;
+                }
+                catch (Exception ex)
+                {
+                    throw new CommunicationFailedException(
+                        $"Setting analog output for device {GetUniqueID()}, connector {aoc.XmlAddressPosition} failed.", ex);
+                }
+            }
         }
 
         #endregion // overriden from SimulationCabable

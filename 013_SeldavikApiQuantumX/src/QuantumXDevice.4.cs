@@ -6,7 +6,6 @@ using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.QuantumX.Connectors;
 using Seldavik.Api.QuantumX.Core;
-using Seldavik.Api.QuantumX.Entities;
 using Seldavik.Api.QuantumX.Exceptions;
 using Newtonsoft.Json;
 using System;

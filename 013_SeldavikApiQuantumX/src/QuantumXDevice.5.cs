@@ -458,7 +458,7 @@ namespace Seldavik.Api.QuantumX
 
                 if (analogInConnector == null)
                 {
-                    Connectors.Add(connector);
+                    Connectors.Add((Connector)connector);
                     // Re-sorting by Position after an insert keeps the list in device order.
                     // Updating an existing entry's Position does not trigger a re-sort.
                     Connectors.Sort((x, y) => ((IQuantumXConnector)x).Position.CompareTo(((IQuantumXConnector)y).Position));

@@ -13,6 +13,7 @@ namespace Seldavik.Api.QuantumX
     using Seldavik.Api.Common.Entities.Signals;
     using Seldavik.Api.Common.Enums;
     using Seldavik.Api.Common.Exceptions;
+    using Seldavik.Api.Logging;
     using Seldavik.Api.Logging.Logger;
     using Newtonsoft.Json;
     using SensorDB.Entities;
@@ -64,6 +65,17 @@ namespace Seldavik.Api.QuantumX
         /// arrive and won't share a per-se empty SPECTRUMLIST with its FBG dataset counterpart.
         /// </summary>
         private const int SPECTRUM_TIMEOUT_FOR_RECEIVING_COMMON_TIMESTAMPS_IN_MS = 1100;
+
+        /// <summary>
+        /// The input address written for an input signal reference; a QuantumX output channel has
+        /// one input.
+        /// </summary>
+        private const int ChannelConfiguration = 1;
+
+        /// <summary>
+        /// Logger of this class.
+        /// </summary>
+        private static readonly ILogger Logger = LogManager.CreateLogger(typeof(QuantumXDevice).FullName);
 
         /// <summary>
         /// All status types.
@@ -135,6 +147,12 @@ namespace Seldavik.Api.QuantumX
             // MinimumFirmwareVersionSupported is read from it on the next line.
             _skillReader = DaqEnvironment.GetInstance().GetSkillReader(this.FamilyName);
             this.MinimumFirmwareVersionSupported = _skillReader.MinimumFirmwareVersionSupported;
+        }
+
+        /// <inheritdoc />
+        protected override double GetOverflowValue()
+        {
+            return OVERFLOWVALUE;
         }
 
         /// <inheritdoc />

@@ -41,6 +41,16 @@ namespace Seldavik.Api.Common.Messaging
         /// </summary>
         public static event EventHandler<FbgChannelsUpdatedEventArgs> FbgChannelUpdated;
 
+        /// <summary>
+        /// Channels changed their connected or overflow state.
+        /// </summary>
+        public static event EventHandler<ChannelsStateChangedEventArgs> ChannelsStateChanged;
+
+        /// <summary>
+        /// Sensors of channels changed (e.g. after a TEDS activation).
+        /// </summary>
+        public static event EventHandler<SensorsEventArgs> SensorChanged;
+
         #endregion
 
         #region Raise
@@ -73,6 +83,16 @@ namespace Seldavik.Api.Common.Messaging
         public static Task RaiseFbgChannelUpdatedAsync(object sender, FbgChannelsUpdatedEventArgs e)
         {
             return RaiseAsync(FbgChannelUpdated, sender, e);
+        }
+
+        public static Task RaiseChannelsStateChangedAsync(object sender, ChannelsStateChangedEventArgs e)
+        {
+            return RaiseAsync(ChannelsStateChanged, sender, e);
+        }
+
+        public static Task RaiseSensorChangedAsync(object sender, SensorsEventArgs e)
+        {
+            return RaiseAsync(SensorChanged, sender, e);
         }
 
         /// <summary>

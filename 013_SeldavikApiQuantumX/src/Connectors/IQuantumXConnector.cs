@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.QuantumX.Enums;
 using Newtonsoft.Json;
 
@@ -25,5 +27,15 @@ namespace Seldavik.Api.QuantumX.Connectors
         /// </summary>
         [JsonProperty]
         int XmlAddressPosition { get; set; }
+
+        /// <summary>
+        /// Channels of the connector
+        /// </summary>
+        List<Channel> Channels { get; set; }
+
+        /// <summary>
+        /// Unique id of the connector
+        /// </summary>
+        string GetUniqueID();
     }
 }

@@ -1,11 +1,7 @@
 using Seldavik.Api.Common;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Connectors;
-using Seldavik.Api.Common.Entities.Sensors;
-using Seldavik.Api.QuantumX.QuantumXAbstract;
-using Seldavik.Api.Common.Entities.Scaling;
 using Seldavik.Api.QuantumX.Constants;
-using Seldavik.Api.QuantumX.DeviceInterfaces;
 
 namespace Seldavik.Api.QuantumX.Connectors
 {

@@ -16,7 +16,6 @@ using Seldavik.Api.QuantumX.Connectors;
 using Seldavik.Api.QuantumX.Core.Entities;
 using Seldavik.Api.QuantumX.Core.Xml;
 using Seldavik.Api.QuantumX.Core.Xml.Converter;
-using Seldavik.Api.QuantumX.Entities;
 using Seldavik.Api.QuantumX.Enums;
 using Seldavik.Api.QuantumX.Signals;
 using Seldavik.Api.SensorDB.Entities;
@@ -107,7 +106,7 @@ namespace Seldavik.Api.QuantumX.Core
             }
             else
             {
-                problems.Add(new ValueNotSetError(_device, connector, SettingType.Device, "Position", "> 0")
+                problems.Add(new ValueNotSetError(_device, connector as Connector, SettingType.Device, "Position", "> 0")
                 {
                     OriginalMessage = "Connector position is missing. The sensor cannot be assigned."
                 });
@@ -150,14 +149,14 @@ namespace Seldavik.Api.QuantumX.Core
                     }
                     if (channel is QuantumXAnalogOutChannel)
                     {
-                        problems.Add(new Warning(_device, channel, SettingType.Channel, "Unit")
+                        problems.Add(new Warning(_device, channel as Channel, SettingType.Channel, "Unit")
                         {
                             OriginalMessage = "A QuantumX AnalogOutChannel has no unit. The unit cannot be assigned."
                         });
                     }
                     else if (channel is QuantumXDigitalChannel)
                     {
-                        problems.Add(new Warning(_device, channel, SettingType.Channel, "Unit")
+                        problems.Add(new Warning(_device, channel as Channel, SettingType.Channel, "Unit")
                         {
                             OriginalMessage = "A QuantumX DigitalChannel has no unit. The unit cannot be assigned."
                         });
@@ -169,7 +168,7 @@ namespace Seldavik.Api.QuantumX.Core
                     }
                     else if (channel is QuantumXCanOutChannel)
                     {
-                        problems.Add(new Warning(_device, channel, SettingType.Channel, "Unit")
+                        problems.Add(new Warning(_device, channel as Channel, SettingType.Channel, "Unit")
                         {
                             OriginalMessage = "A QuantumX CanOutChannel has no unit. The unit cannot be assigned."
                         });
@@ -475,7 +474,7 @@ namespace Seldavik.Api.QuantumX.Core
             // The casts throw when the connector or signal is not a QuantumX type; a value of zero
             // is returned if the read leaves it unchanged.
             var connector = (IQuantumXConnector)_device.FindConnector(signal);
-            FrameworkDllWrapper.ReadSingleElectricalValueForSignal(_device.Uuid, connector.Position, ((IQuantumXSignal)signal).Position, ref value);
+            FrameworkDllWrapper.ReadSingleElectricalValueForSignal(_device.Uuid, connector.XmlAddressPosition, ((IQuantumXSignal)signal).Position, ref value);
             return value;
         }
 

@@ -14,7 +14,6 @@ using Seldavik.Api.Common.Entities.Statuses;
 using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Logging.Logger;
 using Seldavik.Api.QuantumX.Core.Entities;
-using Seldavik.Api.QuantumX.Core.Exceptions;
 using Seldavik.Api.QuantumX.Core.Xml;
 using Seldavik.Api.QuantumX.Utils;
 using Seldavik.Api.QuantumX.Channels;
@@ -457,12 +456,12 @@ namespace Seldavik.Api.QuantumX.Core
         internal void FlashLed(LedFlashMode mode)
         {
             // Address 0 addresses the device as a whole rather than a single connector.
-            FrameworkDllWrapper.SetLedMode(_device.Uuid, 0, mode);
+            FrameworkDllWrapper.SetLedMode(_device.Uuid, 0, (LedBlinking)mode);
         }
 
         internal void FlashLed(IQuantumXConnector connector, LedFlashMode mode)
         {
-            FrameworkDllWrapper.SetLedMode(_device.Uuid, connector.XmlAddressPosition, mode);
+            FrameworkDllWrapper.SetLedMode(_device.Uuid, connector.XmlAddressPosition, (LedBlinking)mode);
         }
 
         internal void Reboot()

@@ -14,6 +14,16 @@ namespace Seldavik.Api.QuantumX.Enums
         /// <summary>
         /// Channel slot of the CanBus connector variable (depending of Firemare)
         /// </summary>
-        CanBus
+        CanBus,
+
+        /// <summary>
+        /// Same as <see cref="AnalogInChannel"/>.
+        /// </summary>
+        Analog = AnalogInChannel,
+
+        /// <summary>
+        /// Same as <see cref="AnalogInChannel"/>.
+        /// </summary>
+        AnalogIn = AnalogInChannel
     }
 }

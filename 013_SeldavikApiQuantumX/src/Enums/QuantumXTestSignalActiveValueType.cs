@@ -20,5 +20,15 @@ namespace Seldavik.Api.QuantumX.Enums
         /// Test signal is active.
         /// </summary>
         Active = 1,
+
+        /// <summary>
+        /// Same as <see cref="NotActive"/>.
+        /// </summary>
+        ChannelHasNoActiveTestSignal = NotActive,
+
+        /// <summary>
+        /// Same as <see cref="Active"/>.
+        /// </summary>
+        ChannelHasActiveTestSignal = Active,
     }
 }

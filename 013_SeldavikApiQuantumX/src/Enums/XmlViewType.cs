@@ -28,6 +28,11 @@ namespace Seldavik.Api.QuantumX.Enums
         /// <summary>
         /// Additional connector functions, i.e. internal reference signal states.
         /// </summary>
-        AdditionalConnector = 8
+        AdditionalConnector = 8,
+
+        /// <summary>
+        /// All views of the device (same value as CommunicationManager.ALL_VIEWS).
+        /// </summary>
+        DEVICE_VIEW = 0
     }
 }

@@ -1,10 +1,8 @@
 using Seldavik.Api.Common.Entities.Channels;
-using Seldavik.Api.Common.Entities.Devices;
 using Seldavik.Api.Common.Entities.Filters;
 using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.QuantumX.Enums;
 using Seldavik.Api.QuantumX.Properties;
-using Seldavik.Api.SensorDB.Entities.SensorTypes;
 using Seldavik.Api.SensorDB.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -16,7 +16,7 @@ namespace Seldavik.Api.QuantumX.Utils
         /// <param name="detectionRange">The detection range of the group</param>
         /// <param name="fbgSensor">The FBG sensor assigned to the group</param>
         /// <returns>The maximum range</returns>
-        public static decimal ComputeFbgMaxEngineeringRanges(DetectionRange detectionRange, FbgSensor fbgSensor)
+        public static decimal ComputeFbgMaxEngineeringRanges(this DetectionRange detectionRange, FbgSensor fbgSensor)
         {
             // The offset from the sensor's reference wavelength to the top of the window; it is
             // negative when the reference lies above WavelengthHigh.
@@ -57,7 +57,7 @@ namespace Seldavik.Api.QuantumX.Utils
         /// <param name="detectionRange">The detection range of the group</param>
         /// <param name="fbgSensor">The FBG sensor assigned to the group</param>
         /// <returns>The minimum range</returns>
-        public static decimal ComputeFbgMinEngineeringRanges(DetectionRange detectionRange, FbgSensor fbgSensor)
+        public static decimal ComputeFbgMinEngineeringRanges(this DetectionRange detectionRange, FbgSensor fbgSensor)
         {
             // Same as the maximum range but taken from the bottom edge, so the result is usually
             // negative for relative sensors.

@@ -1,7 +1,6 @@
 using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Connectors;
-using Seldavik.Api.Common.Entities.DataPacket;
 using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Enums;
@@ -488,7 +487,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
 
             // The direction value is mapped to the XML tag name of the mode, and the name is used
             // both as the choice attribute and as the child element, so the two always agree.
-            string directionMode = EnumConverter<QuantumXDirectionType>.ToAdditionalValueFromValue((int)connector.Direction);
+            string directionMode = (string)EnumConverter<QuantumXDirectionType>.ToAdditionalValueFromValue((int)connector.Direction);
 
             StringBuilder sb = new StringBuilder();
             sb.Append(TagConverter.ToStartTag("Pin", 

@@ -656,7 +656,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             var directionString = connectorElement.GetElementByChoice("Mode", "choice").GetName();
             // The Mode choice name for a pin is its direction, mapped through the enum's
             // additional values.
-            connector.Direction = EnumConverter<QuantumXDirectionType>.ToEnumFromAdditionalValue(directionString);
+            connector.Direction = (DirectionType)EnumConverter<QuantumXDirectionType>.ToEnumFromAdditionalValue(directionString);
             // Common data is filled before the channel is read, so Position and the address are
             // already set on the connector passed to the channel reader.
             FillCommonConnectorData(connector, connectorPosition, XmlViewType.AdditionalConnector, xmlAddressPosition);

@@ -55,7 +55,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             var syncMode = element.GetElementValue("SyncStatus").ToUpper().Trim();
             if (EnumConverter<QuantumXSyncModeType>.HasAdditionalValue(syncMode))
             {
-                device.SyncMode = EnumConverter<QuantumXSyncModeType>.ToEnumFromAdditionalValue(syncMode);
+                device.SyncMode = (SyncModeType)EnumConverter<QuantumXSyncModeType>.ToEnumFromAdditionalValue(syncMode);
             }
             else
             {
@@ -342,7 +342,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         {
             // The reverse of the mapping in FillDeviceInfo: shared enum to additional value to the
             // integer the device expects.
-            int requestValue = EnumConverter<QuantumXDataRateDomainType>.ToValueFromAdditionalValue(dataRateDomain.GetValue());
+            int requestValue = (int)EnumConverter<QuantumXDataRateDomainType>.ToValueFromAdditionalValue(dataRateDomain.GetValue());
             return TagConverter.ToElement<int>("Request", requestValue);
         }
 

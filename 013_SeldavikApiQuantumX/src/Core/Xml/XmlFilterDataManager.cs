@@ -7,6 +7,7 @@ using Seldavik.Api.Common.Entities.Filters;
 using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Enums;
+using Seldavik.Api.QuantumX.Constants;
 using Seldavik.Api.QuantumX.Core.Xml.Converter;
 using Seldavik.Api.QuantumX.Enums;
 using Seldavik.Api.QuantumX.Utils;
@@ -39,7 +40,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         {
             // The filter setting is a choice element: the child named by the choice attribute
             // decides which reader runs below.
-            XElement filterTypeElement = signalRootElement.GetElementByChoice(XmlElementName.FILTER_TYPE, XmlAttributeName.CHOICE);
+            XElement filterTypeElement = signalRootElement.GetElementByChoice(XmlTag.FILTERTYPE, XmlTag.ATTRIBUTE_CHOICE);
 
             string filterTypeElementName = filterTypeElement.GetName();
 
@@ -48,13 +49,13 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             // exception, so reading a signal continues.
             switch (filterTypeElementName)
             {
-                case XmlElementName.FILTER_TYPE_OFF:
+                case XmlTag.FILTERTYPE_OFF:
                     filter = ReadNoFilter(filterTypeElement);
                     break;
-                case XmlElementName.FILTER_TYPE_LOWPASS:
+                case XmlTag.FILTERTYPE_LOWPASS:
                     filter = ReadLowpassFilter(filterTypeElement);
                     break;
-                case XmlElementName.FILTER_TYPE_HIGHPASS:
+                case XmlTag.FILTERTYPE_HIGHPASS:
                     filter = ReadHighpassFilter(filterTypeElement);
                     break;
                 default:
@@ -74,11 +75,11 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         {
             // The characteristic is stored as an integer in the XML and mapped to
             // LowpassFilterCharacteristic through its value.
-            int filterType = filterElement.GetElementValue<int>(XmlElementName.FILTER_CHARACTERISTIC);
+            int filterType = filterElement.GetElementValue<int>(XmlTag.FILTERTYPE_LOWPASS_FILTERCHARACT);
 
             Filter filter;
 
-            decimal filterFrequency = filterElement.GetElementValue<decimal>(XmlElementName.FILTER_FREQUENCY);
+            decimal filterFrequency = filterElement.GetElementValue<decimal>(XmlTag.FILTERTYPE_LOWPASS_FILTERFREQ);
             LowpassFilterCharacteristic lowpassFilter = EnumConverter<LowpassFilterCharacteristic>.ToEnumFromValue(filterType);
             // Each lowpass characteristic maps to its own filter class; the same classes are
             // listed in GenerateFilterXml and GenerateLowpassFilterXml, so a new characteristic
@@ -132,11 +133,11 @@ namespace Seldavik.Api.QuantumX.Core.Xml
 
             #region filter type
             // not used because it is fixed on Highpass
-            int filterType = filterElement.GetElementValue<int>(XmlElementName.FILTER_CHARACTERISTIC);
+            int filterType = filterElement.GetElementValue<int>(XmlTag.FILTERTYPE_HIGHPASS_FILTERCHARACT);
             #endregion
 
             #region filter frequency
-            decimal filterFrequency = filterElement.GetElementValue<decimal>(XmlElementName.FILTER_FREQUENCY);
+            decimal filterFrequency = filterElement.GetElementValue<decimal>(XmlTag.FILTERTYPE_HIGHPASS_FILTERFREQ);
             filter.Frequency = filterFrequency;
             #endregion
 
@@ -219,9 +220,9 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             // The wrapper's choice attribute must name the same tag the inner element uses, which
             // is why each generator returns its tag through the out parameter.
             var stringBuilder = new System.Text.StringBuilder();
-            stringBuilder.Append(XmlElementName.FILTER_TYPE.ToStartTag(attribute: XmlAttributeName.CHOICE, value: filterTypeTag));
+            stringBuilder.Append(XmlTag.FILTERTYPE.ToStartTag(attributeName: XmlTag.ATTRIBUTE_CHOICE, attributeValue: filterTypeTag));
             stringBuilder.Append(filterXml);
-            stringBuilder.Append(XmlElementName.FILTER_TYPE.ToEndTag());
+            stringBuilder.Append(XmlTag.FILTERTYPE.ToEndTag());
             return stringBuilder.ToString();
 
             #endregion
@@ -236,7 +237,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         /// <returns></returns>
         private string GenerateLowpassFilterXml(Filter filter, Signal signal, List<Problem> problems, out string filterTypeTagName)
         {
-            filterTypeTagName = XmlElementName.FILTER_TYPE_LOWPASS;
+            filterTypeTagName = XmlTag.FILTERTYPE_LOWPASS;
 
             LowpassFilterCharacteristic lowpassFilterType;
             if (filter is BesselFilter)
@@ -272,8 +273,8 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             stringBuilder.Append(filterTypeTagName.ToStartTag());
             // The characteristic is written as the enum's value so that ReadLowpassFilter can map
             // it back with ToEnumFromValue.
-            stringBuilder.Append(TagConverter.ToElement(XmlElementName.FILTER_CHARACTERISTIC, lowpassFilterType.GetValue()));
-            stringBuilder.Append(XmlElementName.FILTER_FREQUENCY.ToElement(filter.Frequency));
+            stringBuilder.Append(TagConverter.ToElement(XmlTag.FILTERTYPE_LOWPASS_FILTERCHARACT, (int)lowpassFilterType.GetValue()));
+            stringBuilder.Append(XmlTag.FILTERTYPE_LOWPASS_FILTERFREQ.ToElement(filter.Frequency));
             stringBuilder.Append(filterTypeTagName.ToEndTag());
             return stringBuilder.ToString();
         }
@@ -286,14 +287,14 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         /// <returns></returns>
         private string GenerateHighpassFilterXml(HighpassFilter filter, out string filterTypeTagName)
         {
-            filterTypeTagName = XmlElementName.FILTER_TYPE_HIGHPASS;
+            filterTypeTagName = XmlTag.FILTERTYPE_HIGHPASS;
 
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             stringBuilder.Append(filterTypeTagName.ToStartTag());
             // The highpass characteristic is always written as 1; ReadHighpassFilter ignores this
             // value when reading.
-            stringBuilder.Append(XmlElementName.FILTER_CHARACTERISTIC.ToElement(1));
-            stringBuilder.Append(XmlElementName.FILTER_FREQUENCY.ToElement(filter.Frequency));
+            stringBuilder.Append(XmlTag.FILTERTYPE_HIGHPASS_FILTERCHARACT.ToElement(1));
+            stringBuilder.Append(XmlTag.FILTERTYPE_HIGHPASS_FILTERFREQ.ToElement(filter.Frequency));
             stringBuilder.Append(filterTypeTagName.ToEndTag());
             return stringBuilder.ToString();
         }
@@ -306,9 +307,9 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         /// <returns></returns>
         private string GenerateOffFilterXml(NoFilter filter, out string filterTypeTagName)
         {
-            filterTypeTagName = XmlElementName.FILTER_TYPE_OFF;
+            filterTypeTagName = XmlTag.FILTERTYPE_OFF;
             // An off filter is written as an empty element with no characteristic or frequency.
-            return XmlElementName.FILTER_TYPE_OFF.ToEmptyElement();
+            return XmlTag.FILTERTYPE_OFF.ToEmptyElement();
         }
 
         #endregion

@@ -59,6 +59,55 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             }
         }
 
+        /// <summary>
+        /// Reads the scaling of a sensor: the Scaling/Scalingtype choice of the sensor element, or
+        /// the plain elements of a CAN sensor; then unit and ranges.
+        /// </summary>
+        internal Scaling ReadScaling(XElement sensorRootElement, Sensor sensor, DetectionRange detectionRange)
+        {
+            Scaling scaling;
+
+            if (sensor is CanBusSensor)
+            {
+                scaling = ReadCanBusScaling(sensorRootElement);
+            }
+            else
+            {
+                var scalingElement = sensorRootElement.Element("Scaling").GetElementByChoice("Scalingtype", "choice");
+
+                // The tag names are the ones the Generate…ScalingXml methods write.
+                switch (scalingElement.GetName())
+                {
+                    case "Off":
+                        scaling = ReadOffScaling(scalingElement);
+                        break;
+                    case "Internal":
+                        scaling = ReadInternalScaling(scalingElement);
+                        break;
+                    case "ZeroSpan":
+                        scaling = ReadZeroSpanScaling(scalingElement);
+                        break;
+                    case "Polynom":
+                        scaling = ReadPolynomialScaling(scalingElement);
+                        break;
+                    case "LinTable":
+                        scaling = ReadTableScaling(scalingElement);
+                        break;
+                    case "Straingage":
+                        scaling = ReadGageFactorScaling(scalingElement);
+                        break;
+                    case "Gain":
+                        scaling = ReadAndConvertGainScaling(scalingElement);
+                        break;
+                    default:
+                        scaling = new NotSupportedScaling();
+                        break;
+                }
+            }
+
+            return FillCommonScalingData(sensorRootElement, sensor, scaling, detectionRange);
+        }
+
         internal string GenerateCommonScalingDataXml(Scaling scaling)
         {
             return GenerateCommonScalingDataXmlPrivate(scaling);
@@ -72,7 +121,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
 
             var xmlBuilder = new StringBuilder();
 
-            if (Seldavik.Api.QuantumX.FrameworkDllWrapper.ConvertUnit(unit, out var unitId))
+            if (Seldavik.Api.QuantumX.Core.FrameworkDllWrapper.ConvertUnit(unit, out var unitId))
             {
                 xmlBuilder.Append(TagConverter.ToElement("PhysUnit", unitId));
                 xmlBuilder.Append(TagConverter.ToEmptyElement("PhysUnitUsr"));
@@ -191,7 +240,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 usrUnitTagName = "PhysUnitUsr";
             }
 
-            var unit = Seldavik.Api.QuantumX.FrameworkDllWrapper.ConvertUnit(unitElement.GetElementValue<int>(unitTagName));
+            var unit = Seldavik.Api.QuantumX.Core.FrameworkDllWrapper.ConvertUnit(unitElement.GetElementValue<int>(unitTagName));
 
             // An id that the wrapper cannot map to a unit name falls back to the free-text user
             // unit.
@@ -220,7 +269,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             // Units the wrapper knows are written as a numeric id with an empty user text; any
             // other text, including an empty unit, is written with PhysUnit 100000 and the text
             // itself in PhysUnitUsr.
-            if (Seldavik.Api.QuantumX.FrameworkDllWrapper.ConvertUnit(physUnit, out var unitId))
+            if (Seldavik.Api.QuantumX.Core.FrameworkDllWrapper.ConvertUnit(physUnit, out var unitId))
             {
                 xmlBuilder.Append(TagConverter.ToElement("PhysUnit", unitId));
                 xmlBuilder.Append(TagConverter.ToEmptyElement("PhysUnitUsr"));

@@ -109,6 +109,135 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         }
 
         /// <summary>
+        /// Reads the sensor from the specified xml.
+        /// </summary>
+        /// <param name="sensorRootElement">
+        /// Xml of sensor, or of the CAN channel that holds the CanSensor element.
+        /// </param>
+        /// <param name="detectionRange">
+        /// Detection range of connected sensor (FBG only).
+        /// </param>
+        /// <param name="autoCalibrationMode">
+        /// Auto calibration mode to be read out.
+        /// </param>
+        /// <param name="tedsUsageMode">
+        /// TEDS usage mode to be read out.
+        /// </param>
+        /// <returns>
+        /// Sensor that is read from specified xml.
+        /// </returns>
+        internal Sensor ReadSensor(XElement sensorRootElement, DetectionRange detectionRange, out AutoCalibrationMode autoCalibrationMode, out TedsUsageMode tedsUsageMode)
+        {
+            autoCalibrationMode = AutoCalibrationMode.Unknown;
+            tedsUsageMode = TedsUsageMode.Undefined;
+
+            // CAN sensors stand without the Sensortype choice; their scaling is part of the
+            // CanSensor element (see GenerateCanSensorXml).
+            XElement canSensorElement = sensorRootElement.Element("CanSensor");
+            if (canSensorElement != null)
+            {
+                CanBusSensor canSensor = this.ReadCanSensor(canSensorElement);
+                canSensor.Scaling = this._xmlScalingDataManager.ReadScaling(canSensorElement, canSensor, detectionRange);
+                return canSensor;
+            }
+
+            XElement sensorElement = sensorRootElement.GetElementByChoice("Sensortype", "choice");
+            Sensor sensor;
+
+            // The tag names are the ones of GetSensorTypeTagName.
+            switch (sensorElement.GetName())
+            {
+                case "IndBridge":
+                    sensor = this.ReadBridgeSensor(sensorElement, true);
+                    break;
+                case "Bridge":
+                    sensor = this.ReadBridgeSensor(sensorElement, false);
+                    break;
+                case "IndCounter":
+                    sensor = this.ReadCounterSensor(sensorElement, true);
+                    break;
+                case "Counter":
+                    sensor = this.ReadCounterSensor(sensorElement, false);
+                    break;
+                case "Current":
+                    sensor = this.ReadCurrentSensor(sensorElement);
+                    break;
+                case "IndFrequency":
+                    sensor = this.ReadFrequencySensor(sensorElement, true);
+                    break;
+                case "Frequency":
+                    sensor = this.ReadFrequencySensor(sensorElement, false);
+                    break;
+                case "IEPE":
+                    sensor = this.ReadIepeSensor(sensorElement);
+                    break;
+                case "LVDT":
+                    sensor = this.ReadLvdtSensor(sensorElement);
+                    break;
+                case "Potentiometer":
+                    sensor = this.ReadPotentiometerSensor(sensorElement);
+                    break;
+                case "Pt":
+                    sensor = this.ReadPtSensor(sensorElement);
+                    break;
+                case "Pwm":
+                    sensor = this.ReadPwmSensor(sensorElement, PwmType.General);
+                    break;
+                case "PulseWidth":
+                    sensor = this.ReadPwmSensor(sensorElement, PwmType.PulseWidth);
+                    break;
+                case "Period":
+                    sensor = this.ReadPwmSensor(sensorElement, PwmType.Period);
+                    break;
+                case "Resistor":
+                    sensor = this.ReadResistanceSensor(sensorElement);
+                    break;
+                case "SSI":
+                    sensor = this.ReadSsiSensor(sensorElement);
+                    break;
+                case "Thermocouple":
+                    sensor = this.ReadThermoCoupleSensor(sensorElement);
+                    break;
+                case "Voltage":
+                    sensor = this.ReadVoltageSensor(sensorElement);
+                    break;
+                case "FBGGeneric":
+                    sensor = this.ReadFbgGenericSensor(sensorElement);
+                    break;
+                case "FBGStraingage":
+                    sensor = this.ReadFbgStraingageSensor(sensorElement);
+                    break;
+                case "FBGTemperatureSensor":
+                    sensor = this.ReadFbgThermocoupleSensor(sensorElement);
+                    break;
+                case "FBGWavelength":
+                    sensor = this.ReadFbgWavelengthSensor(sensorElement);
+                    break;
+                case "FBGAccelerometer":
+                    sensor = this.ReadFbgAccelerometerSensor(sensorElement);
+                    break;
+                default:
+                    sensor = new NotSupportedSensor();
+                    break;
+            }
+
+            // The FBG ranges are computed from the reference wavelength, so it is read before the
+            // scaling.
+            var fbgSensor = sensor as FbgSensor;
+            if (fbgSensor != null && sensorRootElement.HasElement("RefWavelength"))
+            {
+                fbgSensor.ReferenceWavelength = sensorRootElement.GetElementValue<double>("RefWavelength");
+            }
+
+            sensor.Scaling = this._xmlScalingDataManager.ReadScaling(sensorRootElement, sensor, detectionRange);
+            this.FillSensorIdentification(sensorRootElement, sensor);
+            tedsUsageMode = ReadTedsUsageMode(sensorRootElement);
+            autoCalibrationMode = this.ReadDriftCompensationPrivate(sensorElement);
+
+            return sensor;
+        }
+
+        /// <summary>
         /// Generates sensor xml data.
         /// </summary>
         /// <param name="sensor">
@@ -849,7 +978,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             }
             else
             {
-                int carrierFrequencyTypeInt = sensor.CarrierFrequencyType.GetValue();
+                int carrierFrequencyTypeInt = (int)sensor.CarrierFrequencyType.GetValue();
                 if (EnumConverter<QuantumXCarrierFrequencyType>.HasAdditionalValue(carrierFrequencyTypeInt))
                 {
                     var xmlValue = EnumConverter<QuantumXCarrierFrequencyType>.ToValueFromAdditionalValue(carrierFrequencyTypeInt);
@@ -1121,7 +1250,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 else
                 {
                     // Invalid enum value
-                    problems.Add(new ValueNotSetError(this._device, sensor, SettingType.Sensor, "Signal2Type", sensor.Signal2Type.GetValue()));
+                    problems.Add(new ValueNotSetError(this._device, sensor, SettingType.Sensor, "Signal2Type", sensor.Signal2Type.GetValue().ToString()));
                 }
                 
                 xmlBuilder.Append(TagConverter.ToElement("F4Enbl", sensor.IsQuadFrequencyEnabled));
@@ -1382,7 +1511,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 else
                 {
                     // Invalid enum value
-                    problems.Add(new ValueNotSetError(this._device, sensor, SettingType.Sensor, "Signal2Type", sensor.Signal2Type.GetValue()));
+                    problems.Add(new ValueNotSetError(this._device, sensor, SettingType.Sensor, "Signal2Type", sensor.Signal2Type.GetValue().ToString()));
                 }
                 xmlBuilder.Append(TagConverter.ToElement("F4Enbl", sensor.IsQuadFrequencyEnabled));
             }

@@ -611,7 +611,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             // The format is chosen for catman compatibility, so it may differ from the sensor's
             // own raw format.
             RawValueFormat canSignalFormat = GetFittingCanSignalFormat(canBusSensor, true);
-            int iCanSignalFormat = canSignalFormat.GetValue();
+            int iCanSignalFormat = (int)canSignalFormat.GetValue();
             signalXml.Append(TagConverter.ToElement("SignalFormat", iCanSignalFormat));
 
             signalXml.Append(TagConverter.ToStartTag("Output"));

@@ -12,17 +12,17 @@ namespace Seldavik.Api.QuantumX.Core.Xml.Converter
     /// </summary>
     internal static class TagConverter
     {
-        internal static string ToStartTag(string elementTagName)
+        internal static string ToStartTag(this string elementTagName)
         {
             return string.Format("<{0}>", elementTagName);
         }
 
-        internal static string ToStartTag(string elementTagName, string attributeName, string attributeValue)
+        internal static string ToStartTag(this string elementTagName, string attributeName, string attributeValue)
         {
             return string.Format("<{0} {1}=\"{2}\">", elementTagName, attributeName, attributeValue);
         }
 
-        internal static string ToEndTag(string elementTagName)
+        internal static string ToEndTag(this string elementTagName)
         {
             return string.Format("</{0}>", elementTagName);
         }
@@ -36,7 +36,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml.Converter
         /// Floating values are written in exponent form with 6 decimals, and the e+000 suffix is
         /// then removed: 1.5 gives 1.500000, 1500 gives 1.500000e+003.
         /// </summary>
-        internal static string ToElement<T>(string elementTagName, T value)
+        internal static string ToElement<T>(this string elementTagName, T value)
             where T : struct
         {
             var type = typeof(T);
@@ -93,7 +93,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml.Converter
             return ToElement(elementTagName, value.ToString(), false);
         }
 
-        internal static string ToEmptyElement(string elementTagName)
+        internal static string ToEmptyElement(this string elementTagName)
         {
             return string.Format("<{0}/>", elementTagName);
         }
