@@ -8,6 +8,8 @@ using Seldavik.Api.Common.Entities.ConnectionInfos;
 using Seldavik.Api.Common.Entities.Filters;
 using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Entities.Signals;
+using Seldavik.Api.Common.Entities.Statuses;
+using Seldavik.Api.Common.Entities.TimeSources;
 using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Pmx.Channels;
 using Seldavik.Api.Pmx.Connectors;
@@ -210,6 +212,120 @@ namespace Seldavik.Api.Pmx.Tests
                 Assert.All(pins, pin => Assert.All(pin.ContinuousMeasurementValues.Values.Take(pin.ContinuousMeasurementValues.UpdatedValueCount),
                     value => Assert.Contains(value, new[] { 0.0, 1.0 })));
                 Assert.Equal(2, pins[0].ContinuousMeasurementValues.Values.Take(pins[0].ContinuousMeasurementValues.UpdatedValueCount).Distinct().Count());
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+    
+        // P6
+        [Fact]
+        public void TedsStatusWriteReadAndActivate()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var withChip = device.Connectors[0];
+                var withoutChip = device.Connectors[1];
+                Assert.Equal(TedsValidationValueType.True, ((ChannelTedsStatus)Assert.Single(device.GetDeviceStatusList(withChip, out _))).Value);
+                Assert.Equal(TedsValidationValueType.False, ((ChannelTedsStatus)Assert.Single(device.GetDeviceStatusList(withoutChip, out _))).Value);
+
+                var sensor = SensorFactory.CreateSensor(SensorType.Voltage);
+                sensor.Scaling = new TwoPointScaling(0, 10, "bar", 0, 200);
+                sensor.SerialNumber = "SN-4711";
+                Assert.True(device.WriteTeds(withChip, out var problems, sensor), string.Join("; ", problems.Select(problem => problem.Message)));
+                var read = device.ReadTeds(withChip, out var tid, out problems);
+                Assert.Empty(problems);
+                Assert.IsType<VoltageSensor>(read);
+                Assert.Equal("SN-4711", read.SerialNumber);
+                Assert.False(string.IsNullOrEmpty(tid));
+                Assert.True(device.ActivateTeds(withChip, out problems));
+
+                Assert.Null(device.ReadTeds(withoutChip, out tid, out problems));
+                Assert.IsType<TedsNotAvailableWarning>(Assert.Single(problems));
+                Assert.False(device.ActivateTeds(withoutChip, out problems));
+                Assert.False(device.WriteTeds(device.Connectors.OfType<PmxDigitalConnector>().First(), out problems, sensor));
+                Assert.IsType<TedsNotSupportedWarning>(Assert.Single(problems));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+    
+        // P7
+        [Fact]
+        public void ErrorsShuntLedResetAndTimeSource()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var bridge = device.Connectors[0];
+                var voltage = device.Connectors[1];
+                Assert.True(device.SetShunt(bridge, ShuntMode.On, out var problems));
+                Assert.Equal(ShuntMode.On, device.GetShunt(bridge));
+                Assert.False(device.SetShunt(voltage, ShuntMode.On, out problems));
+                Assert.IsType<ValueNotSetError>(Assert.Single(problems));
+                Assert.Equal(ShuntMode.Unknown, device.GetShunt(voltage));
+                var errors = device.GetDeviceErrorStatusList(out problems);
+                Assert.Equal(2, errors.Count);
+                Assert.All(errors, error => Assert.Equal("Parameter not accepted", error.Message));
+                Assert.Empty(device.GetDeviceErrorStatusList(out problems));
+
+                Assert.True(device.FlashLed(LedFlashMode.Green, out problems));
+                Assert.True(device.FlashLed(device.Connectors, LedFlashMode.Red, out problems));
+
+                Assert.True(device.SetChannelName(voltage.Channels[0], "Renamed", out problems));
+                device.Reset(out problems);
+                Assert.Empty(problems);
+                Assert.Equal("Ch1.2", device.Connectors[1].Channels[0].Name);
+                Assert.Equal(ShuntMode.Off, device.GetShunt(device.Connectors[0]));
+                Assert.IsType<AutoTimeSource>(device.TimeSource);
+                Assert.DoesNotContain(DataAcquisitionMode.Slave, device.GetPossibleDataAcquisitionModes());
+
+                device.TimeSource = new NtpTimeSource("127.0.0.1");
+                Assert.True(device.AssignTimeSource(out problems));
+                device.TimeSource = new NtpTimeSource("no.address");
+                Assert.False(device.AssignTimeSource(out problems));
+                Assert.IsType<ValueNotSetError>(Assert.Single(problems));
+                DaqEnvironment.GetInstance().Disconnect(device);
+
+                device = SimulatedPmx.ScanAndConnect(false);
+                Assert.Equal("127.0.0.1", Assert.IsType<NtpTimeSource>(device.TimeSource).ServerIpAddress);
+                device.GetTimeSourceQuality(out var offsetInMs, out var quality);
+                Assert.Equal(0.25, offsetInMs);
+                Assert.Equal(new List<DataAcquisitionMode> { DataAcquisitionMode.Api, DataAcquisitionMode.StandAlone, DataAcquisitionMode.Slave }, device.GetPossibleDataAcquisitionModes());
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        // P8
+        [Fact]
+        public void PeakValuesAndParameterSets()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var voltage = device.Connectors[1].Channels[0].Signals[0];
+                device.ClearPeakValues(voltage, true, true, true);
+                System.Threading.Thread.Sleep(300);
+                device.HoldPeakValues(voltage, true, true, true);
+                double min = device.GetMinValue(voltage);
+                double max = device.GetMaxValue(voltage);
+                Assert.InRange(min, -5, 5);
+                Assert.InRange(max, min, 5);
+                Assert.Equal(max - min, device.GetPeakToPeakValue(voltage), 1);
+                System.Threading.Thread.Sleep(200);
+                Assert.Equal(min, device.GetMinValue(voltage));
+
+                device.LoadParameterSet(3);
+                Assert.Equal(3, device.GetCurrentParameterSetNumber());
+                device.LoadParameterSet(99);
+                Assert.Equal(3, device.GetCurrentParameterSetNumber());
             }
             finally
             {
