@@ -332,5 +332,38 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
+    
+        [Fact]
+        public void FrequencyAndFourToTwentyMilliampereSensorsReadBackAsWritten()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var frequencyChannel = (PmxAnalogInChannel)device.Connectors[3].Channels[0];
+                var frequency = (FrequencySensor)SensorFactory.CreateSensor(SensorType.Frequency);
+                frequency.Scaling = new TwoPointScaling(0, 1000, "Hz", 0, 1000, 0, 1000, false);
+                frequency.DigitalInputType = DigitalInputType.PNP;
+                frequency.Polarity = PolarityType.Positive;
+                frequencyChannel.Sensor = frequency;
+                Assert.True(device.AssignSensor(frequencyChannel, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
+
+                var currentChannel = (PmxAnalogInChannel)device.Connectors[2].Channels[0];
+                currentChannel.Sensor = SensorFactory.CreateSensor(SensorType.Current);
+                currentChannel.Sensor.Scaling = new TwoPointScaling(4, 20, "%", 0, 100, 0, 100, false);
+                Assert.True(device.AssignSensor(currentChannel, out problems), string.Join("; ", problems.Select(problem => problem.Message)));
+                DaqEnvironment.GetInstance().Disconnect(device);
+
+                device = SimulatedPmx.ScanAndConnect(false);
+                var readFrequency = Assert.IsType<FrequencySensor>(((PmxAnalogInChannel)device.Connectors[3].Channels[0]).Sensor);
+                Assert.Equal(DigitalInputType.PNP, readFrequency.DigitalInputType);
+                Assert.Equal(1000m, ((TwoPointScaling)readFrequency.Scaling).ElectricalP2);
+                var readCurrent = ((PmxAnalogInChannel)device.Connectors[2].Channels[0]).Sensor;
+                Assert.Equal(new[] { 0m, 100m }, new[] { readCurrent.Scaling.MinEngineeringRange, readCurrent.Scaling.MaxEngineeringRange });
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
     }
 }
