@@ -37,11 +37,6 @@ namespace Seldavik.Api.Pmx
         /// </summary>
         internal readonly CommunicationManager _comManager;
 
-        /// <summary>
-        /// Time of a single measurement value: seconds since 1970, like the DAQ time stamps.
-        /// </summary>
-        private static readonly DateTime UNIX_START_DATE = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
         #endregion
 
         /// <summary>
@@ -333,14 +328,14 @@ namespace Seldavik.Api.Pmx
             }
         }
 
-        private static void SetSingleValue(Signal signal, double value, bool isValid)
+        private void SetSingleValue(Signal signal, double value, bool isValid)
         {
             var pin = signal as DigitalCompressedSignal;
             if (pin != null)
             {
                 value = ((int)value & pin.MaskedBitValue) != 0 ? 1.0 : 0.0;
             }
-            signal.SetSingleMeasurementValue((DateTime.UtcNow - UNIX_START_DATE).TotalSeconds, isValid ? value : Overflow,
+            signal.SetSingleMeasurementValue((DateTime.UtcNow - NtpStartDate).TotalSeconds, isValid ? value : Overflow,
                 isValid ? MeasurementValueState.Valid : MeasurementValueState.Overflow);
         }
 

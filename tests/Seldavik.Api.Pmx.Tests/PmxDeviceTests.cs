@@ -197,7 +197,7 @@ namespace Seldavik.Api.Pmx.Tests
                 measurement.FillMeasurementValues();
                 measurement.StopDaq();
 
-                double now = (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+                double now = (DateTime.UtcNow - device.NtpStartDate).TotalSeconds;
                 foreach (var signal in signals)
                 {
                     var values = signal.ContinuousMeasurementValues;

@@ -45,9 +45,15 @@ namespace Seldavik.Api.Pmx.Core
         private readonly MeasurementValueState[] _tempStatus = new MeasurementValueState[MEASVALBUFFERSIZE];
 
         /// <summary>
-        /// Seconds from the NTP start date (1900-01-01) to 1970-01-01.
+        /// Start of the NTP era, from which the time channel of the device counts.
         /// </summary>
-        private readonly uint _secondsFrom1970ToNTPStartDate = 2208988800;
+        private static readonly DateTime NTP_ERA_START = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// Seconds from the start of the NTP era to the NtpStartDate of the device, from which the
+        /// time stamps of the API count.
+        /// </summary>
+        private readonly uint _secondsFrom1970ToNTPStartDate;
 
         /// <summary>
         /// Hands the values of a DAQ line set to the signal; each pin of a digital group signal gets

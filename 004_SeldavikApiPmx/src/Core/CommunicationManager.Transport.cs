@@ -47,6 +47,7 @@ namespace Seldavik.Api.Pmx.Core
         internal CommunicationManager(PmxDevice pmxDevice)
         {
             _pmxDevice = pmxDevice;
+            _secondsFrom1970ToNTPStartDate = (uint)(pmxDevice.NtpStartDate - NTP_ERA_START).TotalSeconds;
         }
 
         /// <summary>
