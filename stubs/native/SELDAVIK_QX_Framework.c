@@ -1670,3 +1670,148 @@ int SELDAVIK_XCOM_GetSyncReqrSrvLastErrDat(const char **data, size_t *len)
     *len = 0;
     return QX_SUCCESS;
 }
+
+/* ==================================================================================================
+ * Exports only part 003 calls (SELDAVIK.QuantumX: QXSystem and QXSimpleDAQ). They use the per-device
+ * state above: connections, views, signals, values and status.
+ * ================================================================================================== */
+
+/* The log tasks of SELDAVIK_XUTIL_ParamLogfile (003 eLogTaskType) and the file modes (003 eLogFileMode). */
+#define LOG_TASKS 3
+#define LOG_MODE_CONSOLE 0
+#define LOG_MODE_LOGVIEWER 2
+
+static const char *LOG_TASK_NAMES[LOG_TASKS] = {"ComPort", "Error", "Debug"};
+
+/* One entry of the module status list, Pack = 1 (003 QXFramework.stModStatItem). */
+#define MAX_STATUSLIST_ITEMS_EX 550
+typedef struct __attribute__((packed))
+{
+    uint32_t Connector;
+    uint32_t Channel;
+    uint32_t Signal;
+    uint32_t Id;
+    uint64_t Value;
+    char Info[128];
+} stModStatItem;
+
+typedef struct __attribute__((packed))
+{
+    uint32_t Count;
+    stModStatItem Item[MAX_STATUSLIST_ITEMS_EX];
+} stModStatListEx;
+
+/* Parameterizes a log task: the log file is created anew with a line naming the task, its sources, format
+ * and size limit (a log-viewer file marks itself as such); console mode writes that line to stderr. */
+int SELDAVIK_XUTIL_ParamLogfile(unsigned type, const char *name, unsigned mode, unsigned format, unsigned size, unsigned source)
+{
+    FILE *f = stderr;
+    if (type >= LOG_TASKS || mode > LOG_MODE_LOGVIEWER) return ERR_SRV_PARAMERROR;
+    if (mode != LOG_MODE_CONSOLE && (!name || !*name || (f = fopen(name, "w")) == NULL)) return ERR_SYS_FILENOTFOUND;
+    fprintf(f, "%s%s log, sources 0x%08X, format %u, at most %u bytes\n", mode == LOG_MODE_LOGVIEWER ? "#LogViewer " : "",
+            LOG_TASK_NAMES[type], source, format, size);
+    if (f != stderr) fclose(f);
+    return QX_SUCCESS;
+}
+
+static void status_item(stModStatListEx *list, uint32_t id, uint64_t value, int connector, int channel)
+{
+    stModStatItem *item;
+    if (list->Count >= MAX_STATUSLIST_ITEMS_EX) return;
+    item = &list->Item[list->Count++];
+    memset(item, 0, sizeof *item);
+    item->Id = id;
+    item->Value = value;
+    item->Connector = (uint32_t)connector;
+    item->Channel = (uint32_t)channel;
+}
+
+/* The module status as a list: the entries of SELDAVIK_XSTAT_GetModuleStatusString. */
+int SELDAVIK_XSTAT_GetModuleStatusEx(uint64_t uuid, stModStatListEx *list)
+{
+    qx_device *d;
+    int result = ERR_CON_UUIDUNKNOWN;
+    pthread_mutex_lock(&qx_lock);
+    list->Count = 0;
+    if ((d = connected_device(uuid)) != NULL) {
+        xmlXPathObjectPtr res = xpath_nodes(d->views[5], "/Amplifier/*[Mode/@choice='AnalogInChannel']");
+        int i;
+        status_item(list, STATUS_MODULE_BUSY, now_seconds() < d->busy_until ? 1 : 0, 0, 0);
+        for (i = 0; res && i < res->nodesetval->nodeNr; i++) {
+            int address = atoi((const char *)res->nodesetval->nodeTab[i]->name + 9);
+            if (address <= 0 || address >= MAX_ADDR) continue;
+            status_item(list, STATUS_BITS_CONNECTOR, (uint64_t)connector_bits(d, address), address, 1);
+            status_item(list, STATUS_TEDS, (uint64_t)teds_state(d, address), address, 1);
+        }
+        if (res) xmlXPathFreeObject(res);
+        result = QX_SUCCESS;
+    }
+    pthread_mutex_unlock(&qx_lock);
+    return result;
+}
+
+/* The current value of a signal of the signal list, by its reference. */
+int SELDAVIK_XDAQ_GetMeasVal(uint64_t uuid, const char *reference, double *value)
+{
+    qx_device *d;
+    int result = ERR_CON_UUIDUNKNOWN;
+    pthread_mutex_lock(&qx_lock);
+    if ((d = connected_device(uuid)) != NULL) {
+        signal_entry signals[128];
+        int n = active_signals(d, signals, 128), i;
+        result = ERR_PAR_INVALIDADDR;
+        for (i = 0; i < n; i++) {
+            if (reference && strcmp(signals[i].reference, reference) == 0) {
+                *value = signal_value(d, &signals[i]);
+                result = QX_SUCCESS;
+                break;
+            }
+        }
+    }
+    pthread_mutex_unlock(&qx_lock);
+    return result;
+}
+
+/* The network settings of a module: its current address and the services of the settings file. */
+int SELDAVIK_XCOM_ReadNetSettings(uint64_t uuid, unsigned char *data, size_t *len, size_t max)
+{
+    qx_device *d;
+    int result = ERR_CON_UUIDUNKNOWN;
+    pthread_mutex_lock(&qx_lock);
+    *len = 0;
+    if ((d = connected_device(uuid)) != NULL) {
+        const char *services[16];
+        int n = sim_get_all(d->sim, "service", services, 16), i;
+        sbuf b = {0};
+        sb_printf(&b, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><NetSettings><IpAdr>%s</IpAdr>", d->ip);
+        for (i = 0; i < n && i < 16; i++) {
+            char type[64];
+            int port;
+            if (sscanf(services[i], "%63s %d", type, &port) != 2) continue;
+            /* the protocol port follows the module's current one */
+            sb_printf(&b, "<Service type=\"%s\" port=\"%d\"/>", type, strcmp(type, "seldavikProtocol") == 0 ? d->port : port);
+        }
+        sb_printf(&b, "</NetSettings>");
+        result = copy_out(b.s, b.len, data, len, max);
+        free(b.s);
+    }
+    pthread_mutex_unlock(&qx_lock);
+    return result;
+}
+
+/* The modules the framework is connected to. */
+int SELDAVIK_XSTAT_GetTopologyString(unsigned char *data, size_t *len, size_t max)
+{
+    int i, result;
+    sbuf b = {0};
+    pthread_mutex_lock(&qx_lock);
+    sb_printf(&b, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Topology>");
+    for (i = 0; i < qx_count; i++)
+        if (qx_devices[i].connected)
+            sb_printf(&b, "<Module><UUID>%012llX</UUID><Name>%s</Name></Module>", (unsigned long long)qx_devices[i].uuid, setting(qx_devices[i].sim, "name", ""));
+    sb_printf(&b, "</Topology>");
+    result = copy_out(b.s, b.len, data, len, max);
+    free(b.s);
+    pthread_mutex_unlock(&qx_lock);
+    return result;
+}
