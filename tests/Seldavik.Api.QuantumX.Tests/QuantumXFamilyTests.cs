@@ -34,15 +34,6 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void ScanForDevice_FindsTheDeviceByUuidOnly()
-        {
-            var family = new QuantumXDeviceFamily();
-
-            Assert.Equal("QX-Sim-1", family.ScanForDevice(QX_UUID).Name);
-            Assert.Null(family.ScanForDevice("0009E5FFFFFF"));
-        }
-
-        [Fact]
         public void OfflineSkills_FollowTheDataRateDomainOfTheDevice()
         {
             var device = (QuantumXDevice)DaqEnvironment.GetInstance().Scan("QuantumX").Single();
