@@ -301,8 +301,12 @@ namespace Seldavik.Api.Mgc
         {
             lock (SyncLock)
             {
-                IsReadingDaqValues = false;
-                _comManager.StopDaq();
+                // the device answers the stop command only while it measures
+                if (IsReadingDaqValues)
+                {
+                    IsReadingDaqValues = false;
+                    _comManager.StopDaq();
+                }
             }
         }
 

@@ -59,6 +59,8 @@ namespace Seldavik.Stubs.DeviceServer
                         ISimulatedDevice device = null;
                         if (settings.Get("family") == "PMX")
                             device = new PmxDeviceModel(settings);
+                        if (settings.Get("family") == "MGCplus")
+                            device = new MgcDeviceModel(settings);
                         if (device != null)
                             _servers.Add(new DeviceServer(settings.GetServicePort("seldavikProtocol"), device));
                     }
