@@ -312,7 +312,7 @@ namespace Seldavik.Api.Pmx
             lock (SyncLock)
             {
                 double[] values;
-                bool isValid = _comManager.ReadAllMeasurementValues(out values);
+                _comManager.ReadAllMeasurementValues(out values);
                 // The device answers one value per slot and connector, in the order of the connectors.
                 var positions = Connectors.Cast<IPmxConnector>().Select(connector => new { connector.Slot, connector.Position }).Distinct().ToList();
                 for (int index = 0; index < positions.Count && index < values.Length; index++)
@@ -321,7 +321,8 @@ namespace Seldavik.Api.Pmx
                     {
                         foreach (var signal in connector.Channels.SelectMany(channel => channel.Signals))
                         {
-                            SetSingleValue(signal, values[index], isValid);
+                            // a value the device could not deliver comes as OVERFLOWVALUE
+                            SetSingleValue(signal, values[index], values[index] < CommunicationManager.OVERFLOWVALUE);
                         }
                     }
                 }

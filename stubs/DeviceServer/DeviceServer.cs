@@ -22,6 +22,9 @@ namespace Seldavik.Stubs.DeviceServer
     /// <summary>Serves the simulated PMX and MGCplus devices of the settings file.</summary>
     public sealed class DeviceServer
     {
+        private const int PORT_WAIT_ATTEMPTS = 600;
+        private const int PORT_WAIT_INTERVAL_MS = 200;
+
         private static readonly object _startLock = new object();
         private static List<DeviceServer> _servers;
 
@@ -32,7 +35,19 @@ namespace Seldavik.Stubs.DeviceServer
         {
             _device = device;
             _listener = new TcpListener(IPAddress.Loopback, port);
-            _listener.Start();
+            // Another process (a test run or the example) may serve the port; wait until it is free.
+            for (int attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    _listener.Start();
+                    break;
+                }
+                catch (SocketException e) when (e.SocketErrorCode == SocketError.AddressAlreadyInUse && attempt < PORT_WAIT_ATTEMPTS)
+                {
+                    Thread.Sleep(PORT_WAIT_INTERVAL_MS);
+                }
+            }
             var acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "DeviceServer:" + port };
             acceptThread.Start();
         }
@@ -53,7 +68,7 @@ namespace Seldavik.Stubs.DeviceServer
             {
                 if (_servers == null)
                 {
-                    _servers = new List<DeviceServer>();
+                    var servers = new List<DeviceServer>();
                     foreach (SimulatedDeviceSettings settings in SimulatedDeviceSettings.Load())
                     {
                         ISimulatedDevice device = null;
@@ -62,8 +77,9 @@ namespace Seldavik.Stubs.DeviceServer
                         if (settings.Get("family") == "MGCplus")
                             device = new MgcDeviceModel(settings);
                         if (device != null)
-                            _servers.Add(new DeviceServer(settings.GetServicePort("seldavikProtocol"), device));
+                            servers.Add(new DeviceServer(settings.GetServicePort("seldavikProtocol"), device));
                     }
+                    _servers = servers;
                 }
                 return _servers.ConvertAll(server => server.Port);
             }

@@ -365,5 +365,20 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
+    
+        [Fact]
+        public void DeviceIsFoundByItsAddressAndAnAddressWithoutDeviceIsAProblem()
+        {
+            SimulatedPmx.Scan();
+            var device = new PmxDevice();
+            Assert.True(device.Find(new EthernetConnectionInfo { IpAddress = "127.0.0.1", Port = 15003 }, out var problems));
+            Assert.Equal(SimulatedPmx.NAME, device.Name);
+            Assert.Equal("0009E5000301", device.SerialNo);
+
+            var nowhere = new PmxDevice { ConnectionInfo = new EthernetConnectionInfo { IpAddress = "127.0.0.1", Port = 1 } };
+            Assert.False(DaqEnvironment.GetInstance().Connect(nowhere, out problems));
+            Assert.IsType<CommunicationFailedError>(Assert.Single(problems));
+            Assert.False(nowhere.IsConnected);
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace Seldavik.Api.Pmx.Core
         /// <summary>
         /// Values above this level are overflows.
         /// </summary>
-        private const double OVERFLOWVALUE = 1.0E+30;
+        internal const double OVERFLOWVALUE = 1.0E+30;
 
         /// <summary>
         /// 2^32 parts of one second of an NTP time stamp.
