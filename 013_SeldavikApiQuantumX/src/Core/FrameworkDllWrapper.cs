@@ -1030,13 +1030,13 @@ namespace Seldavik.Api.QuantumX.Core
 
                     if (result == ERROR_TIMEOUT)
                     {
-                        throw new FrameworkDllException(String.Format("Error activating TEDS of QuantumX device {0} connector {1}. A timeout has occurred.{2}{3}",
+                        throw new FrameworkDllException(String.Format("Error writing TEDS of QuantumX device {0} connector {1}. A timeout has occurred.{2}{3}",
                                                                       Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), connectorPosition, Environment.NewLine,
                                                                       FrameworkDllWrapperResultManager.GetResultCodeDescription(result)));
                     }
                     if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
                     {
-                        throw new Common.Exceptions.DeviceNotConnectedException(String.Format("Error activating TEDS of QuantumX device {0} connector {1}. Device not connected anymore.{2}{3}",
+                        throw new Common.Exceptions.DeviceNotConnectedException(String.Format("Error writing TEDS of QuantumX device {0} connector {1}. Device not connected anymore.{2}{3}",
                                                                       Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), connectorPosition, Environment.NewLine,
                                                                       FrameworkDllWrapperResultManager.GetResultCodeDescription(result)));
                     }
@@ -1068,13 +1068,13 @@ namespace Seldavik.Api.QuantumX.Core
 
                     if (result == ERROR_TIMEOUT)
                     {
-                        throw new FrameworkDllException(String.Format("Error activating TEDS of QuantumX device {0} connector {1}. A timeout has occurred.{2}{3}",
+                        throw new FrameworkDllException(String.Format("Error reading TEDS of QuantumX device {0} connector {1}. A timeout has occurred.{2}{3}",
                                                                       Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), connectorPosition, Environment.NewLine,
                                                                       FrameworkDllWrapperResultManager.GetResultCodeDescription(result)));
                     }
                     if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
                     {
-                        throw new Common.Exceptions.DeviceNotConnectedException(String.Format("Error activating TEDS of QuantumX device {0} connector {1}. Device not connected anymore.{2}{3}",
+                        throw new Common.Exceptions.DeviceNotConnectedException(String.Format("Error reading TEDS of QuantumX device {0} connector {1}. Device not connected anymore.{2}{3}",
                                                                       Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), connectorPosition, Environment.NewLine,
                                                                       FrameworkDllWrapperResultManager.GetResultCodeDescription(result)));
                     }
