@@ -11,6 +11,7 @@ using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Entities.Statuses;
 using Seldavik.Api.Common.Entities.TimeSources;
 using Seldavik.Api.Common.Enums;
+using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.Pmx.Channels;
 using Seldavik.Api.Pmx.Connectors;
 using Seldavik.Api.Pmx.Signals;
@@ -379,6 +380,24 @@ namespace Seldavik.Api.Pmx.Tests
             Assert.False(DaqEnvironment.GetInstance().Connect(nowhere, out problems));
             Assert.IsType<CommunicationFailedError>(Assert.Single(problems));
             Assert.False(nowhere.IsConnected);
+        }
+    
+        [Fact]
+        public void MeasurementWithASampleRateTheDeviceLacksIsNotPrepared()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var voltage = device.Connectors[1].Channels[0].Signals[0];
+                voltage.SampleRate = 30m;
+                var measurement = new DaqMeasurement();
+                measurement.AddSignals(device, new List<Signal> { voltage });
+                Assert.Throws<PrepareDaqFailedException>(() => measurement.PrepareDaq());
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
         }
     }
 }
