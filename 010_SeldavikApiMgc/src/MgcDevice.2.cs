@@ -502,7 +502,7 @@ namespace Seldavik.Api.Mgc
         }
 
         /// <summary>
-        /// Resets the device and its connectors to factory settings.
+        /// Resets the device and its connectors to factory settings and reads the connectors again.
         /// </summary>
         public override void Reset(out List<Problem> problems)
         {
@@ -510,6 +510,7 @@ namespace Seldavik.Api.Mgc
             lock (SyncLock)
             {
                 _comManager.ResetDevice(problems);
+                Connectors = _comManager.GetConnectors();
             }
         }
 

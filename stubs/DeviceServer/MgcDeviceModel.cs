@@ -320,7 +320,12 @@ namespace Seldavik.Stubs.DeviceServer
                 case "RBT":
                     _running = false;
                     return Ok();
-                case "INI": case "PRC": case "DFL": case "MCS": case "IDU": case "FDF":
+                case "INI":
+                    _ntpServer = null;
+                    _syncState = SYNC_STANDALONE;
+                    _parameterSet = 1;
+                    return Ok();
+                case "PRC": case "DFL": case "MCS": case "IDU": case "FDF":
                     return Ok();
                 case "LFS":
                     if (slot == null) return null;

@@ -14,13 +14,19 @@ namespace Seldavik.Api.Mgc.Tests
         internal const string NAME = "MGC-Sim-1";
 
         /// <summary>
-        /// A scanned instance of the device, connected through DaqEnvironment.
+        /// A scanned instance of the device, connected through DaqEnvironment and (unless told
+        /// otherwise) reset to its start settings.
         /// </summary>
-        internal static MgcDevice ScanAndConnect()
+        internal static MgcDevice ScanAndConnect(bool reset = true)
         {
             DeviceServer.EnsureStarted();
             var device = DaqEnvironment.GetInstance().Scan("MGCplus").Cast<MgcDevice>().Single(d => d.Name == NAME);
             Xunit.Assert.True(DaqEnvironment.GetInstance().Connect(device, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
+            if (reset)
+            {
+                device.Reset(out problems);
+                Xunit.Assert.Empty(problems);
+            }
             return device;
         }
     }
