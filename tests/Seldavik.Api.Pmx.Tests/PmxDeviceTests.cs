@@ -399,5 +399,57 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
+    
+        [Fact]
+        public void CounterPwmAndSsiSensorsReadBackTheirAdditionalFunctions()
+        {
+            var device = SimulatedPmx.ScanAndConnect();
+            try
+            {
+                var channel = (PmxAnalogInChannel)device.Connectors[1].Channels[0];
+                var counter = (CounterSensor)SensorFactory.CreateSensor(SensorType.Counter);
+                counter.Scaling = new TwoPointScaling(0, 1, "m", 0, 2, -10, 10, false);
+                counter.Signal2Type = Signal2Type.Dynamic;
+                counter.IsQuadFrequencyEnabled = true;
+                counter.PulsesPerRound = 360;
+                counter.GlitchFilter = 90;
+                channel.Sensor = counter;
+                Assert.True(device.AssignSensor(channel, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
+                Assert.Equal(100, counter.GlitchFilter);
+
+                channel = (PmxAnalogInChannel)device.Connectors[2].Channels[0];
+                var ssi = (SsiSensor)SensorFactory.CreateSensor(SensorType.Ssi);
+                ssi.Scaling = new TwoPointScaling(0, 1, "mm", 0, 0.01m, -100, 100, false);
+                ssi.ResolutionBits = 24;
+                ssi.ClockFrequency = 500000;
+                channel.Sensor = ssi;
+                Assert.True(device.AssignSensor(channel, out problems), string.Join("; ", problems.Select(problem => problem.Message)));
+
+                channel = (PmxAnalogInChannel)device.Connectors[0].Channels[0];
+                var pwm = (PwmSensor)SensorFactory.CreateSensor(SensorType.Pwm);
+                pwm.Scaling = new TwoPointScaling(0, 100, "%", 0, 100, 0, 100, false);
+                channel.Sensor = pwm;
+                ssi.ClockFrequency = 300000;
+                Assert.True(device.AssignSensor(channel, out problems), string.Join("; ", problems.Select(problem => problem.Message)));
+                Assert.False(device.AssignSensor(device.Connectors[2].Channels[0], out problems));
+                Assert.Contains(problems, problem => problem.PropertyName == "ClockFrequency");
+                DaqEnvironment.GetInstance().Disconnect(device);
+
+                device = SimulatedPmx.ScanAndConnect(false);
+                var readCounter = Assert.IsType<CounterSensor>(((PmxAnalogInChannel)device.Connectors[1].Channels[0]).Sensor);
+                Assert.Equal(Signal2Type.Dynamic, readCounter.Signal2Type);
+                Assert.True(readCounter.IsQuadFrequencyEnabled);
+                Assert.Equal(360, readCounter.PulsesPerRound);
+                Assert.Equal(100, readCounter.GlitchFilter);
+                var readSsi = Assert.IsType<SsiSensor>(((PmxAnalogInChannel)device.Connectors[2].Channels[0]).Sensor);
+                Assert.Equal(24, readSsi.ResolutionBits);
+                Assert.Equal(500000, readSsi.ClockFrequency);
+                Assert.IsType<PwmSensor>(((PmxAnalogInChannel)device.Connectors[0].Channels[0]).Sensor);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
     }
 }
