@@ -58,7 +58,7 @@
 
 #define OVERFLOW_VALUE 2.0E15
 #define BUSY_AFTER_WRITE 0.2
-#define BUSY_AFTER_RESTART 1.0
+#define BUSY_AFTER_RESTART 0.5
 #define MAX_QX 8
 #define MAX_ADDR 32
 #define TEDS_MAX 496
@@ -1123,7 +1123,8 @@ int SELDAVIK_XPAR_ReadXML(uint64_t uuid, uint32_t view, uint32_t current_choices
     return read_view(uuid, view, current_choices_only, NULL, data, len, max);
 }
 
-/* The schema of a view, derived from its elements; the data-rate domain request lists the domains the module has. */
+/* The schema of a view, derived from its elements; the data-rate domain request lists the domains the module
+ * has (value: the request number, text: the domain name). */
 static void schema_of(qx_device *d, xmlNodePtr n, sbuf *b)
 {
     static const char *DOMAINS[] = {"classic", NULL, "decimal", "binary"};
@@ -1133,7 +1134,7 @@ static void schema_of(qx_device *d, xmlNodePtr n, sbuf *b)
     if (strcmp((const char *)n->name, "Request") == 0 && n->parent && strcmp((const char *)n->parent->name, "DataRateDomain") == 0) {
         sb_printf(b, "<xs:element name=\"Request\"><xs:simpleType><xs:restriction base=\"xs:string\">");
         for (i = 0; i < 4; i++)
-            if (DOMAINS[i] && domain_rates(d->sim, i, rates, 64) > 0) sb_printf(b, "<xs:enumeration value=\"%s\"/>", DOMAINS[i]);
+            if (DOMAINS[i] && domain_rates(d->sim, i, rates, 64) > 0) sb_printf(b, "<xs:enumeration value=\"%d\">%s</xs:enumeration>", i, DOMAINS[i]);
         sb_printf(b, "</xs:restriction></xs:simpleType></xs:element>");
         return;
     }

@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Seldavik.Api.Common;
+using Seldavik.Api.Common.Entities;
+using Seldavik.Api.Common.Entities.Channels;
+using Seldavik.Api.Common.Entities.Problems;
+using Seldavik.Api.Common.Entities.Signals;
+using Seldavik.Api.Common.Entities.Statuses;
+using Seldavik.Api.Common.Entities.TimeSources;
+using Seldavik.Api.Common.Enums;
+using Seldavik.Api.QuantumX.Channels;
+using Seldavik.Api.QuantumX.Connectors;
+using Seldavik.Api.QuantumX.Enums;
+using Seldavik.Api.SensorDB.Entities.Sensors;
+using Xunit;
+
+namespace Seldavik.Api.QuantumX.Tests
+{
+    /// <summary>
+    /// The QuantumX jobs through DaqEnvironment on the simulated device of SimulatedDevices.ini
+    /// (native stand-in SELDAVIK_QX_Framework): connectors 1 bridge, 2 and 3 voltage (3 without
+    /// sensor), 4 off, analog output 5, digital pins 1 (out) and 2 (in).
+    /// </summary>
+    [Collection(SimulatedQuantumX.COLLECTION)]
+    public class QuantumXDeviceJobTests
+    {
+        [Fact]
+        public void Q1_ScannedDeviceConnectsWithConnectorsChannelsAndSignalsOfItsViews()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                Assert.True(device.IsConnected);
+                Assert.Equal(new[] { "QuantumXAnalogInConnector", "QuantumXAnalogInConnector", "QuantumXAnalogInConnector", "QuantumXOffConnector",
+                    "QuantumXAnalogOutConnector", "QuantumXDigitalConnector", "QuantumXDigitalConnector" },
+                    device.Connectors.Select(connector => connector.GetType().Name));
+                var bridge = (QuantumXAnalogInChannel)device.Connectors[0].Channels.Single();
+                Assert.IsType<BridgeSensor>(bridge.Sensor);
+                Assert.Equal("kN", bridge.Sensor.Scaling.EngineeringUnit);
+                var signal = (AnalogInSignal)bridge.Signals.Single();
+                Assert.Equal("AnalogIn_Connector1.Signal1", signal.GetUniqueID());
+                Assert.Equal(100m, signal.SampleRate);
+                Assert.IsType<VoltageSensor>(((AnalogInChannel)device.Connectors[1].Channels.Single()).Sensor);
+                Assert.Equal("AnalogOut_Connector5.Signal1", device.Connectors[4].Channels.Single().Signals.Single().GetUniqueID());
+                Assert.Equal(DirectionType.Output, ((QuantumXDigitalConnector)device.Connectors[5]).Direction);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q2_ConfigurationIsReadFromTheSystemAndCommunicationViews()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                Assert.Equal(new[] { "QX-Sim-1", "MX840B", "4.40.2.0" }, new[] { device.Name, device.Model, device.FirmwareVersion });
+                Assert.IsType<AutoTimeSource>(device.TimeSource);
+                Assert.Equal(DataRateDomainType.Classic, device.DataRateDomain);
+                Assert.Equal(new List<DataRateDomainType> { DataRateDomainType.Classic, DataRateDomainType.Decimal, DataRateDomainType.Binary }, device.SupportedDataRateDomains);
+                Assert.True(device.IsEnablingRoutingSupported);
+                Assert.Contains("<ModuleName>QX-Sim-1</ModuleName>", device.AdditionalFeatures.GetXmlView(XmlViewType.System));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q3_ParametrisingGoesToTheDeviceAndIsReadBack()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var channel = (QuantumXAnalogInChannel)device.Connectors[1].Channels.Single();
+                var signal = (AnalogInSignal)channel.Signals.Single();
+                Assert.True(device.SetDeviceName("QX-Renamed", out var problems), Messages(problems));
+                Assert.True(device.SetChannelName(channel, "Pressure", out problems), Messages(problems));
+                Assert.True(device.SetSignalName(signal, "Pressure raw", out problems), Messages(problems));
+                Assert.True(device.SetUnit(channel, "bar", out problems), Messages(problems));
+                signal.SampleRate = 200;
+                Assert.True(device.AssignSignal(signal, out problems), Messages(problems));
+                channel.Zero.Offset = 0.5;
+                Assert.True(device.AssignZero(channel, out problems), Messages(problems));
+                channel.AutoCalibrationMode = AutoCalibrationMode.Off;
+                Assert.True(device.AssignAutoCalibrationMode(channel, out problems), Messages(problems));
+                device.TimeSource = new NtpTimeSource("127.0.0.1");
+                Assert.True(device.AssignTimeSource(out problems), Messages(problems));
+                Assert.True(device.SetDataRateDomain(DataRateDomainType.Decimal, out problems), Messages(problems));
+
+                device = SimulatedQuantumX.Reconnect(device);
+                channel = (QuantumXAnalogInChannel)device.Connectors[1].Channels.Single();
+                signal = (AnalogInSignal)channel.Signals.Single();
+                Assert.Equal(new[] { "QX-Renamed", "Pressure", "Pressure raw", "bar" }, new[] { device.Name, channel.Name, signal.Name, channel.Sensor.Scaling.EngineeringUnit });
+                Assert.Equal(200m, signal.SampleRate);
+                Assert.Equal(0.5, channel.Zero.Offset);
+                Assert.Equal(AutoCalibrationMode.Off, channel.AutoCalibrationMode);
+                Assert.Equal("127.0.0.1", Assert.IsType<NtpTimeSource>(device.TimeSource).ServerIpAddress);
+                Assert.Equal(DataRateDomainType.Decimal, device.DataRateDomain);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q3_ValuesTheDeviceRejectsOrAdaptsComeBackAsProblems()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var channel = (QuantumXAnalogInChannel)device.Connectors[0].Channels.Single();
+                ((BridgeSensor)channel.Sensor).PreferredExcitationVoltage = 3.3m;
+                Assert.False(device.AssignSensor(channel, out var problems));
+                Assert.True(problems.HasError());
+
+                var signal = (AnalogInSignal)device.Connectors[1].Channels.Single().Signals.Single();
+                signal.SampleRate = 123;
+                device.AssignSignal(signal, out problems);
+                Assert.NotEmpty(problems);
+
+                device = SimulatedQuantumX.Reconnect(device);
+                Assert.Equal(2.5m, ((BridgeSensor)((AnalogInChannel)device.Connectors[0].Channels.Single()).Sensor).PreferredExcitationVoltage);
+                Assert.Equal(100m, device.Connectors[1].Channels.Single().Signals.Single().SampleRate);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q3_ConnectorsAreEnabledSwitchedToCanAndReferenceAnInputSignal()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                Assert.True(device.AdditionalFeatures.EnableConnector((QuantumXOffConnector)device.Connectors[3], out var enabled, out var problems), Messages(problems));
+                Assert.IsType<QuantumXAnalogInConnector>(enabled);
+
+                Assert.True(device.ChangingConnectorType((IQuantumXConnector)device.Connectors[0], ConnectorType.CanBus, out problems), Messages(problems));
+                device = SimulatedQuantumX.Reconnect(device);
+                var can = Assert.IsType<QuantumXCanConnector>(device.Connectors[0]);
+                can.BitRate = 250000;
+                Assert.True(device.SetCanBusParameters(can, out problems), Messages(problems));
+                device.ResetCanController(can, out problems);
+                Assert.Empty(problems);
+
+                var output = (QuantumXAnalogOutChannel)device.Connectors[4].Channels.Single();
+                var input = device.Connectors[1].Channels.Single().Signals.Single();
+                Assert.True(device.SetInputSignalReference(output, device, input, out problems), Messages(problems));
+
+                device = SimulatedQuantumX.Reconnect(device);
+                Assert.IsType<QuantumXAnalogInConnector>(device.Connectors[3]);
+                Assert.Equal(250000, ((QuantumXCanConnector)device.Connectors[0]).BitRate);
+                output = (QuantumXAnalogOutChannel)device.Connectors[4].Channels.Single();
+                Assert.Equal("AnalogIn_Connector2.Signal1", output.InputSignalReference);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q4_SupportedSettingsFollowTheSkillsOfTheConnectedDevice()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var channel = device.Connectors[1].Channels.Single();
+                Assert.Contains(19200m, device.GetSupportedSampleRates(channel.Signals.Single()));
+                Assert.Contains(SensorDB.Enums.SensorType.Voltage, device.GetSupportedSensorTypes(channel, false));
+                Assert.Equal("D-SUB-15HD", device.GetSupportedJackType(channel.Signals.Single()));
+                Assert.True(device.IsFirmwareVersionSupported(device.FirmwareVersion));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q5_SingleAndElectricalValuesAreComputedLiveAndAnOpenInputIsOverflow()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var voltage = (AnalogInSignal)device.Connectors[1].Channels.Single().Signals.Single();
+                var open = device.Connectors[2].Channels.Single().Signals.Single();
+                var seen = new HashSet<double>();
+                for (int i = 0; i < 3; i++)
+                {
+                    device.ReadSingleMeasurementValueOfAllSignals();
+                    var value = voltage.GetSingleMeasurementValue();
+                    Assert.Equal(MeasurementValueState.Valid, value.State);
+                    Assert.InRange(value.Value, -2, 2);
+                    seen.Add(value.Value);
+                    System.Threading.Thread.Sleep(20);
+                }
+                Assert.True(seen.Count > 1);
+                Assert.Equal(MeasurementValueState.Overflow, open.GetSingleMeasurementValue().State);
+                Assert.InRange(device.ReadSingleElectricalValue(voltage), -5, 5);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q6_DigitalAndAnalogOutputsAndShuntAreSet()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var pin = (DigitalSignal)device.Connectors[5].Channels.Single().Signals.Single();
+                device.SetDigitalIO(pin, DigitalValueType.High);
+                device.ReadSingleMeasurementValue(new List<Signal> { pin });
+                Assert.Equal(1, pin.GetSingleMeasurementValue().Value);
+                device.SetAnalogOut((AnalogOutSignal)device.Connectors[4].Channels.Single().Signals.Single(), 2.5m);
+
+                var connector = device.Connectors[1];
+                Assert.True(device.SetShunt(connector, ShuntMode.ShuntEnabled, out var problems), Messages(problems));
+                Assert.Equal(ShuntMode.ShuntEnabled, device.GetShunt(connector));
+                Assert.True(device.SetShunt(connector, ShuntMode.ShuntDisabled, out problems), Messages(problems));
+                Assert.Equal(ShuntMode.ShuntDisabled, device.GetShunt(connector));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q7_TedsIsWrittenReadActivatedAndItsUsageModeSet()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var connector = device.Connectors[1];
+                var sensor = ((AnalogInChannel)connector.Channels.Single()).Sensor;
+                Assert.Null(device.ReadTeds(connector, out _, out var problems));
+                Assert.NotEmpty(problems);
+
+                Assert.True(device.WriteTeds(connector, out problems, sensor, "0123456789ABCDEF"), Messages(problems));
+                var read = device.ReadTeds(connector, out var tid, out problems);
+                Assert.Equal("0123456789ABCDEF", tid);
+                Assert.IsType<VoltageSensor>(read);
+                Assert.True(device.ActivateTeds(connector, out problems), Messages(problems));
+                Assert.True(device.SetTedsUsageMode(connector, TedsUsageMode.Off, out problems), Messages(problems));
+
+                device = SimulatedQuantumX.Reconnect(device);
+                Assert.Equal(TedsUsageMode.Off, ((AnalogInChannel)device.Connectors[1].Channels.Single()).TedsUsageMode);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q8_StatusListsTellTheOpenInputAndTheTimeSourceQuality()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var open = device.Connectors[2].Channels.Single();
+                var statuses = device.GetDeviceStatusList(open, out var problems);
+                Assert.Contains(statuses.OfType<ChannelConnectedStatus>(), status => status.Value == ChannelConnectedValueType.ChannelIsNotConnected);
+                var errors = device.GetDeviceErrorStatusList(out problems);
+                Assert.Contains(errors, error => error.Channel == open);
+
+                device.TimeSource = new NtpTimeSource("127.0.0.1");
+                Assert.True(device.AssignTimeSource(out problems), Messages(problems));
+                device.GetTimeSourceQuality(out double offsetInMs, out string quality);
+                Assert.InRange(offsetInMs, 0, 1);
+                Assert.Equal(10, quality.Split(',').Length);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q9_LedResetRebootRoutingIpAndCalibrationCertificates()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                Assert.True(device.FlashLed(LedFlashMode.Yellow, out var problems), Messages(problems));
+                Assert.True(device.EnableRouting(out problems), Messages(problems));
+                Assert.True(device.ChangeIp("127.0.0.1", "255.0.0.0", false, "0.0.0.0", 15001, "eth0", out problems), Messages(problems));
+                string folder = Path.Combine(Path.GetTempPath(), "qx-certificates-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                var certificates = device.GetCalibrationCertificateFileInfos(ReleaseType.Latest, folder, out problems);
+                Assert.True(File.Exists(Assert.Single(certificates).FullPath));
+
+                device = SimulatedQuantumX.Reconnect(device);
+                Assert.True(device.IsRoutingEnabled);
+                device.AdditionalFeatures.Reboot();
+                Assert.False(device.IsConnected);
+                device = SimulatedQuantumX.Reconnect(device);
+                Assert.True(device.IsRoutingEnabled);
+                Assert.True(device.DisableRouting(out problems), Messages(problems));
+                device.SetDeviceName("QX-Renamed", out problems);
+                device.Reset(out problems);
+                Assert.Empty(problems);
+                device = SimulatedQuantumX.Reconnect(device);
+                Assert.Equal("QX-Sim-1", device.Name);
+                Assert.False(device.IsRoutingEnabled);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
+        public void Q10_ContinuousMeasurementDeliversTheSignalsOfTheDevice()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var force = device.Connectors[0].Channels.Single().Signals.Single();
+                var voltage = device.Connectors[1].Channels.Single().Signals.Single();
+                var measurement = new DaqMeasurement();
+                measurement.AddSignals(device, new List<Signal> { force, voltage });
+                measurement.PrepareDaq();
+                measurement.StartDaq();
+                System.Threading.Thread.Sleep(500);
+                measurement.FillMeasurementValues();
+                measurement.StopDaq();
+
+                foreach (var signal in new[] { force, voltage })
+                {
+                    var values = signal.ContinuousMeasurementValues;
+                    Assert.True(values.UpdatedValueCount > 1, signal.GetUniqueID());
+                    var timestamps = values.Timestamps.Take(values.UpdatedValueCount).ToList();
+                    Assert.All(timestamps.Zip(timestamps.Skip(1), (a, b) => b - a), step => Assert.Equal(1 / (double)signal.SampleRate, step, 4));
+                }
+                Assert.All(voltage.ContinuousMeasurementValues.Values.Take(voltage.ContinuousMeasurementValues.UpdatedValueCount), value => Assert.InRange(value, -2, 2));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        private static string Messages(List<Common.Entities.Problems.Problem> problems)
+        {
+            return string.Join("; ", problems.Select(problem => problem.Message));
+        }
+    }
+}
