@@ -355,6 +355,30 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
+        [Fact]
+        public void AutoCalibrationModesTheDeviceLacksAreAdaptedForTheWholeAmplifier()
+        {
+            var device = SimulatedMgc.ScanAndConnect();
+            try
+            {
+                var channel = AnalogInChannel(device, 2, 1);
+                channel.AutoCalibrationMode = AutoCalibrationMode.ShuntAndNullSignal;
+                Assert.True(device.AssignAutoCalibrationMode(channel, out var problems));
+                Assert.IsType<ValueAdaptedWarning>(Assert.Single(problems));
+                Assert.Equal(AutoCalibrationMode.AutoCalibration, channel.AutoCalibrationMode);
+                Assert.Equal(AutoCalibrationMode.AutoCalibration, AnalogInChannel(device, 2, 4).AutoCalibrationMode);
+                Assert.NotEqual(AutoCalibrationMode.AutoCalibration, AnalogInChannel(device, 1, 1).AutoCalibrationMode);
+
+                channel.AutoCalibrationMode = AutoCalibrationMode.NotSet;
+                Assert.False(device.AssignAutoCalibrationMode(channel, out problems));
+                Assert.IsType<ValueNotSetError>(Assert.Single(problems));
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
         private static MgcAnalogInChannel AnalogInChannel(MgcDevice device, int slot, int position)
         {
             return (MgcAnalogInChannel)device.Connectors.OfType<MgcAnalogInConnector>().Single(c => c.Slot == slot && c.Position == position).Channels[0];
