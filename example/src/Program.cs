@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using Seldavik.Api.Common;
 using Seldavik.Api.Common.Entities.Problems;
+using Seldavik.Api.Common.Exceptions;
 
 namespace Seldavik.Api.Example
 {
@@ -64,6 +65,10 @@ namespace Seldavik.Api.Example
                                 : string.Empty));
                         }
                         devicesMeasured++;
+                    }
+                    catch (CommonAPIException ex)
+                    {
+                        Console.WriteLine("  Measuring failed: " + ex.Message);
                     }
                     finally
                     {
