@@ -395,11 +395,11 @@ static void analog_in_connector_xml(sbuf *b, const sim_device *sim, int address)
         char ref[64];
         snprintf(ref, sizeof ref, "AnalogIn_Connector%d.Signal%d", address, k);
         if (!find_signal(sim, ref, &rate, unit, &amplitude, &frequency)) continue;
-        sb_printf(b, "<SyncSignal address=\"%d\"><SignalName/><OriginOfName>0</OriginOfName><OutputRate>%g</OutputRate>"
+        sb_printf(b, "<SyncSignal address=\"%d\"><SignalName>Connector %d.%d</SignalName><OriginOfName>0</OriginOfName><OutputRate>%g</OutputRate>"
                      "<FilterType choice=\"Lowpass\"><Off/><Lowpass><FiltCharact>1</FiltCharact><FiltFreq>%g</FiltFreq></Lowpass>"
                      "<Highpass><FiltCharact>1</FiltCharact><FiltFreq>0.1</FiltFreq></Highpass></FilterType>"
                      "<Output><SignalReference>%s</SignalReference><Description/><DaqAvailable>1</DaqAvailable><RtAvailable>0</RtAvailable></Output></SyncSignal>",
-                  k, rate, rate / 4, ref);
+                  k, address, k, rate, rate / 4, ref);
     }
     sb_printf(b, "</AnalogInChannel>");
     if (can)
@@ -479,9 +479,9 @@ static xmlDocPtr build_view(qx_device *d, int view)
                 if (sscanf(lines[i], "%d %31s", &pin, mode) != 2) continue;
                 sb_printf(&b, "<Pin address=\"%d\"><Mode choice=\"%s\"><DigitalIn><Polarity>0</Polarity><Default>0</Default>"
                               "<Input address=\"1\"><ModuleReference/><SignalReference/></Input></DigitalIn><DigitalOut><Polarity>0</Polarity></DigitalOut></Mode>"
-                              "<Signal address=\"1\"><SignalName/><OriginOfName>0</OriginOfName><Output><SignalReference>Digital_Pin%d.Signal1</SignalReference>"
+                              "<Signal address=\"1\"><SignalName>Pin %d</SignalName><OriginOfName>0</OriginOfName><Output><SignalReference>Digital_Pin%d.Signal1</SignalReference>"
                               "<Description/><DaqAvailable>1</DaqAvailable><RtAvailable>0</RtAvailable></Output></Signal></Pin>",
-                          pin, mode, pin);
+                          pin, mode, pin, pin);
             }
             sb_printf(&b, "</DigitalIO>");
         }
