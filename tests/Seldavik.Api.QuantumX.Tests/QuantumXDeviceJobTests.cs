@@ -10,6 +10,7 @@ using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Entities.Statuses;
 using Seldavik.Api.Common.Entities.TimeSources;
 using Seldavik.Api.Common.Enums;
+using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.QuantumX.Channels;
 using Seldavik.Api.QuantumX.Connectors;
 using Seldavik.Api.QuantumX.Enums;
@@ -206,7 +207,11 @@ namespace Seldavik.Api.QuantumX.Tests
                 }
                 Assert.True(seen.Count > 1);
                 Assert.Equal(MeasurementValueState.Overflow, open.GetSingleMeasurementValue().State);
-                Assert.InRange(device.ReadSingleElectricalValue(voltage), -5, 5);
+
+                // zero-span scaling of connector 2: 10 V electrical are 4 V physical
+                double electrical = device.ReadSingleElectricalValue(voltage);
+                device.ReadSingleMeasurementValue(new List<Signal> { voltage });
+                Assert.Equal(electrical * 4 / 10, voltage.GetSingleMeasurementValue().Value, 1);
             }
             finally
             {
@@ -224,7 +229,9 @@ namespace Seldavik.Api.QuantumX.Tests
                 device.SetDigitalIO(pin, DigitalValueType.High);
                 device.ReadSingleMeasurementValue(new List<Signal> { pin });
                 Assert.Equal(1, pin.GetSingleMeasurementValue().Value);
-                device.SetAnalogOut((AnalogOutSignal)device.Connectors[4].Channels.Single().Signals.Single(), 2.5m);
+                var output = (AnalogOutSignal)device.Connectors[4].Channels.Single().Signals.Single();
+                device.SetAnalogOut(output, 2.5m);
+                Assert.Throws<CommunicationFailedException>(() => device.SetAnalogOut(output, 12m));
 
                 var connector = device.Connectors[1];
                 Assert.True(device.SetShunt(connector, ShuntMode.ShuntEnabled, out var problems), Messages(problems));
