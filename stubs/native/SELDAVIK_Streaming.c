@@ -158,8 +158,16 @@ static void load_signals(stream_device *d, const sim_device *sim)
 /* How many samples of a running subscription exist by now, counted from the start. */
 static uint64_t samples_produced(const stream_device *d, const subscription *s)
 {
-    if (d->state != STATE_RUNNING || s->signal->is_array) return 0;
-    return (uint64_t)floor((now_seconds() - d->start_time) * s->signal->rate) + 1;
+    double elapsed = now_seconds() - d->start_time;
+    if (d->state != STATE_RUNNING || s->signal->is_array || elapsed < 0) return 0;
+    return (uint64_t)floor(elapsed * s->signal->rate) + 1;
+}
+
+/* How many samples after the cursor (values or timestamps read so far) can be read now. */
+static uint64_t samples_available(const stream_device *d, const subscription *s, uint64_t cursor)
+{
+    uint64_t produced = samples_produced(d, s);
+    return produced > cursor ? produced - cursor : 0;
 }
 
 /* Timestamp of sample k: NTP seconds when NTP timestamps are enabled, else seconds since the connection. */
@@ -371,7 +379,7 @@ unsigned SELDAVIK_Stream_GetDeviceSignalMinMeasurements(int DevId, int SigId)
     subscription *s;
     pthread_mutex_lock(&lock);
     if ((d = find_device(DevId)) != NULL && (s = find_subscription(d, SigId)) != NULL && d->state == STATE_RUNNING)
-        result = (unsigned)(samples_produced(d, s) - s->values_read);
+        result = (unsigned)samples_available(d, s, s->values_read);
     pthread_mutex_unlock(&lock);
     return result;
 }
@@ -380,14 +388,13 @@ unsigned SELDAVIK_Stream_GetDeviceSignalMinMeasurements(int DevId, int SigId)
  * from the cursor on (the values cursor, or the timestamps cursor when timestamps is set). */
 static int begin_read(int DevId, int SigId, int timestamps, unsigned MaxValues, stream_device **d, subscription **s, unsigned *count)
 {
-    uint64_t produced, cursor;
+    uint64_t available;
     if ((*d = find_device(DevId)) == NULL) return STREAM_WRONG_ID;
     if ((*s = find_subscription(*d, SigId)) == NULL || (*s)->signal->is_array)
         return set_error(*d, STREAM_SIG_NOT_AVAIL, "Signal not subscribed", NULL);
     if ((*d)->state != STATE_RUNNING) return set_error(*d, STREAM_SIG_DATA_NOT_AVAIL, "Streaming is not running", NULL);
-    produced = samples_produced(*d, *s);
-    cursor = timestamps ? (*s)->timestamps_read : (*s)->values_read;
-    *count = produced - cursor < MaxValues ? (unsigned)(produced - cursor) : MaxValues;
+    available = samples_available(*d, *s, timestamps ? (*s)->timestamps_read : (*s)->values_read);
+    *count = available < MaxValues ? (unsigned)available : MaxValues;
     return STREAM_SUCCESS;
 }
 
