@@ -1210,7 +1210,7 @@ namespace Seldavik.Api.SensorDB.Dal
         /// </summary>
         /// <param name="conn">Database connection</param>
         /// <param name="sensorID">ID of sensor to delete scaling data for</param>
-        private void DeleteSensorDataFromAllConcreteScalingTables(DbConnection conn, DbTransaction transaction, int sensorID)
+        internal void DeleteSensorDataFromAllConcreteScalingTables(DbConnection conn, DbTransaction transaction, int sensorID)
         {
             try
             {

@@ -372,13 +372,12 @@ namespace Seldavik.Api.SensorDB.Dal
                         cmd.AddParameter(parameterName, DbType.Int32, id);
                     }
                     var idList = string.Join(", ", parameterNames);
-                    var scalingIdList = string.Format("SELECT ScalingID FROM Scaling WHERE SensorID IN ({0})", idList);
+                    foreach (var id in sensorIds)
+                    {
+                        _scalingDataManager.DeleteSensorDataFromAllConcreteScalingTables(conn, trans, id);
+                    }
 
                     var builder = new StringBuilder();
-                    foreach (var scalingTable in new[] { "PointScaling", "PolynomialSegment", "PolynomialScaling", "GageFactorScaling", "CanBusScaling" })
-                    {
-                        builder.AppendFormat("DELETE FROM {0} WHERE ScalingID IN ({1}); ", scalingTable, scalingIdList);
-                    }
                     builder.AppendFormat("DELETE FROM Scaling WHERE SensorID IN ({0}); ", idList);
                     builder.AppendFormat("DELETE FROM Descriptor WHERE SensorID IN ({0}); ", idList);
                     builder.AppendFormat("DELETE FROM SensorProperty WHERE SensorID IN ({0}); ", idList);
