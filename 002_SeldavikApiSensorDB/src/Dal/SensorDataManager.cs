@@ -267,11 +267,12 @@ namespace Seldavik.Api.SensorDB.Dal
                 throw new ArgumentNullException("sensor");
             }
 
+            var sensorID = 0;
             ExecuteInTransaction(string.Format("Error inserting sensor with UniqueName {0}", sensor.UniqueName), (conn, trans) =>
             {
-                var sensorID = InsertSensor(conn, trans, _translationDataManager.GetLanguages(conn, trans), sensor);
-                return new Action(() => sensor.SensorID = sensorID);
-            }).Invoke();
+                sensorID = InsertSensor(conn, trans, _translationDataManager.GetLanguages(conn, trans), sensor);
+            });
+            sensor.SensorID = sensorID;
         }
 
         /// <summary>
@@ -313,7 +314,6 @@ namespace Seldavik.Api.SensorDB.Dal
                 ExecuteNonQuery(conn, trans, "DELETE FROM SensorProperty WHERE SensorID = @SENSORID", "@SENSORID", sensor.SensorID);
                 InsertSensorProperties(conn, trans, sensor.SensorID, sensor);
                 _scalingDataManager.UpdateScalingData(conn, trans, sensor.SensorID, sensor.Scaling);
-                return null;
             });
         }
 
@@ -337,7 +337,6 @@ namespace Seldavik.Api.SensorDB.Dal
                         numberOfUpdatedRows += cmd.ExecuteNonQuery();
                     }
                 }
-                return null;
             });
             return numberOfUpdatedRows;
         }
@@ -388,7 +387,6 @@ namespace Seldavik.Api.SensorDB.Dal
                     cmd.CommandText = string.Format("DELETE FROM Sensor WHERE SensorID IN ({0});", idList);
                     numberOfDeletedRows = cmd.ExecuteNonQuery();
                 }
-                return null;
             });
             return numberOfDeletedRows;
         }
@@ -399,6 +397,7 @@ namespace Seldavik.Api.SensorDB.Dal
         /// </summary>
         internal void BulkInsert(List<Category> categories, List<Sensor> sensors)
         {
+            var sensorIds = new List<int>();
             ExecuteInTransaction("Error bulk inserting categories and sensors", (conn, trans) =>
             {
                 var languages = _translationDataManager.GetLanguages(conn, trans);
@@ -408,19 +407,15 @@ namespace Seldavik.Api.SensorDB.Dal
                     _categoryDataManager.BulkInsertCategory(conn, trans, translationID, languages, category);
                 }
 
-                var sensorIds = new List<int>();
                 foreach (var sensor in sensors)
                 {
                     sensorIds.Add(InsertSensor(conn, trans, languages, sensor));
                 }
-                return new Action(() =>
-                {
-                    for (var i = 0; i < sensors.Count; i++)
-                    {
-                        sensors[i].SensorID = sensorIds[i];
-                    }
-                });
-            }).Invoke();
+            });
+            for (var i = 0; i < sensors.Count; i++)
+            {
+                sensors[i].SensorID = sensorIds[i];
+            }
         }
 
         #endregion
@@ -465,7 +460,6 @@ namespace Seldavik.Api.SensorDB.Dal
             ExecuteInTransaction(string.Format("Error inserting thermocouple type {0}", thermoCoupleType), (conn, trans) =>
             {
                 ExecuteNonQuery(conn, trans, "INSERT INTO ThermoCoupleType (ThermoCoupleType) VALUES (@THERMOCOUPLETYPE)", "@THERMOCOUPLETYPE", thermoCoupleType);
-                return null;
             });
         }
 
@@ -474,7 +468,6 @@ namespace Seldavik.Api.SensorDB.Dal
             ExecuteInTransaction(string.Format("Error deleting thermocouple type {0}", thermoCoupleType), (conn, trans) =>
             {
                 ExecuteNonQuery(conn, trans, "DELETE FROM ThermoCoupleType WHERE ThermoCoupleType = @THERMOCOUPLETYPE", "@THERMOCOUPLETYPE", thermoCoupleType);
-                return null;
             });
         }
 
@@ -786,10 +779,9 @@ namespace Seldavik.Api.SensorDB.Dal
 
         /// <summary>
         /// Runs the work in one transaction on a new connection: committed when it returns,
-        /// rolled back and wrapped in a DataException with the message when it throws. Returns
-        /// what the work returns (an action to run after the commit, or null).
+        /// rolled back and wrapped in a DataException with the message when it throws.
         /// </summary>
-        private Action ExecuteInTransaction(string message, Func<DbConnection, DbTransaction, Action> work)
+        private void ExecuteInTransaction(string message, Action<DbConnection, DbTransaction> work)
         {
             DbConnection conn = null;
             DbTransaction trans = null;
@@ -799,10 +791,9 @@ namespace Seldavik.Api.SensorDB.Dal
                 conn.Open();
                 trans = conn.BeginTransaction();
 
-                var afterCommit = work(conn, trans);
+                work(conn, trans);
 
                 trans.Commit();
-                return afterCommit ?? new Action(() => { });
             }
             catch (Exception ex)
             {
