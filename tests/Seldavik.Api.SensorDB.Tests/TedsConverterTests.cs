@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using SELDAVIK.TEDS;
 using SELDAVIK.TEDS.Data_Types;
 using Seldavik.Api.SensorDB.Dal.Converter;
 using Seldavik.Api.SensorDB.Entities.Scalings;
@@ -9,7 +10,7 @@ using Seldavik.Api.SensorDB.Enums;
 using Xunit;
 using Sensor = Seldavik.Api.SensorDB.Entities.Sensor;
 
-namespace SELDAVIK.TEDS.Tests
+namespace Seldavik.Api.SensorDB.Tests
 {
     public class TedsConverterTests
     {
