@@ -259,17 +259,6 @@ static int decode(const unsigned char *img, int size, teds_node *n)
 
 /* ---- entry points ---- */
 
-/* The TDL directory must exist; this stand-in needs no templates from it, and grants every access right. */
-int TEDS_Init(const char *dir, unsigned char rights)
-{
-    struct stat st;
-    (void)rights;
-    if (!dir || stat(dir, &st) != 0 || !S_ISDIR(st.st_mode)) return ERR_TDLDIRECTORY;
-    memset(&node, 0, sizeof node);
-    segmentCursor = 0;
-    return ERR_SUCCESS;
-}
-
 int TEDS_Reset(void)
 {
     memset(&node, 0, sizeof node);
@@ -277,11 +266,19 @@ int TEDS_Reset(void)
     return ERR_SUCCESS;
 }
 
+/* The TDL directory must exist; this stand-in needs no templates from it, and grants every access right. */
+int TEDS_Init(const char *dir, unsigned char rights)
+{
+    struct stat st;
+    (void)rights;
+    if (!dir || stat(dir, &st) != 0 || !S_ISDIR(st.st_mode)) return ERR_TDLDIRECTORY;
+    return TEDS_Reset();
+}
+
 /* Starts the (single) node with the TID of its chip; returns the node index 0. */
 int TEDS_AddNode(const char *tid)
 {
-    memset(&node, 0, sizeof node);
-    segmentCursor = 0;
+    TEDS_Reset();
     if (copy_field(node.tid, sizeof node.tid, tid) != ERR_SUCCESS) return ERR_PARAMETERS;
     return 0;
 }
