@@ -22,7 +22,6 @@ namespace SELDAVIK.DeviceComponents
         private readonly Polynom.Segment _segment;
         private readonly TextBox _txtStart;
         private readonly TextBox[] _txtCoefficients;
-        private readonly Button _btnOK;
 
         #endregion
 
@@ -51,9 +50,9 @@ namespace SELDAVIK.DeviceComponents
                 _txtCoefficients[i] = AddRow(table, "a" + i, "txtA" + i, segment.a[i]);
             }
 
-            _btnOK = new Button { Name = "btnOK", Text = "OK" };
-            _btnOK.Click += OnOK;
-            table.Controls.Add(_btnOK, 1, table.RowCount);
+            Button btnOK = new Button { Name = "btnOK", Text = "OK" };
+            btnOK.Click += OnOK;
+            table.Controls.Add(btnOK, 1, table.RowCount);
             table.RowCount++;
 
             Controls.Add(table);
