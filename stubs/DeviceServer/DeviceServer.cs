@@ -13,12 +13,6 @@ using System.Threading;
 
 namespace Seldavik.Stubs.DeviceServer
 {
-    /// <summary>A simulated device: answers one command line with the reply bytes.</summary>
-    internal interface ISimulatedDevice
-    {
-        byte[] Handle(string command);
-    }
-
     /// <summary>Serves the simulated PMX and MGCplus devices of the settings file.</summary>
     public sealed class DeviceServer
     {
@@ -29,9 +23,9 @@ namespace Seldavik.Stubs.DeviceServer
         private static List<DeviceServer> _servers;
 
         private readonly TcpListener _listener;
-        private readonly ISimulatedDevice _device;
+        private readonly SimulatedDevice _device;
 
-        private DeviceServer(int port, ISimulatedDevice device)
+        private DeviceServer(int port, SimulatedDevice device)
         {
             _device = device;
             _listener = new TcpListener(IPAddress.Loopback, port);
@@ -71,7 +65,7 @@ namespace Seldavik.Stubs.DeviceServer
                     var servers = new List<DeviceServer>();
                     foreach (SimulatedDeviceSettings settings in SimulatedDeviceSettings.Load())
                     {
-                        ISimulatedDevice device = null;
+                        SimulatedDevice device = null;
                         if (settings.Get("family") == "PMX")
                             device = new PmxDeviceModel(settings);
                         if (settings.Get("family") == "MGCplus")

@@ -9,14 +9,13 @@
 //   teds = <slot> <connector>
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 
 namespace Seldavik.Stubs.DeviceServer
 {
     /// <summary>The simulated MGCplus device.</summary>
-    internal sealed class MgcDeviceModel : ISimulatedDevice
+    internal sealed class MgcDeviceModel : SimulatedDevice
     {
         #region consts
 
@@ -24,8 +23,6 @@ namespace Seldavik.Stubs.DeviceServer
         private const int ML78 = 5016;
         private const int UNIT_TEXT_CODE = 2000;
         private const int TEDS_TRANSFER_LENGTH = 64;
-        private const int ERROR_UNKNOWN_COMMAND = 32;
-        private const int ERROR_PARAMETER = 16;
         private const int DIGITAL_OUT_ADJUSTABLE = 1942;
         private const int DIGITAL_OUT_LINKED = 1941;
         private const int ANALOG_OUT_FIXED_0V = 1908;
@@ -34,8 +31,6 @@ namespace Seldavik.Stubs.DeviceServer
         private const int SYNC_STANDALONE = 6713;
         private const int NTP64BITTIME = 7002;
         private const int DEFAULT_SAMPLE_RATE_CODE = 6305;
-        private const uint SECONDS_FROM_1900_TO_1970 = 2208988800;
-        private static readonly CultureInfo INV = CultureInfo.InvariantCulture;
 
         /// <summary>Sample rate codes (E_SAMPLE_RATE) and their rates in Hz.</summary>
         private static readonly Dictionary<int, double> SAMPLE_RATES = new Dictionary<int, double>
@@ -101,8 +96,6 @@ namespace Seldavik.Stubs.DeviceServer
 
         private readonly SimulatedDeviceSettings _settings;
         private readonly SortedDictionary<int, Slot> _slots = new SortedDictionary<int, Slot>();
-        private readonly DateTime _startTime = DateTime.UtcNow;
-        private readonly List<int> _errors = new List<int>();
         private List<int> _selectedSlots = new List<int>();
         private int _selectedConnector;
         private string _deviceName;
@@ -165,27 +158,7 @@ namespace Seldavik.Stubs.DeviceServer
 
         #region command dispatch
 
-        public byte[] Handle(string command)
-        {
-            if (command.Length < 3)
-                return Fail(ERROR_UNKNOWN_COMMAND);
-            string mnemonic = command.Substring(0, 3);
-            bool query = command.Length > 3 && command[3] == '?';
-            string args = command.Substring(query ? 4 : 3);
-            // TEDS transfer commands put a comma between mnemonic and arguments
-            if (args.StartsWith(","))
-                args = args.Substring(1);
-            try
-            {
-                return (query ? Query(mnemonic, args) : Set(mnemonic, args)) ?? Fail(ERROR_PARAMETER);
-            }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is KeyNotFoundException || e is InvalidOperationException)
-            {
-                return Fail(ERROR_PARAMETER);
-            }
-        }
-
-        private byte[] Query(string mnemonic, string args)
+        protected override byte[] Query(string mnemonic, string args)
         {
             Slot slot = SelectedSlot();
             Channel c = Selected();
@@ -261,14 +234,12 @@ namespace Seldavik.Stubs.DeviceServer
                     string errors = _errors.Count.ToString(INV) + string.Concat(_errors.Select(code => "," + code.ToString(INV)));
                     _errors.Clear();
                     return Text(errors);
-                case "ERT":
-                    int errorCode = int.Parse(args, INV);
-                    return errorCode == ERROR_UNKNOWN_COMMAND ? Text("Unknown command") : errorCode == ERROR_PARAMETER ? Text("Parameter not accepted") : null;
+                case "ERT": return ErrorText(int.Parse(args, INV));
             }
             return Fail(ERROR_UNKNOWN_COMMAND);
         }
 
-        private byte[] Set(string mnemonic, string args)
+        protected override byte[] Set(string mnemonic, string args)
         {
             Slot slot = SelectedSlot();
             Channel c = Selected();
@@ -480,17 +451,10 @@ namespace Seldavik.Stubs.DeviceServer
             return Text(":" + string.Concat(slots.Select(slot => ((int)Value(slot.Channels[inputs ? 1 : 2], now)).ToString(INV) + ":")));
         }
 
-        /// <summary>Min (2), max (1) or peak-to-peak (3) since the reset of that kind, up to the hold time.</summary>
+        /// <summary>Min (2), max (1) or peak-to-peak (3) of the connector.</summary>
         private double Peak(Channel c, int kind)
         {
-            DateTime end = c.PeakHold[kind] ?? DateTime.UtcNow;
-            DateTime begin = c.PeakReset[kind] > _startTime ? c.PeakReset[kind] : _startTime;
-            double step = Math.Max(0.01, (end - begin).TotalSeconds / 10000);
-            var values = new List<double>();
-            for (DateTime time = begin; time <= end; time = time.AddSeconds(step))
-                values.Add(Value(c, time));
-            values.Add(Value(c, end));
-            return kind == 1 ? values.Max() : kind == 2 ? values.Min() : values.Max() - values.Min();
+            return PeakValue(time => Value(c, time), c.PeakReset[kind], c.PeakHold[kind], kind);
         }
 
         #endregion
@@ -508,8 +472,8 @@ namespace Seldavik.Stubs.DeviceServer
         }
 
         /// <summary>
-        /// "#0", then per line the float32 values of the connectors of the group (slot and position
-        /// order) and the NTP time (fraction, seconds; little endian), then CR LF.
+        /// The next lines of the group (its connectors in slot and position order), in the layout of
+        /// SimulatedDevice.BuildMeasurementBlock.
         /// </summary>
         private byte[] MeasurementBlock(int lines, int group)
         {
@@ -517,22 +481,9 @@ namespace Seldavik.Stubs.DeviceServer
                 return null;
             long consumed;
             _consumedLines.TryGetValue(group, out consumed);
-            double rate = SAMPLE_RATES[_groupRates[group]];
-            List<Channel> recorded = Measuring().Where(c => c.Group == group).ToList();
-            var block = new List<byte> { (byte)'#', (byte)'0' };
-            for (long line = consumed; line < consumed + lines; line++)
-            {
-                DateTime time = _daqStart.AddTicks((long)(line / rate * TimeSpan.TicksPerSecond));
-                foreach (Channel c in recorded)
-                    block.AddRange(BitConverter.GetBytes((float)Value(c, time)));
-                double ntp = (time - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds + SECONDS_FROM_1900_TO_1970;
-                block.AddRange(BitConverter.GetBytes((uint)((ntp - Math.Floor(ntp)) * 4294967296.0)));
-                block.AddRange(BitConverter.GetBytes((uint)Math.Floor(ntp)));
-            }
-            block.Add((byte)'\r');
-            block.Add((byte)'\n');
+            List<Func<DateTime, double>> recorded = Measuring().Where(c => c.Group == group).Select(c => (Func<DateTime, double>)(time => Value(c, time))).ToList();
             _consumedLines[group] = consumed + lines;
-            return block.ToArray();
+            return BuildMeasurementBlock(consumed, lines, SAMPLE_RATES[_groupRates[group]], _daqStart, recorded);
         }
 
         #endregion
@@ -608,58 +559,6 @@ namespace Seldavik.Stubs.DeviceServer
         private static bool IsCan(Channel c)
         {
             return c != null && c.Slot.AmplifierType == ML71;
-        }
-
-        private static bool Flag(string value)
-        {
-            if (value != "0" && value != "1")
-                throw new FormatException(value);
-            return value == "1";
-        }
-
-        private static string[] Fields(string value)
-        {
-            return value.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        }
-
-        private static string Quote(string value)
-        {
-            return "\"" + value + "\"";
-        }
-
-        private static string Unquote(string value)
-        {
-            if (value.Length < 2 || value[0] != '"' || value[value.Length - 1] != '"')
-                throw new FormatException(value);
-            return value.Substring(1, value.Length - 2);
-        }
-
-        private static byte[] FromHex(string hex)
-        {
-            if (hex.Length % 2 != 0)
-                throw new FormatException(hex);
-            return Enumerable.Range(0, hex.Length / 2).Select(i => byte.Parse(hex.Substring(2 * i, 2), NumberStyles.HexNumber, INV)).ToArray();
-        }
-
-        private static string ToHex(byte[] bytes)
-        {
-            return string.Concat(bytes.Select(b => b.ToString("X2", INV)));
-        }
-
-        private static byte[] Text(string reply)
-        {
-            return Encoding.UTF8.GetBytes(reply + "\r\n");
-        }
-
-        private static byte[] Ok()
-        {
-            return Text("0");
-        }
-
-        private byte[] Fail(int errorCode)
-        {
-            _errors.Add(errorCode);
-            return Text("?");
         }
 
         #endregion

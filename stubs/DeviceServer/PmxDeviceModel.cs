@@ -7,24 +7,18 @@
 //   teds = <slot> <connector> <hex bytes of the TEDS chip>
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Net;
-using System.Text;
 
 namespace Seldavik.Stubs.DeviceServer
 {
     /// <summary>The simulated PMX device.</summary>
-    internal sealed class PmxDeviceModel : ISimulatedDevice
+    internal sealed class PmxDeviceModel : SimulatedDevice
     {
         #region consts
 
         private const int MEASVALBUFFERSIZE = 2000;
         private const int UNIT_TEXT_CODE = 2000;
-        private const int ERROR_UNKNOWN_COMMAND = 32;
-        private const int ERROR_PARAMETER = 16;
-        private const uint SECONDS_FROM_1900_TO_1970 = 2208988800;
-        private static readonly CultureInfo INV = CultureInfo.InvariantCulture;
 
         /// <summary>Sample rate codes and their rates in Hz.</summary>
         private static readonly double[] SAMPLE_RATES = { 0, 1, 2, 5, 10, 20, 50, 100, 200, 500, 1000, 2000 };
@@ -78,8 +72,6 @@ namespace Seldavik.Stubs.DeviceServer
 
         private readonly SimulatedDeviceSettings _settings;
         private readonly SortedDictionary<int, Card> _cards = new SortedDictionary<int, Card>();
-        private readonly DateTime _startTime = DateTime.UtcNow;
-        private readonly List<int> _errors = new List<int>();
         private int _selectedSlot;
         private int _selectedConnector;
         private string _ntpServer;
@@ -132,30 +124,7 @@ namespace Seldavik.Stubs.DeviceServer
 
         #region command dispatch
 
-        public byte[] Handle(string command)
-        {
-            if (command.Length < 3)
-                return Fail(ERROR_UNKNOWN_COMMAND);
-            string mnemonic = command.Substring(0, 3);
-            bool query = command.Length > 3 && command[3] == '?';
-            string args = command.Substring(query ? 4 : 3);
-            byte[] reply;
-            try
-            {
-                reply = query ? Query(mnemonic, args) : Set(mnemonic, args);
-            }
-            catch (FormatException)
-            {
-                reply = null;
-            }
-            catch (IndexOutOfRangeException)
-            {
-                reply = null;
-            }
-            return reply ?? Fail(ERROR_PARAMETER);
-        }
-
-        private byte[] Query(string mnemonic, string args)
+        protected override byte[] Query(string mnemonic, string args)
         {
             Connector c = Selected();
             switch (mnemonic)
@@ -163,10 +132,10 @@ namespace Seldavik.Stubs.DeviceServer
                 case "SLT": return Text(string.Join(",", _cards.Keys));
                 case "CON": return _selectedSlot == 0 ? null : Text(string.Join(",", _cards[_selectedSlot].Connectors.Keys));
                 case "AMP": return _selectedSlot == 0 ? null : Text(_cards[_selectedSlot].Type);
-                case "ASN": return _selectedSlot == 0 ? null : Text("\"" + _cards[_selectedSlot].SerialNumber + "\"");
+                case "ASN": return _selectedSlot == 0 ? null : Text(Quote(_cards[_selectedSlot].SerialNumber));
                 case "SRT": return c == null ? null : Text(GroupRateCode(c.Group).ToString(INV));
                 case "DST": return Text(_ntpServer == null ? "1" : "0");
-                case "CNM": return c == null ? null : Text("\"" + c.Name + "\"");
+                case "CNM": return c == null ? null : Text(Quote(c.Name));
                 case "ENU": return c == null ? null : Text(c.UnitCode.ToString(INV));
                 case "ENT": return c == null ? null : Text(c.UnitText);
                 case "SAD": return IsAnalogIn(c) ? Text(string.Join(",", c.Adaptation)) : null;
@@ -178,7 +147,7 @@ namespace Seldavik.Stubs.DeviceServer
                 case "SBF": return IsAnalogIn(c) ? Text(string.Join(",", Enumerable.Range(1, MAX_BESSEL_CODE))) : null;
                 case "SWF": return IsAnalogIn(c) ? Text(string.Join(",", Enumerable.Range(1, MAX_BUTTERWORTH_CODE))) : null;
                 case "SHT": return IsBridge(c) ? Text(c.Shunt ? "1" : "0") : null;
-                case "NTP": return Text(_ntpServer == null ? "0" : "\"" + _ntpServer + "\"");
+                case "NTP": return Text(_ntpServer == null ? "0" : Quote(_ntpServer));
                 case "NTI":
                     // ten fields like an NTP peer line; field 8 is the offset in ms
                     return _ntpServer == null ? null : Text(string.Format(INV, "*{0} .GPS. 1 u 16 64 377 0.120 0.250 0.010", _ntpServer));
@@ -192,7 +161,7 @@ namespace Seldavik.Stubs.DeviceServer
                 case "PKX": return c == null ? null : Text(Peak(c, 1).ToString("R", INV));
                 case "PKP": return c == null ? null : Text(Peak(c, 3).ToString("R", INV));
                 case "PST": return Text(_parameterSet.ToString(INV));
-                case "TID": return IsAnalogIn(c) && c.TedsChip != null ? Text("\"" + ToHex(c.TedsChip.Take(8).ToArray()) + "\"") : null;
+                case "TID": return IsAnalogIn(c) && c.TedsChip != null ? Text(Quote(ToHex(c.TedsChip.Take(8).ToArray()))) : null;
                 case "TED":
                     if (!IsAnalogIn(c)) return null;
                     var block = new List<byte> { (byte)'#', (byte)(c.TedsBuffer.Length & 0xFF), (byte)(c.TedsBuffer.Length >> 8) };
@@ -202,14 +171,12 @@ namespace Seldavik.Stubs.DeviceServer
                     string errors = _errors.Count == 0 ? "0" : string.Join(",", _errors);
                     _errors.Clear();
                     return Text(errors);
-                case "ERT":
-                    int code = int.Parse(args, INV);
-                    return code == ERROR_UNKNOWN_COMMAND ? Text("Unknown command") : code == ERROR_PARAMETER ? Text("Parameter not accepted") : null;
+                case "ERT": return ErrorText(int.Parse(args, INV));
             }
             return Fail(ERROR_UNKNOWN_COMMAND);
         }
 
-        private byte[] Set(string mnemonic, string args)
+        protected override byte[] Set(string mnemonic, string args)
         {
             Connector c = Selected();
             string[] a = args.Length == 0 ? new string[0] : args.Split(',');
@@ -446,17 +413,10 @@ namespace Seldavik.Stubs.DeviceServer
             return selected == null ? null : Text(Value(selected, now).ToString("R", INV));
         }
 
-        /// <summary>Min (2), max (1) or peak-to-peak (3) since the reset of that kind, up to the hold time.</summary>
+        /// <summary>Min (2), max (1) or peak-to-peak (3) of the connector.</summary>
         private double Peak(Connector c, int kind)
         {
-            DateTime end = c.PeakHold[kind] ?? DateTime.UtcNow;
-            DateTime begin = c.PeakReset[kind] > _startTime ? c.PeakReset[kind] : _startTime;
-            double step = Math.Max(0.01, (end - begin).TotalSeconds / 10000);
-            var values = new List<double>();
-            for (DateTime time = begin; time <= end; time = time.AddSeconds(step))
-                values.Add(Value(c, time));
-            values.Add(Value(c, end));
-            return kind == 1 ? values.Max() : kind == 2 ? values.Min() : values.Max() - values.Min();
+            return PeakValue(time => Value(c, time), c.PeakReset[kind], c.PeakHold[kind], kind);
         }
 
         #endregion
@@ -489,32 +449,16 @@ namespace Seldavik.Stubs.DeviceServer
             return produced - consumed;
         }
 
-        /// <summary>
-        /// "#0", then per line the float32 values of the recorded connectors of the group and the
-        /// NTP time (fraction, seconds; little endian), then CR LF.
-        /// </summary>
+        /// <summary>The next lines of the group, in the layout of SimulatedDevice.BuildMeasurementBlock.</summary>
         private byte[] MeasurementBlock(int lines, int group)
         {
             if (lines < 0 || lines > LinesInBuffer(group))
                 return null;
             long consumed;
             _consumedLines.TryGetValue(group, out consumed);
-            double rate = SAMPLE_RATES[GroupRateCode(group)];
-            List<Connector> recorded = RecordedConnectors(group);
-            var block = new List<byte> { (byte)'#', (byte)'0' };
-            for (long line = consumed; line < consumed + lines; line++)
-            {
-                DateTime time = _daqStart.AddTicks((long)(line / rate * TimeSpan.TicksPerSecond));
-                foreach (Connector c in recorded)
-                    block.AddRange(BitConverter.GetBytes((float)Value(c, time)));
-                double ntp = (time - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds + SECONDS_FROM_1900_TO_1970;
-                block.AddRange(BitConverter.GetBytes((uint)((ntp - Math.Floor(ntp)) * 4294967296.0)));
-                block.AddRange(BitConverter.GetBytes((uint)Math.Floor(ntp)));
-            }
-            block.Add((byte)'\r');
-            block.Add((byte)'\n');
+            List<Func<DateTime, double>> recorded = RecordedConnectors(group).Select(c => (Func<DateTime, double>)(time => Value(c, time))).ToList();
             _consumedLines[group] = consumed + lines;
-            return block.ToArray();
+            return BuildMeasurementBlock(consumed, lines, SAMPLE_RATES[GroupRateCode(group)], _daqStart, recorded);
         }
 
         #endregion
@@ -553,53 +497,6 @@ namespace Seldavik.Stubs.DeviceServer
         private static bool IsBridge(Connector c)
         {
             return IsAnalogIn(c) && BRIDGE_SUBTYPES.Contains(c.Adaptation[1]);
-        }
-
-        private static bool Flag(string value)
-        {
-            if (value != "0" && value != "1")
-                throw new FormatException(value);
-            return value == "1";
-        }
-
-        private static string[] Fields(string value)
-        {
-            return value.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        }
-
-        private static string Unquote(string value)
-        {
-            if (value.Length < 2 || value[0] != '"' || value[value.Length - 1] != '"')
-                throw new FormatException(value);
-            return value.Substring(1, value.Length - 2);
-        }
-
-        private static byte[] FromHex(string hex)
-        {
-            if (hex.Length % 2 != 0)
-                throw new FormatException(hex);
-            return Enumerable.Range(0, hex.Length / 2).Select(i => byte.Parse(hex.Substring(2 * i, 2), NumberStyles.HexNumber, INV)).ToArray();
-        }
-
-        private static string ToHex(byte[] bytes)
-        {
-            return string.Concat(bytes.Select(b => b.ToString("X2", INV)));
-        }
-
-        private static byte[] Text(string reply)
-        {
-            return Encoding.UTF8.GetBytes(reply + "\r\n");
-        }
-
-        private static byte[] Ok()
-        {
-            return Text("0");
-        }
-
-        private byte[] Fail(int errorCode)
-        {
-            _errors.Add(errorCode);
-            return Text("?");
         }
 
         #endregion
