@@ -5,8 +5,10 @@
  * 8 additional connectors) are built from the device's settings lines:
  *   connector = <xml address> <Off|AnalogInChannel> <sensor type Voltage|Bridge> <sensor connected 0|1> [can]
  *   analogout = <xml address> <Off|AnalogOut>
+ *   fiber     = <xml address> <number of fiber channels>  (FBG wavelength channels, inactive at first)
  *   digital   = <pin> <DigitalIn|DigitalOut>
  *   signal    = <signal reference> <output rate Hz> <unit> <amplitude> <frequency Hz>
+ *               (a fiber channel's peak swings by the amplitude around its reference wavelength)
  *   rates     = <classic|decimal|binary> <output rates of that data-rate domain ...>
  *   sensortypes = <sensor types the connectors accept ...>
  *   calibration = <date of the calibration certificate, yyyy-mm-dd>
@@ -55,8 +57,12 @@
 #define BIT_OVERFLOW 0x20
 #define BIT_PARAM_BUSY 0x40
 #define BIT_SHUNT 0x2000
+#define BIT_FIBER_CONNECTED 0x10
 
 #define OVERFLOW_VALUE 2.0E15
+#define FIBER_FIRST_WAVELENGTH 1530.0
+#define FIBER_WAVELENGTH_STEP 10.0
+#define FIBER_HALF_RANGE 2.0
 #define BUSY_AFTER_WRITE 0.2
 #define BUSY_AFTER_RESTART 0.5
 #define MAX_QX 8
@@ -260,7 +266,9 @@ static int has_element_children(xmlNodePtr n)
 static xmlXPathObjectPtr xpath_nodes(xmlDocPtr doc, const char *xpath)
 {
     xmlXPathContextPtr ctx = xmlXPathNewContext(doc);
-    xmlXPathObjectPtr res = ctx ? xmlXPathEvalExpression((const xmlChar *)xpath, ctx) : NULL;
+    xmlXPathObjectPtr res;
+    if (ctx) ctx->node = (xmlNodePtr)doc; /* relative paths start at the document, as absolute ones */
+    res = ctx ? xmlXPathEvalExpression((const xmlChar *)xpath, ctx) : NULL;
     if (ctx) xmlXPathFreeContext(ctx);
     if (res && (res->type != XPATH_NODESET || !res->nodesetval || res->nodesetval->nodeNr == 0)) {
         xmlXPathFreeObject(res);
@@ -471,6 +479,29 @@ static xmlDocPtr build_view(qx_device *d, int view)
                           "<Point address=\"2\"><X>10</X><Y>10</Y></Point></LinTable></Scalingtype></Scaling></AnalogOut></Mode></Connector>",
                       a, mode, a, a, a);
         }
+        n = sim_get_all(sim, "fiber", lines, MAX_ADDR);
+        for (i = 0; i < n && i < MAX_ADDR; i++) {
+            int a, channels, k;
+            if (sscanf(lines[i], "%d %d", &a, &channels) != 2) continue;
+            sb_printf(&b, "<Connector address=\"%d\"><Mode choice=\"Fiber\"><Off/><Fiber><DetectionThreshold>-30</DetectionThreshold>", a);
+            for (k = 1; k <= channels; k++) {
+                double reference = FIBER_FIRST_WAVELENGTH + FIBER_WAVELENGTH_STEP * (k - 1), rate = 100, amplitude, frequency;
+                char ref[128], unit[32];
+                snprintf(ref, sizeof ref, "Fiber_Connector%d.Channel%d.Signal1", a, k);
+                find_signal(sim, ref, &rate, unit, &amplitude, &frequency);
+                sb_printf(&b, "<FiberChannel address=\"%d\"><Active>0</Active><ChannelName>Fiber %d.%d</ChannelName><DetectionRange><WavelengthLow>%g</WavelengthLow>"
+                              "<WavelengthHigh>%g</WavelengthHigh></DetectionRange><Sensor><Sensortype choice=\"FBGWavelength\"><FBGWavelength><Type>0</Type></FBGWavelength>"
+                              "</Sensortype><RefWavelength>%g</RefWavelength><Scaling><Scalingtype choice=\"Internal\"><Off/><Internal/></Scalingtype></Scaling>"
+                              "<PhysUnit>%d</PhysUnit><PhysUnitUsr/><Identification><SensorId/><SensorName/><ManuName/><SerialNumber/><TypeName/><CalDate/>"
+                              "<CalPeriod>0</CalPeriod><CalInitials/><Location/></Identification></Sensor><ZeroOffset><Target>0</Target><Offset>0</Offset>"
+                              "<Inhibit>0</Inhibit></ZeroOffset><SyncSignal address=\"1\"><SignalName>Fiber %d.%d</SignalName><OriginOfName>0</OriginOfName>"
+                              "<OutputRate>%g</OutputRate><FilterType choice=\"Off\"><Off/><Lowpass><FiltCharact>1</FiltCharact><FiltFreq>10</FiltFreq></Lowpass></FilterType>"
+                              "<Output><SignalReference>%s</SignalReference><Description/><DaqAvailable>1</DaqAvailable><RtAvailable>0</RtAvailable></Output></SyncSignal></FiberChannel>",
+                          k, a, k, reference - FIBER_HALF_RANGE, reference + FIBER_HALF_RANGE, reference, unit_code("nm"), a, k, rate, ref);
+            }
+            sb_printf(&b, "</Fiber></Mode></Connector>");
+        }
+        if (n > 0) sb_printf(&b, "<Fiber><MinBandWidth>0.2</MinBandWidth><MinBandGap>0.1</MinBandGap></Fiber>");
         n = sim_get_all(sim, "digital", lines, MAX_ADDR);
         if (n > 0) {
             sb_printf(&b, "<DigitalIO><InputThreshold>0</InputThreshold>");
@@ -710,10 +741,12 @@ static int check_view(qx_device *d, xmlDocPtr before, xmlNodePtr n, double *rate
                 problem_add(d, "error", ERR_PAR_CHOICEINVALID, "Wrong value for selected parameter.", (const char *)choice, n);
                 errors++;
             } else if (strcmp((const char *)n->name, "Sensortype") == 0 && sim_get(d->sim, "sensortypes")) {
+                /* fiber channels take the FBG sensors, the other connectors the sensor types of the settings */
                 char types[512], *tok, *save;
-                int found = 0;
+                int fiber = n->parent && n->parent->parent && strcmp((const char *)n->parent->parent->name, "FiberChannel") == 0;
+                int found = fiber && strncmp((const char *)choice, "FBG", 3) == 0;
                 snprintf(types, sizeof types, " %s ", sim_get(d->sim, "sensortypes"));
-                for (tok = strtok_r(types, " ", &save); tok; tok = strtok_r(NULL, " ", &save))
+                for (tok = strtok_r(types, " ", &save); tok && !fiber; tok = strtok_r(NULL, " ", &save))
                     if (strcmp(tok, (const char *)choice) == 0) found = 1;
                 if (!found) {
                     problem_add(d, "error", ERR_PAR_CHOICEINVALID, "Sensor type not supported by the connector.", (const char *)choice, n);
@@ -856,7 +889,7 @@ static int write_view(qx_device *d, int view, const char *xpath, const unsigned 
 
 /* ---------------------------------------------------------------- signals and values */
 
-typedef struct { char reference[128]; int connector; int pin; int signal; double rate; } signal_entry;
+typedef struct { char reference[128]; int connector; int fiber_channel; int pin; int signal; double rate; } signal_entry;
 
 /* The signals of the active connectors, in the order of the signal list. */
 static int active_signals(qx_device *d, signal_entry *out, int max)
@@ -872,6 +905,7 @@ static int active_signals(qx_device *d, signal_entry *out, int max)
         xmlChar *rate_text = rate ? xmlNodeGetContent(rate) : NULL;
         snprintf(out[n].reference, sizeof out[n].reference, "%s", ref ? (const char *)ref : "");
         out[n].connector = atoi((const char *)connector->name + 9);
+        out[n].fiber_channel = 0;
         out[n].pin = 0;
         out[n].signal = address ? atoi((const char *)address) : 1;
         out[n].rate = rate_text ? atof((const char *)rate_text) : 0;
@@ -879,6 +913,27 @@ static int active_signals(qx_device *d, signal_entry *out, int max)
         if (address) xmlFree(address);
         if (ref) xmlFree(ref);
         if (rate_text) xmlFree(rate_text);
+    }
+    if (res) xmlXPathFreeObject(res);
+    res = xpath_nodes(d->views[8], "/AdditionalConnector/Connector[Mode/@choice='Fiber']/Mode/Fiber/FiberChannel[Active='1' or Active='True' or Active='true']");
+    for (i = 0; res && i < res->nodesetval->nodeNr && n < max; i++) {
+        xmlNodePtr channel = res->nodesetval->nodeTab[i];
+        xmlChar *connector = xmlGetProp(channel->parent->parent->parent, (const xmlChar *)"address");
+        xmlChar *address = xmlGetProp(channel, (const xmlChar *)"address");
+        char path[256], ref[128], rate[32];
+        snprintf(path, sizeof path, "/AdditionalConnector/Connector[@address='%s']/Mode/Fiber/FiberChannel[@address='%s']/SyncSignal",
+                 connector ? (const char *)connector : "0", address ? (const char *)address : "0");
+        xpath_string(d->views[8], ref, sizeof ref, "%s/Output/SignalReference", path);
+        xpath_string(d->views[8], rate, sizeof rate, "%s/OutputRate", path);
+        snprintf(out[n].reference, sizeof out[n].reference, "%s", ref);
+        out[n].connector = connector ? atoi((const char *)connector) : 0;
+        out[n].fiber_channel = address ? atoi((const char *)address) : 0;
+        out[n].pin = 0;
+        out[n].signal = 1;
+        out[n].rate = atof(rate);
+        n++;
+        if (connector) xmlFree(connector);
+        if (address) xmlFree(address);
     }
     if (res) xmlXPathFreeObject(res);
     res = xpath_nodes(d->views[8], "/AdditionalConnector/DigitalIO/Pin");
@@ -889,6 +944,7 @@ static int active_signals(qx_device *d, signal_entry *out, int max)
         xpath_string(d->views[8], ref, sizeof ref, "/AdditionalConnector/DigitalIO/Pin[@address='%s']/Signal/Output/SignalReference", address ? (const char *)address : "0");
         snprintf(out[n].reference, sizeof out[n].reference, "%s", ref);
         out[n].connector = 0;
+        out[n].fiber_channel = 0;
         out[n].pin = address ? atoi((const char *)address) : 0;
         out[n].signal = 1;
         out[n].rate = 2400;
@@ -964,9 +1020,39 @@ static double physical_value(qx_device *d, int connector, const char *reference)
     return phys - xpath_number(d->views[5], 0, path, "Connector", connector);
 }
 
+static double fiber_number(qx_device *d, int connector, int channel, const char *element)
+{
+    char value[64];
+    xpath_string(d->views[8], value, sizeof value, "/AdditionalConnector/Connector[@address='%d']/Mode/Fiber/FiberChannel[@address='%d']/%s",
+                 connector, channel, element);
+    return atof(value);
+}
+
+/* The wavelength of a fiber channel's peak: its reference wavelength moved by the signal line; a peak
+ * outside the channel's detection range is not found (overflow). */
+static double fiber_wavelength(qx_device *d, int connector, int channel)
+{
+    char ref[128];
+    double wavelength;
+    snprintf(ref, sizeof ref, "Fiber_Connector%d.Channel%d.Signal1", connector, channel);
+    wavelength = fiber_number(d, connector, channel, "Sensor/RefWavelength") + generated(d, ref);
+    if (wavelength < fiber_number(d, connector, channel, "DetectionRange/WavelengthLow") ||
+        wavelength > fiber_number(d, connector, channel, "DetectionRange/WavelengthHigh"))
+        return OVERFLOW_VALUE;
+    return wavelength;
+}
+
 static double signal_value(qx_device *d, const signal_entry *s)
 {
     char mode[32];
+    if (s->fiber_channel > 0) {
+        /* the wavelength sensors measure relative to their reference wavelength (Type 0) or absolute (1) */
+        double wavelength = fiber_wavelength(d, s->connector, s->fiber_channel);
+        if (wavelength >= OVERFLOW_VALUE) return wavelength;
+        if (fiber_number(d, s->connector, s->fiber_channel, "Sensor/Sensortype/FBGWavelength/Type") == 0)
+            wavelength -= fiber_number(d, s->connector, s->fiber_channel, "Sensor/RefWavelength");
+        return wavelength - fiber_number(d, s->connector, s->fiber_channel, "ZeroOffset/Offset");
+    }
     if (s->pin > 0) {
         xpath_string(d->views[8], mode, sizeof mode, "/AdditionalConnector/DigitalIO/Pin[@address='%s%d']/Mode/@choice", "", s->pin);
         if (strcmp(mode, "DigitalOut") == 0) return s->pin < MAX_ADDR ? d->digital_out[s->pin] : 0;
@@ -1012,6 +1098,19 @@ static void module_status_xml(qx_device *d, sbuf *b)
                   STATUS_BITS_CONNECTOR, connector_bits(d, address), address);
         sb_printf(b, "<Status><StatusId>%d</StatusId><Value>%d</Value><Connector>%d</Connector><Channel>1</Channel></Status>",
                   STATUS_TEDS, teds_state(d, address), address);
+    }
+    if (res) xmlXPathFreeObject(res);
+    /* fiber channels: bit 4 tells that the channel's peak is found */
+    res = xpath_nodes(d->views[8], "/AdditionalConnector/Connector[Mode/@choice='Fiber']/Mode/Fiber/FiberChannel");
+    for (i = 0; res && i < res->nodesetval->nodeNr; i++) {
+        xmlNodePtr channel = res->nodesetval->nodeTab[i];
+        xmlChar *connector = xmlGetProp(channel->parent->parent->parent, (const xmlChar *)"address");
+        xmlChar *address = xmlGetProp(channel, (const xmlChar *)"address");
+        int a = connector ? atoi((const char *)connector) : 0, k = address ? atoi((const char *)address) : 0;
+        sb_printf(b, "<Status><StatusId>%d</StatusId><Value>%d</Value><Connector>%d</Connector><Channel>%d</Channel></Status>",
+                  STATUS_BITS_CONNECTOR, fiber_wavelength(d, a, k) < OVERFLOW_VALUE ? BIT_FIBER_CONNECTED : 0, a, k);
+        if (connector) xmlFree(connector);
+        if (address) xmlFree(address);
     }
     if (res) xmlXPathFreeObject(res);
     sb_printf(b, "</ModuleStatus>");

@@ -22,7 +22,7 @@ namespace Seldavik.Api.QuantumX.Tests
     /// <summary>
     /// The QuantumX jobs through DaqEnvironment on the simulated device of SimulatedDevices.ini
     /// (native stand-in SELDAVIK_QX_Framework): connectors 1 bridge, 2 and 3 voltage (3 without
-    /// sensor), 4 off, analog output 5, digital pins 1 (out) and 2 (in).
+    /// sensor), 4 off, analog output 5, fiber connector 6 with two FBG channels, digital pins 1 (out) and 2 (in).
     /// </summary>
     [Collection(SimulatedQuantumX.COLLECTION)]
     public class QuantumXDeviceJobTests
@@ -35,7 +35,7 @@ namespace Seldavik.Api.QuantumX.Tests
             {
                 Assert.True(device.IsConnected);
                 Assert.Equal(new[] { "QuantumXAnalogInConnector", "QuantumXAnalogInConnector", "QuantumXAnalogInConnector", "QuantumXOffConnector",
-                    "QuantumXAnalogOutConnector", "QuantumXDigitalConnector", "QuantumXDigitalConnector" },
+                    "QuantumXAnalogOutConnector", "QuantumXFbgConnector", "QuantumXDigitalConnector", "QuantumXDigitalConnector" },
                     device.Connectors.Select(connector => connector.GetType().Name));
                 var bridge = (QuantumXAnalogInChannel)device.Connectors[0].Channels.Single();
                 Assert.IsType<BridgeSensor>(bridge.Sensor);
@@ -45,7 +45,8 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.Equal(100m, signal.SampleRate);
                 Assert.IsType<VoltageSensor>(((AnalogInChannel)device.Connectors[1].Channels.Single()).Sensor);
                 Assert.Equal("AnalogOut_Connector5.Signal1", device.Connectors[4].Channels.Single().Signals.Single().GetUniqueID());
-                Assert.Equal(DirectionType.Output, ((QuantumXDigitalConnector)device.Connectors[5]).Direction);
+                Assert.Equal(2, device.Connectors[5].Channels.Count);
+                Assert.Equal(DirectionType.Output, ((QuantumXDigitalConnector)device.Connectors[6]).Direction);
             }
             finally
             {
@@ -170,6 +171,37 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
+        public void Q3_FbgThresholdChannelActivationAndDetectionRangeGoToTheDevice()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            try
+            {
+                var fiber = (QuantumXFbgConnector)device.Connectors[5];
+                var channels = fiber.Channels.Cast<FbgChannel>().ToList();
+                Assert.True(device.SetFbgDetectionThreshold(fiber, -25, out var problems), Messages(problems));
+                Assert.True(device.SetFbgChannelActivation(channels, true, out problems), Messages(problems));
+                // channel 2 swings by 0.3 nm around 1540 nm: a detection range of 1545 to 1546 nm misses its peak
+                Assert.True(device.SetFbgChannelDetectionRange(channels[1], 1545, 1546, out problems), Messages(problems));
+
+                device = SimulatedQuantumX.Reconnect(device);
+                fiber = (QuantumXFbgConnector)device.Connectors[5];
+                Assert.Equal(-25, fiber.DetectionThreshold);
+                Assert.All(fiber.Channels.Cast<FbgChannel>(), channel => Assert.True(channel.IsActivated));
+                Assert.Equal(1546, ((FbgChannel)fiber.Channels[1]).DetectionRange.WavelengthHigh);
+                var found = fiber.Channels[0].Signals.Single();
+                var missed = fiber.Channels[1].Signals.Single();
+                device.ReadSingleMeasurementValue(new List<Signal> { found, missed });
+                Assert.Equal(MeasurementValueState.Valid, found.GetSingleMeasurementValue().State);
+                Assert.InRange(found.GetSingleMeasurementValue().Value, -0.5, 0.5);
+                Assert.Equal(MeasurementValueState.Overflow, missed.GetSingleMeasurementValue().State);
+            }
+            finally
+            {
+                DaqEnvironment.GetInstance().Disconnect(device);
+            }
+        }
+
+        [Fact]
         public void Q4_SupportedSettingsFollowTheSkillsOfTheConnectedDevice()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
@@ -225,7 +257,7 @@ namespace Seldavik.Api.QuantumX.Tests
             var device = SimulatedQuantumX.ScanAndConnect();
             try
             {
-                var pin = (DigitalSignal)device.Connectors[5].Channels.Single().Signals.Single();
+                var pin = (DigitalSignal)device.Connectors[6].Channels.Single().Signals.Single();
                 device.SetDigitalIO(pin, DigitalValueType.High);
                 device.ReadSingleMeasurementValue(new List<Signal> { pin });
                 Assert.Equal(1, pin.GetSingleMeasurementValue().Value);
