@@ -87,7 +87,7 @@ namespace Seldavik.Api.Mgc
         /// Slot of the amplifier the signal belongs to.
         /// </summary>
         /// <exception cref="UnknownSignalException">The signal is no MGCplus signal.</exception>
-        public int GetSlotNumberOfSignal(Signal signal)
+        internal int GetSlotNumberOfSignal(Signal signal)
         {
             return GetMgcSignal(signal).Slot;
         }
@@ -96,7 +96,7 @@ namespace Seldavik.Api.Mgc
         /// Position (connector) of the signal on its amplifier.
         /// </summary>
         /// <exception cref="UnknownSignalException">The signal is no MGCplus signal.</exception>
-        public int GetPositionNumberOfSignal(Signal signal)
+        internal int GetPositionNumberOfSignal(Signal signal)
         {
             return GetMgcSignal(signal).Position;
         }
