@@ -243,7 +243,7 @@ namespace Seldavik.Api.QuantumX.Tests
                 // zero-span scaling of connector 2: 10 V electrical are 4 V physical
                 double electrical = device.ReadSingleElectricalValue(voltage);
                 device.ReadSingleMeasurementValue(new List<Signal> { voltage });
-                Assert.Equal(electrical * 4 / 10, voltage.GetSingleMeasurementValue().Value, 1);
+                Assert.InRange(voltage.GetSingleMeasurementValue().Value - electrical * 4 / 10, -0.1, 0.1);
             }
             finally
             {
