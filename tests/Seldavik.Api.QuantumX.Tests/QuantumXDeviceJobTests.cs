@@ -305,7 +305,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q8_StatusListsTellTheOpenInputAndTheTimeSourceQuality()
+        public void Q8_StatusListsTellTheOpenInputTimeSourceQualityAndPossibleAcquisitionModes()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -321,6 +321,13 @@ namespace Seldavik.Api.QuantumX.Tests
                 device.GetTimeSourceQuality(out double offsetInMs, out string quality);
                 Assert.InRange(offsetInMs, 0, 1);
                 Assert.Equal(10, quality.Split(',').Length);
+                Assert.Contains(DataAcquisitionMode.ContinuousMode, device.GetPossibleDataAcquisitionModes());
+
+                // an NTP server the module does not reach leaves it out of sync: user mode only
+                device.TimeSource = new NtpTimeSource("192.0.2.1");
+                Assert.True(device.AssignTimeSource(out problems), Messages(problems));
+                Assert.Contains(device.GetDeviceErrorStatusList(out problems), error => error.ErrorCode == -1015009);
+                Assert.Equal(new List<DataAcquisitionMode> { DataAcquisitionMode.UserMode }, device.GetPossibleDataAcquisitionModes());
             }
             finally
             {
