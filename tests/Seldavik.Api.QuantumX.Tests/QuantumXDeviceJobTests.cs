@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Seldavik.Api.Common;
-using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Entities.Signals;
