@@ -20,6 +20,7 @@ namespace Seldavik.Stubs.DeviceServer
         #region consts
 
         private const int ML71 = 5013;
+        private const int ML801 = 5015;
         private const int ML78 = 5016;
         private const int UNIT_TEXT_CODE = 2000;
         private const int TEDS_TRANSFER_LENGTH = 64;
@@ -226,7 +227,7 @@ namespace Seldavik.Stubs.DeviceServer
                 case "PKP": return c == null ? null : Text(Peak(c, 3).ToString("R", INV));
                 case "PST": return Text(_parameterSet.ToString(INV));
                 case "TID":
-                    if (!IsAnalogIn(c) || c.Slot.AmplifierType == 5015) return null;
+                    if (!IsAnalogIn(c) || c.Slot.AmplifierType == ML801) return null;
                     return Text(c.TedsChip == null ? "0,0" : "1," + (c.TedsChip.Length == 0 ? "0" : ToHex(c.TedsChip.Take(8).ToArray())));
                 case "TXI": return IsAnalogIn(c) ? Text(string.Format(INV, "1,{0},{1}", TEDS_TRANSFER_LENGTH, c.TedsBuffer.Length)) : null;
                 case "TED": return IsAnalogIn(c) ? TedsBlock(c, int.Parse(args, INV)) : null;
