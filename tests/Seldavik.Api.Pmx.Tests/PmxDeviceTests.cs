@@ -60,7 +60,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         // P2
         [Fact]
         public void ConnectorSettingsGoToTheDeviceAndARejectedValueIsAProblem()
@@ -104,7 +104,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         // P3
         [Fact]
         public void OutputsAreSetAndAnAnalogOutputFollowsItsInputSignal()
@@ -144,7 +144,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         // P4
         [Fact]
         public void SingleValuesAreReadLiveForOneSignalOrAllSignals()
@@ -219,7 +219,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         // P6
         [Fact]
         public void TedsStatusWriteReadAndActivate()
@@ -254,7 +254,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         // P7
         [Fact]
         public void ErrorsShuntLedResetAndTimeSource()
@@ -333,7 +333,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         [Fact]
         public void FrequencyAndFourToTwentyMilliampereSensorsReadBackAsWritten()
         {
@@ -366,7 +366,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         [Fact]
         public void DeviceIsFoundByItsAddressAndAnAddressWithoutDeviceIsAProblem()
         {
@@ -381,7 +381,7 @@ namespace Seldavik.Api.Pmx.Tests
             Assert.IsType<CommunicationFailedError>(Assert.Single(problems));
             Assert.False(nowhere.IsConnected);
         }
-    
+
         [Fact]
         public void MeasurementWithASampleRateTheDeviceLacksIsNotPrepared()
         {
@@ -399,7 +399,7 @@ namespace Seldavik.Api.Pmx.Tests
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
         }
-    
+
         [Fact]
         public void CounterPwmAndSsiSensorsReadBackTheirAdditionalFunctions()
         {
