@@ -46,17 +46,11 @@ namespace Seldavik.Stubs.DeviceServer
             acceptThread.Start();
         }
 
-        /// <summary>Port the server listens on.</summary>
-        public int Port
-        {
-            get { return ((IPEndPoint)_listener.LocalEndpoint).Port; }
-        }
-
         /// <summary>
         /// Starts one server per simulated PMX/MGCplus device of the settings file (once per
-        /// process); returns their ports.
+        /// process).
         /// </summary>
-        public static List<int> EnsureStarted()
+        public static void EnsureStarted()
         {
             lock (_startLock)
             {
@@ -75,7 +69,6 @@ namespace Seldavik.Stubs.DeviceServer
                     }
                     _servers = servers;
                 }
-                return _servers.ConvertAll(server => server.Port);
             }
         }
 

@@ -8,7 +8,7 @@ using System.Linq;
 namespace Seldavik.Stubs.DeviceServer
 {
     /// <summary>One [device] section of the settings file; keys may repeat.</summary>
-    public sealed class SimulatedDeviceSettings
+    internal sealed class SimulatedDeviceSettings
     {
         private readonly List<KeyValuePair<string, string>> _entries = new List<KeyValuePair<string, string>>();
 
