@@ -206,36 +206,6 @@ namespace Seldavik.Api.SensorDB.Enums
         /// </summary>
         PressureCompact = 39,
 
-        /// <summary>
-        /// A bridge, potentiometer or load cell.
-        /// </summary>
-        bridgeOrPotiOrLoadcell = 40,
-
-        /// <summary>
-        /// A charge amplifier with 1 pC range.
-        /// </summary>
-        chargeAmplifier1pC = 41,
-
-        /// <summary>
-        /// A charge amplifier with 20 pC range.
-        /// </summary>
-        chargeAmplifier20pC = 42,
-
-        /// <summary>
-        /// A charge amplifier with 100 nC range.
-        /// </summary>
-        chargeAmplifier100nC = 43,
-
-        /// <summary>
-        /// An eddy current sensor.
-        /// </summary>
-        eddyCurrent = 44,
-
-        /// <summary>
-        /// An IEPE acceleration sensor.
-        /// </summary>
-        Iepe_Acceleration = 45,
-
         #region Aliases used by other parts
         None = NotSupported,
         NotSpecified = NotSupported,
@@ -249,7 +219,6 @@ namespace Seldavik.Api.SensorDB.Enums
         ActiveFrequency = Frequency,
         IEPE = Iepe,
         LVDT = Lvdt,
-        lvdt = Lvdt,
         PassivePiezo = PiezoPassive,
         PotentiometerSensor = Potentiometer,
         PT = Pt,
@@ -263,7 +232,6 @@ namespace Seldavik.Api.SensorDB.Enums
         FbgStraingage = FbgStrainGage,
         FbgThermocouple = FbgTemperature,
         FbgTemperatureSensor = FbgTemperature,
-        accelerationMeasuringDevice = Accelerometer,
         #endregion
     }
 }
