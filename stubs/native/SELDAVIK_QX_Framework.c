@@ -16,7 +16,8 @@
  * does not accept reject the whole write, adapted output rates are warnings; both are kept as the
  * last-problem reply), and reads return them (only the current choices). Measured values are computed
  * from the time and the signal lines through the connector's current scaling and zero; status, error
- * status, controls, TEDS store, LED, default settings, restart and files are kept per device. */
+ * status, controls, TEDS store (an activated TEDS sets the sensor's identification), LED, default
+ * settings, restart and files are kept per device. */
 #include "simdevices.h"
 #include <libxml/parser.h>
 #include <libxml/tree.h>
@@ -75,6 +76,7 @@ typedef struct
     unsigned char data[TEDS_MAX];
     size_t len;
     int active;
+    int damaged;
 } teds_slot;
 
 typedef struct
@@ -649,6 +651,14 @@ static xmlNodePtr matching_child(xmlNodePtr target, xmlNodePtr c, int index)
 
 static void merge(xmlNodePtr target, xmlNodePtr src);
 
+/* Sets the text of an element (special characters kept as text). */
+static void set_text(xmlNodePtr n, const xmlChar *text)
+{
+    xmlChar *escaped = xmlEncodeSpecialChars(n->doc, text);
+    xmlNodeSetContent(n, escaped);
+    xmlFree(escaped);
+}
+
 static void merge_children(xmlNodePtr target, xmlNodePtr src)
 {
     xmlNodePtr c, m;
@@ -676,7 +686,7 @@ static void merge(xmlNodePtr target, xmlNodePtr src)
         merge_children(target, src);
     } else if (!has_element_children(target)) {
         xmlChar *text = xmlNodeGetContent(src);
-        xmlNodeSetContent(target, text);
+        set_text(target, text);
         xmlFree(text);
     }
 }
@@ -684,7 +694,7 @@ static void merge(xmlNodePtr target, xmlNodePtr src)
 static void set_child_text(xmlNodePtr parent, const char *name, const char *text)
 {
     xmlNodePtr c = child_named(parent, name);
-    if (c) xmlNodeSetContent(c, (const xmlChar *)text);
+    if (c) set_text(c, (const xmlChar *)text);
     else xmlNewTextChild(parent, NULL, (const xmlChar *)name, (const xmlChar *)text);
 }
 
@@ -793,7 +803,7 @@ static int check_view(qx_device *d, xmlDocPtr before, xmlNodePtr n, double *rate
                 char adapted[64];
                 snprintf(adapted, sizeof adapted, "%g", best);
                 problem_add(d, "warning", WARN_CHANGED_OUTPUTRATE, "Auto-conversion to QuantumX output rate.", (const char *)text, n->parent);
-                xmlNodeSetContent(n, (const xmlChar *)adapted);
+                set_text(n, (const xmlChar *)adapted);
             }
             xmlFree(text);
         }
@@ -1079,6 +1089,7 @@ static int teds_state(qx_device *d, int address)
 {
     char use[16];
     teds_slot *t = &d->teds[address];
+    if (t->len > 0 && t->damaged) return 2;
     if (t->len == 0 || !t->active) return 0;
     if (now_seconds() < d->param_busy_until[address]) return 5;
     xpath_string(d->views[5], use, sizeof use, "/Amplifier/%s%d/Mode/AnalogInChannel/Sensor/TedsOptions/UseTeds", "Connector", address);
@@ -1621,11 +1632,43 @@ int SELDAVIK_XPAR_WriteTedsBinary(uint64_t uuid, uint32_t connector, const char 
             t->len = size;
             snprintf(t->tid, sizeof t->tid, "%s", tid ? tid : "");
             t->active = 0;
+            t->damaged = 0;
             result = QX_SUCCESS;
         }
     }
     pthread_mutex_unlock(&qx_lock);
     return result;
+}
+
+/* Activating a TEDS parametrises the connector's sensor from the basic TEDS (manufacturer, model, serial
+ * number) of the image, in the layout of the TEDS library stand-in: 'S' 'T' version(1) length(2, little
+ * endian) records [tag][length][data] and a checksum byte making the byte sum 0. Returns 0 for a damaged image. */
+static int apply_teds(qx_device *d, int connector)
+{
+    static const char *IDENTIFICATION[] = {"ManuName", "TypeName", "SerialNumber"};
+    const teds_slot *t = &d->teds[connector];
+    xmlNodePtr identification;
+    char path[160];
+    size_t length, pos = 5, i;
+    unsigned char sum = 0;
+    if (t->len < 6 || t->data[0] != 'S' || t->data[1] != 'T' || t->data[2] != 1) return 0;
+    length = (size_t)(t->data[3] | (t->data[4] << 8));
+    if (length < 6 || length > t->len) return 0;
+    for (i = 0; i < length; i++) sum = (unsigned char)(sum + t->data[i]);
+    if (sum != 0) return 0;
+    snprintf(path, sizeof path, "/Amplifier/Connector%d/Mode/AnalogInChannel/Sensor/Identification", connector);
+    identification = xpath_node(d->views[5], path);
+    while (pos + 2 <= length - 1) {
+        int tag = t->data[pos], len = t->data[pos + 1];
+        if (pos + 2 + (size_t)len > length - 1) return 0;
+        if (tag >= 1 && tag <= 3 && identification) {
+            char text[256];
+            snprintf(text, sizeof text, "%.*s", len, (const char *)t->data + pos + 2);
+            set_child_text(identification, IDENTIFICATION[tag - 1], text);
+        }
+        pos += 2 + (size_t)len;
+    }
+    return 1;
 }
 
 int SELDAVIK_XCTRL_ActivateTeds(uint64_t uuid, uint32_t connector, uint64_t timestamp)
@@ -1639,6 +1682,10 @@ int SELDAVIK_XCTRL_ActivateTeds(uint64_t uuid, uint32_t connector, uint64_t time
         if (connector == 0 || connector >= MAX_ADDR || !existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
         else if (d->teds[connector].len == 0) {
             problem_add(d, "error", ERR_TEDS_DATA, error_text_of(ERR_TEDS_DATA), "", NULL);
+            result = ERR_TEDS_DATA;
+        } else if (!apply_teds(d, (int)connector)) {
+            d->teds[connector].damaged = 1;
+            problem_add(d, "error", ERR_TEDS_DATA, "TEDS checksum incorrect.", "", NULL);
             result = ERR_TEDS_DATA;
         } else {
             d->teds[connector].active = 1;

@@ -287,6 +287,8 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.Null(device.ReadTeds(connector, out _, out var problems));
                 Assert.NotEmpty(problems);
 
+                sensor.ManufacturerName = "Sensor works";
+                sensor.SerialNumber = "4711";
                 Assert.True(device.WriteTeds(connector, out problems, sensor, "0123456789ABCDEF"), Messages(problems));
                 var read = device.ReadTeds(connector, out var tid, out problems);
                 Assert.Equal("0123456789ABCDEF", tid);
@@ -294,8 +296,11 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.True(device.ActivateTeds(connector, out problems), Messages(problems));
                 Assert.True(device.SetTedsUsageMode(connector, TedsUsageMode.Off, out problems), Messages(problems));
 
+                // the activated TEDS parametrised the connector's sensor
                 device = SimulatedQuantumX.Reconnect(device);
-                Assert.Equal(TedsUsageMode.Off, ((AnalogInChannel)device.Connectors[1].Channels.Single()).TedsUsageMode);
+                var channel = (AnalogInChannel)device.Connectors[1].Channels.Single();
+                Assert.Equal(TedsUsageMode.Off, channel.TedsUsageMode);
+                Assert.Equal(new[] { "Sensor works", "4711" }, new[] { channel.Sensor.ManufacturerName, channel.Sensor.SerialNumber });
             }
             finally
             {
