@@ -29,36 +29,54 @@ namespace Seldavik.Api.Mgc
     {
         #region Assign
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool SetDataRateDomain(DataRateDomainType dataRateDomain, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Device, "DataRateDomain");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool AssignConnector(Connector connector, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Connector, "Connector");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool AssignChannel(Channel channel, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Channel, "Channel");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool AssignSignal(Signal signal, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Signal, "Signal");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool AssignSensor(Channel channel, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Sensor, "Sensor");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool AssignZero(Channel channel, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Zero, "Zero");
@@ -89,6 +107,9 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// see <see cref="Device.AssignTimeSource"/>
+        /// </summary>
         public override bool AssignTimeSource(out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -103,6 +124,9 @@ namespace Seldavik.Api.Mgc
 
         #region TEDS
 
+        /// <summary>
+        /// see <see cref="Device.ReadTeds"/>
+        /// </summary>
         public override Sensor ReadTeds(Connector connector, out string tid, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -132,6 +156,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.WriteTeds"/>
+        /// </summary>
         public override bool WriteTeds(Connector connector, out List<Problem> problems, Sensor sensor, string tid = null, string channelName = null)
         {
             problems = new List<Problem>();
@@ -201,11 +228,17 @@ namespace Seldavik.Api.Mgc
 
         #region Skills
 
+        /// <summary>
+        /// see <see cref="Device.GetSupportedSensorTypes"/>
+        /// </summary>
         public override List<SensorType> GetSupportedSensorTypes(Channel channel, bool isOfflineQuery = false)
         {
             return new List<SensorType>();
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetSupportedFilterFrequencies"/>
+        /// </summary>
         public override List<decimal> GetSupportedFilterFrequencies(Filter filter, bool isOfflineQuery = false)
         {
             return new List<decimal>();
@@ -219,21 +252,33 @@ namespace Seldavik.Api.Mgc
             return EnumConverter<SampleRate>.GetAdditionalValues().Cast<decimal>().ToList();
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetSupportedScalingTypes"/>
+        /// </summary>
         public override List<ScalingType> GetSupportedScalingTypes(Channel channel, bool isOfflineQuery = false)
         {
             return new List<ScalingType>();
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetSupportedFilters"/>
+        /// </summary>
         public override List<Filter> GetSupportedFilters(Signal signal, bool isOfflineQuery = false)
         {
             return new List<Filter>();
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetSupportedJackType"/>
+        /// </summary>
         public override string GetSupportedJackType(Signal signal, bool isOfflineQuery = false)
         {
             return string.Empty;
         }
 
+        /// <summary>
+        /// see <see cref="Device.IsFirmwareVersionSupported"/>
+        /// </summary>
         public override bool IsFirmwareVersionSupported(string firmwareVersion)
         {
             return true;
@@ -243,6 +288,9 @@ namespace Seldavik.Api.Mgc
 
         #region Outputs
 
+        /// <summary>
+        /// see <see cref="Device.SetDigitalIO"/>
+        /// </summary>
         public override void SetDigitalIO(DigitalSignal digitalSignal, DigitalValueType value)
         {
             lock (SyncLock)
@@ -251,6 +299,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.SetAnalogOut"/>
+        /// </summary>
         public override void SetAnalogOut(AnalogOutSignal analogOutSignal, decimal value)
         {
             lock (SyncLock)
@@ -281,6 +332,9 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// see <see cref="Device.RemoveInputSignalReference"/>
+        /// </summary>
         public override bool RemoveInputSignalReference(IInputSignalReference channel, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -291,6 +345,9 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// see <see cref="Device.SetDeviceName"/>
+        /// </summary>
         public override bool SetDeviceName(string newName, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -301,18 +358,27 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool SetChannelName(Channel channel, string channelName, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Channel, "Name");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool SetSignalName(Signal signal, string signalName, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Signal, "Name");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool SetUnit(Channel channel, string unit, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Channel, "Unit");
@@ -346,12 +412,18 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool SetCanBusParameters(CanConnector canConnector, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Connector, "CanBusParameters");
             return false;
         }
 
+        /// <summary>
+        /// see <see cref="Device.SetShunt"/>
+        /// </summary>
         public override bool SetShunt(Connector connector, ShuntMode mode, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -363,6 +435,9 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// see <see cref="Device.SetShunt"/>
+        /// </summary>
         public override bool SetShunt(List<Connector> connectors, ShuntMode mode, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -374,6 +449,9 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetShunt"/>
+        /// </summary>
         public override ShuntMode GetShunt(Connector connector)
         {
             lock (SyncLock)
@@ -383,6 +461,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetShunt"/>
+        /// </summary>
         public override List<ShuntMode> GetShunt(List<Connector> connectors)
         {
             return connectors.Select(GetShunt).ToList();
@@ -421,6 +502,9 @@ namespace Seldavik.Api.Mgc
             return statusList;
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetDeviceStatusList"/>
+        /// </summary>
         public override List<DeviceStatus> GetDeviceStatusList(Connector connector, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -461,6 +545,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetDeviceErrorStatusList"/>
+        /// </summary>
         public override List<DeviceErrorStatus> GetDeviceErrorStatusList(Connector connector, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -471,6 +558,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetDeviceErrorStatusList"/>
+        /// </summary>
         public override List<DeviceErrorStatus> GetDeviceErrorStatusList(Channel channel, out List<Problem> problems)
         {
             problems = new List<Problem>();
@@ -483,18 +573,27 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool FlashLed(LedFlashMode mode, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Device, "Led");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool FlashLed(Connector connector, LedFlashMode mode, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Connector, "Led");
             return false;
         }
 
+        /// <summary>
+        /// Not supported by the MGCplus: returns an OperationFailedError.
+        /// </summary>
         public override bool FlashLed(List<Connector> connectors, LedFlashMode mode, out List<Problem> problems)
         {
             problems = NotSupported(SettingType.Connector, "Led");
@@ -527,17 +626,26 @@ namespace Seldavik.Api.Mgc
             return !problems.HasError();
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetAmplifierType"/>
+        /// </summary>
         public override string GetAmplifierType(Channel channel)
         {
             return GetAmplifierInfo(channel, out string serialNumber, out string connectionBoard);
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetAmplifierSerialNumber"/>
+        /// </summary>
         public override string GetAmplifierSerialNumber(Channel channel)
         {
             GetAmplifierInfo(channel, out string serialNumber, out string connectionBoard);
             return serialNumber;
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetChannelHardwareInfo"/>
+        /// </summary>
         public override string GetChannelHardwareInfo(Channel channel)
         {
             string amplifierType = GetAmplifierInfo(channel, out string serialNumber, out string connectionBoard);

@@ -118,6 +118,9 @@ namespace Seldavik.Api.Mgc
 
         #region Connection
 
+        /// <summary>
+        /// see <see cref="Device.Connect"/>
+        /// </summary>
         protected override bool Connect(out List<Problem> problems)
         {
             lock (SyncLock)
@@ -155,6 +158,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.Reconnect"/>
+        /// </summary>
         protected override bool Reconnect(out List<Problem> problems)
         {
             lock (SyncLock)
@@ -164,6 +170,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.Disconnect"/>
+        /// </summary>
         protected override void Disconnect()
         {
             lock (SyncLock)
@@ -272,6 +281,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.BeginStartDaq"/>
+        /// </summary>
         protected override void BeginStartDaq()
         {
             lock (SyncLock)
@@ -280,6 +292,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.EndStartDaq"/>
+        /// </summary>
         protected override void EndStartDaq()
         {
             lock (SyncLock)
@@ -289,6 +304,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.ReadDaqValues"/>
+        /// </summary>
         protected override void ReadDaqValues()
         {
             lock (SyncLock)
@@ -297,6 +315,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.StopDaq"/>
+        /// </summary>
         protected override void StopDaq()
         {
             lock (SyncLock)
@@ -310,6 +331,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.GetPossibleDataAcquisitionModes"/>
+        /// </summary>
         public override List<DataAcquisitionMode> GetPossibleDataAcquisitionModes()
         {
             return new List<DataAcquisitionMode>() { DataAcquisitionMode.Api };
@@ -334,6 +358,9 @@ namespace Seldavik.Api.Mgc
             }
         }
 
+        /// <summary>
+        /// see <see cref="Device.ReadSingleMeasurementValueOfAllSignals"/>
+        /// </summary>
         public override void ReadSingleMeasurementValueOfAllSignals()
         {
             ReadSingleMeasurementValue(GetAllSignals().Where(signal => signal.IsMeasurable).ToList());
