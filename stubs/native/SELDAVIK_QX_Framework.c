@@ -901,6 +901,16 @@ static int write_view(qx_device *d, int view, const char *xpath, const unsigned 
 
 typedef struct { char reference[128]; int connector; int fiber_channel; int pin; int signal; double rate; } signal_entry;
 
+static void add_signal(signal_entry *e, const char *reference, int connector, int fiber_channel, int pin, int signal, double rate)
+{
+    snprintf(e->reference, sizeof e->reference, "%s", reference);
+    e->connector = connector;
+    e->fiber_channel = fiber_channel;
+    e->pin = pin;
+    e->signal = signal;
+    e->rate = rate;
+}
+
 /* The signals of the active connectors, in the order of the signal list. */
 static int active_signals(qx_device *d, signal_entry *out, int max)
 {
@@ -913,13 +923,8 @@ static int active_signals(qx_device *d, signal_entry *out, int max)
         xmlNodePtr output = child_named(s, "Output"), rate = child_named(s, "OutputRate");
         xmlChar *ref = output && child_named(output, "SignalReference") ? xmlNodeGetContent(child_named(output, "SignalReference")) : NULL;
         xmlChar *rate_text = rate ? xmlNodeGetContent(rate) : NULL;
-        snprintf(out[n].reference, sizeof out[n].reference, "%s", ref ? (const char *)ref : "");
-        out[n].connector = atoi((const char *)connector->name + 9);
-        out[n].fiber_channel = 0;
-        out[n].pin = 0;
-        out[n].signal = address ? atoi((const char *)address) : 1;
-        out[n].rate = rate_text ? atof((const char *)rate_text) : 0;
-        n++;
+        add_signal(&out[n++], ref ? (const char *)ref : "", atoi((const char *)connector->name + 9), 0, 0,
+                   address ? atoi((const char *)address) : 1, rate_text ? atof((const char *)rate_text) : 0);
         if (address) xmlFree(address);
         if (ref) xmlFree(ref);
         if (rate_text) xmlFree(rate_text);
@@ -935,13 +940,7 @@ static int active_signals(qx_device *d, signal_entry *out, int max)
                  connector ? (const char *)connector : "0", address ? (const char *)address : "0");
         xpath_string(d->views[8], ref, sizeof ref, "%s/Output/SignalReference", path);
         xpath_string(d->views[8], rate, sizeof rate, "%s/OutputRate", path);
-        snprintf(out[n].reference, sizeof out[n].reference, "%s", ref);
-        out[n].connector = connector ? atoi((const char *)connector) : 0;
-        out[n].fiber_channel = address ? atoi((const char *)address) : 0;
-        out[n].pin = 0;
-        out[n].signal = 1;
-        out[n].rate = atof(rate);
-        n++;
+        add_signal(&out[n++], ref, connector ? atoi((const char *)connector) : 0, address ? atoi((const char *)address) : 0, 0, 1, atof(rate));
         if (connector) xmlFree(connector);
         if (address) xmlFree(address);
     }
@@ -952,13 +951,7 @@ static int active_signals(qx_device *d, signal_entry *out, int max)
         xmlChar *address = xmlGetProp(pin, (const xmlChar *)"address");
         char ref[128];
         xpath_string(d->views[8], ref, sizeof ref, "/AdditionalConnector/DigitalIO/Pin[@address='%s']/Signal/Output/SignalReference", address ? (const char *)address : "0");
-        snprintf(out[n].reference, sizeof out[n].reference, "%s", ref);
-        out[n].connector = 0;
-        out[n].fiber_channel = 0;
-        out[n].pin = address ? atoi((const char *)address) : 0;
-        out[n].signal = 1;
-        out[n].rate = 2400;
-        n++;
+        add_signal(&out[n++], ref, 0, 0, address ? atoi((const char *)address) : 0, 1, 2400);
         if (address) xmlFree(address);
     }
     if (res) xmlXPathFreeObject(res);
