@@ -40,14 +40,11 @@ namespace Seldavik.Api.Common.Core.Streaming
         private readonly int _timeoutInMs;
         private bool _isDisposed;
 
-        /// <summary>
-        /// Connected devices by their StreamingUniqueID.
-        /// </summary>
-        private readonly Dictionary<int, StreamingDevice> _devices = new Dictionary<int, StreamingDevice>();
         private readonly HashSet<int> _devicesRequestingStart = new HashSet<int>();
         /// <summary>
-        /// Per device: the subscribed measurement signals by sample rate (0 for non-equidistant
-        /// signals), and the number of values a read of a group may return.
+        /// Per connected device (by its StreamingUniqueID): the subscribed measurement signals by
+        /// sample rate (0 for non-equidistant signals), and the number of values a read of a group
+        /// may return.
         /// </summary>
         private readonly Dictionary<int, Dictionary<decimal, List<StreamingSignal>>> _sampleRateGroups = new Dictionary<int, Dictionary<decimal, List<StreamingSignal>>>();
         private readonly Dictionary<int, Dictionary<decimal, int>> _sampleRateGroupBufferSizes = new Dictionary<int, Dictionary<decimal, int>>();
@@ -115,7 +112,6 @@ namespace Seldavik.Api.Common.Core.Streaming
                     throw new ConnectionFailedException($"Streaming connection to {connectionInfo.IpAddress}:{connectionInfo.StreamingPort} failed ({result}).");
                 }
 
-                _devices[device.StreamingUniqueID] = device;
                 _sampleRateGroups[device.StreamingUniqueID] = new Dictionary<decimal, List<StreamingSignal>>();
                 _sampleRateGroupBufferSizes[device.StreamingUniqueID] = new Dictionary<decimal, int>();
                 _arraySignalIds[device.StreamingUniqueID] = new Dictionary<string, int>();
@@ -166,7 +162,7 @@ namespace Seldavik.Api.Common.Core.Streaming
             lock (_syncLock)
             {
                 _devicesRequestingStart.Add(device.StreamingUniqueID);
-                if (_devices.Keys.All(_devicesRequestingStart.Contains))
+                if (_sampleRateGroups.Keys.All(_devicesRequestingStart.Contains))
                 {
                     _devicesRequestingStart.Clear();
                     CheckResult(SELDAVIK_Stream_Start((uint)timeout), device, "Starting the stream");
@@ -370,7 +366,7 @@ namespace Seldavik.Api.Common.Core.Streaming
                     return;
                 }
 
-                foreach (var deviceId in _devices.Keys.ToList())
+                foreach (var deviceId in _sampleRateGroups.Keys.ToList())
                 {
                     SELDAVIK_Stream_DisconnectDevice(deviceId);
                     RemoveDevice(deviceId);
@@ -435,7 +431,6 @@ namespace Seldavik.Api.Common.Core.Streaming
 
         private void RemoveDevice(int deviceId)
         {
-            _devices.Remove(deviceId);
             _devicesRequestingStart.Remove(deviceId);
             _sampleRateGroups.Remove(deviceId);
             _sampleRateGroupBufferSizes.Remove(deviceId);
