@@ -67,7 +67,6 @@ namespace Seldavik.Api.Common.Core.Streaming
         {
             _timeoutInMs = (timeoutInSeconds > 0 ? timeoutInSeconds : DEFAULT_TIMEOUT_SECONDS) * 1000;
             LogContextMeasurementRunMgr = logContextName;
-            MinBufferTimeout = MIN_BUFFER_TIMEOUT_MS;
 
             CheckResult(SELDAVIK_Stream_Init(), null, "Initializing the streaming client");
             if (useNtpTimestamps)
@@ -83,7 +82,10 @@ namespace Seldavik.Api.Common.Core.Streaming
         /// <summary>
         /// Minimum time in ms the values of a sample rate group are buffered.
         /// </summary>
-        internal uint MinBufferTimeout { get; set; }
+        internal uint MinBufferTimeout
+        {
+            get { return MIN_BUFFER_TIMEOUT_MS; }
+        }
 
         internal string LogContextMeasurementRunMgr { get; private set; }
 
