@@ -143,16 +143,16 @@ namespace Seldavik.Api.Common
                 _streamingManager = new StreamingManager(0, LOG_CONTEXT_MEASUREMENT_RUN, true);
                 try
                 {
-                    foreach (var deviceSignals in _deviceSignals.Where(entry => entry.Value.Count > 0))
+                    foreach (var device in GetPreparedDevices())
                     {
                         var bufferTimeout = (int)_streamingManager.MinBufferTimeout;
-                        if (deviceSignals.Key is StreamingDevice streamingDevice)
+                        if (device is StreamingDevice streamingDevice)
                         {
                             streamingDevice.StreamingManager = _streamingManager;
                             bufferTimeout = (int)Math.Max(streamingDevice.MinBufferTimeout, _streamingManager.MinBufferTimeout);
                         }
 
-                        foreach (var signal in deviceSignals.Value)
+                        foreach (var signal in _deviceSignals[device])
                         {
                             signal.CreateCircularBuffer(bufferTimeout);
                             signal.InitContinuousMeasurementValues(false, false);
@@ -164,7 +164,7 @@ namespace Seldavik.Api.Common
                             }
                         }
 
-                        deviceSignals.Key.PrepareDaq(deviceSignals.Value);
+                        device.PrepareDaq(_deviceSignals[device]);
                     }
                 }
                 catch (Exception ex)
