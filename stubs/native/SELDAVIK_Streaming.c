@@ -1,5 +1,5 @@
 /* Stand-in for the native streaming client SELDAVIK_Streaming.dll (used by 012 Seldavik.Api.Common through
- * Core/Streaming/SeldavikStreamingDll.cs, and by 003 SELDAVIK.QuantumX through SELDAVIKStreamingDll.cs).
+ * Core/Streaming/SELDAVIKStreamingDll.cs, and by 003 SELDAVIK.QuantumX through SELDAVIKStreamingDll.cs).
  * It streams generated values for the signals of the simulated devices of SimulatedDevices.ini (see
  * simdevices.h). A device is found by its IP address and the port of one of its services; its signals are
  *   signal = <path> <sample rate in Hz> <unit> [<amplitude> <frequency in Hz>]
@@ -255,16 +255,6 @@ int SELDAVIK_Stream_GetDeviceState(int DevId)
     stream_device *d;
     pthread_mutex_lock(&lock);
     if ((d = find_device(DevId)) != NULL) result = d->state;
-    pthread_mutex_unlock(&lock);
-    return result;
-}
-
-int SELDAVIK_Stream_GetDeviceError(int DevId)
-{
-    int result = STREAM_WRONG_ID;
-    stream_device *d;
-    pthread_mutex_lock(&lock);
-    if ((d = find_device(DevId)) != NULL) result = d->error_code;
     pthread_mutex_unlock(&lock);
     return result;
 }
