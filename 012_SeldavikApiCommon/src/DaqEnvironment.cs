@@ -138,7 +138,7 @@ namespace Seldavik.Api.Common
             var deviceFamily = _deviceFamilies.FirstOrDefault(family => family.FamilyName == familyName);
             if (deviceFamily == null)
             {
-                throw new DeviceFamilyNotFoundException($"Device family '{familyName}' is not loaded. Check {"DeviceDriver.plugins"}.");
+                throw new DeviceFamilyNotFoundException($"Device family '{familyName}' is not loaded. Check DeviceDriver.plugins.");
             }
 
             return deviceFamily;
