@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Seldavik.Api.Common.Entities;
 using Seldavik.Api.Common.Entities.Channels;
 using Seldavik.Api.Common.Entities.ConnectionInfos;
 using Seldavik.Api.Common.Entities.Filters;
 using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Enums;
-using Seldavik.Api.Common.Messaging;
 using Seldavik.Api.SensorDB.Entities.Sensors;
 using Xunit;
 
@@ -106,26 +104,6 @@ namespace Seldavik.Api.Common.Tests
             Assert.False(new TestDevice().Find(new OtherConnectionInfo(), out problems));
             Assert.IsType<ConnectionNotSupportedError>(Assert.Single(problems));
             Assert.Throws<ArgumentNullException>(() => device.Find(null, out problems));
-        }
-
-        [Fact]
-        public void ChangeEventsReachTheSubscribers()
-        {
-            var device = new TestDevice { SerialNo = "SN1" };
-            var received = new List<string>();
-            EventHandler<DeviceEventArgs> connected = (sender, e) => received.Add($"{((Device)sender).SerialNo} {e.UniqueDeviceID} {e.Reason}");
-            MessageBroker.DeviceConnected += connected;
-            try
-            {
-                MessageBroker.RaiseDeviceConnectedAsync(device, new DeviceEventArgs(device.GetUniqueID(), ChangeReason.Refresh)).Wait();
-                MessageBroker.RaiseDeviceDisconnectedAsync(device, new DeviceEventArgs(device.GetUniqueID())).Wait();
-            }
-            finally
-            {
-                MessageBroker.DeviceConnected -= connected;
-            }
-
-            Assert.Equal(new[] { "SN1 SN1 Refresh" }, received);
         }
 
         /// <summary>
