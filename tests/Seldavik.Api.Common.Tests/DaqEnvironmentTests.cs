@@ -25,7 +25,7 @@ namespace Seldavik.Api.Common.Tests
                 var environment = DaqEnvironment.GetInstance();
                 var families = environment.FamilyNames;
                 var skills = string.Join(",", families.Select(f => environment.GetSkillReader(f)?.MinimumFirmwareVersionSupported ?? "none"));
-                var serials = string.Join(",", families.SelectMany(f => environment.Scan(f.ToString())).Select(d => d.SerialNo));
+                var serials = string.Join(",", families.SelectMany(f => environment.Scan(f)).Select(d => d.SerialNo));
                 return $"{string.Join(",", families)}|{skills}|{serials}|{Refusal(() => environment.Scan("Unknown"))}|{Refusal(() => environment.Scan(new System.Collections.Generic.List<string> { "", "TestFamily" }))}";
             }
             finally

@@ -166,7 +166,7 @@ namespace Seldavik.Api.Common.Tests
 
         public override List<Device> Scan() => new List<Device> { new TestDevice { SerialNo = "SN1" } };
 
-        public override Device ScanForDevice(string id) => id == "SN1" ? Scan()[0] : null;
+        public override Device ScanForDevice(string id) => throw new NotSupportedException();
     }
 
     /// <summary>
