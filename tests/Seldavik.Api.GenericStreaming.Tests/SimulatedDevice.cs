@@ -1,5 +1,6 @@
 using System.Linq;
 using Seldavik.Api.Common;
+using Seldavik.Api.Common.Entities.Problems;
 
 namespace Seldavik.Api.GenericStreaming.Tests
 {
@@ -27,7 +28,7 @@ namespace Seldavik.Api.GenericStreaming.Tests
         internal static GenericStreamingDevice ScanAndConnect()
         {
             var device = Scan();
-            Xunit.Assert.True(DaqEnvironment.GetInstance().Connect(device, out var problems), string.Join("; ", problems.Select(problem => problem.Message)));
+            Xunit.Assert.True(DaqEnvironment.GetInstance().Connect(device, out var problems), problems.BuildReadableString());
             return device;
         }
     }
