@@ -47,7 +47,7 @@ namespace Seldavik.Api.Common
         private readonly Dictionary<Device, List<Signal>> _deviceSignals = new Dictionary<Device, List<Signal>>();
         private StreamingManager _streamingManager;
         private bool _isPrepared;
-        private readonly Stopwatch _lastValueStopwatch = new Stopwatch();
+        private readonly Stopwatch _lastReadStopwatch = new Stopwatch();
 
         #endregion
 
@@ -217,7 +217,7 @@ namespace Seldavik.Api.Common
                 }
 
                 IsRunning = true;
-                _lastValueStopwatch.Restart();
+                _lastReadStopwatch.Restart();
             }
         }
 
@@ -241,23 +241,20 @@ namespace Seldavik.Api.Common
                     device.ReadDaqValues();
                 }
 
-                var anyValue = false;
+                var msSinceLastRead = _lastReadStopwatch.ElapsedMilliseconds;
+                _lastReadStopwatch.Restart();
                 foreach (var signal in Signals)
                 {
                     var numberOfValues = signal.CircularBuffer.NumberOfValuesInCircularBuffer;
                     signal.CircularBuffer.GetValues(numberOfValues, signal.ContinuousMeasurementValues);
                     (signal as IGenericSignal)?.CopyAllValuesFromCircularBufferToMeasurementValues();
-                    signal.IdleTime = numberOfValues > 0 ? 0 : signal.IdleTime + _lastValueStopwatch.ElapsedMilliseconds;
-                    anyValue |= numberOfValues > 0;
+                    signal.IdleTime = numberOfValues > 0 ? 0 : signal.IdleTime + msSinceLastRead;
                 }
 
-                if (anyValue)
+                var idleTime = Signals.Min(signal => signal.IdleTime);
+                if (idleTime > STREAMING_TIMEOUT_MS)
                 {
-                    _lastValueStopwatch.Restart();
-                }
-                else if (_lastValueStopwatch.ElapsedMilliseconds > STREAMING_TIMEOUT_MS)
-                {
-                    throw new StreamingTimeoutException($"No measurement values arrived for {_lastValueStopwatch.ElapsedMilliseconds} ms.");
+                    throw new StreamingTimeoutException($"No measurement values arrived for {idleTime} ms.");
                 }
             }
         }
