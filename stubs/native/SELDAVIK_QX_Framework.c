@@ -306,10 +306,15 @@ static void xpath_string(xmlDocPtr doc, char *out, size_t size, const char *fmt,
     if (ctx) xmlXPathFreeContext(ctx);
 }
 
-static double xpath_number(xmlDocPtr doc, double fallback, const char *fmt, const char *arg1, int arg2)
+/* number(xpath) formatted from fmt, or the fallback where the element is missing or empty. */
+static double xpath_number(xmlDocPtr doc, double fallback, const char *fmt, ...)
 {
-    char value[128];
-    xpath_string(doc, value, sizeof value, fmt, arg1, arg2);
+    char path[480], value[128];
+    va_list ap;
+    va_start(ap, fmt);
+    vsnprintf(path, sizeof path, fmt, ap);
+    va_end(ap);
+    xpath_string(doc, value, sizeof value, "%s", path);
     return *value ? atof(value) : fallback;
 }
 
@@ -986,49 +991,33 @@ static double electrical_value(qx_device *d, int connector, const char *referenc
 /* The physical value: the electrical value through the connector's current scaling, minus its zero offset. */
 static double physical_value(qx_device *d, int connector, const char *reference)
 {
-    const char *base = "/Amplifier/%s%d/Mode/AnalogInChannel";
-    char scaling[32], path[256];
+    char channel[64], scaling[32];
     double elec = electrical_value(d, connector, reference), phys = elec;
     if (elec >= OVERFLOW_VALUE) return elec;
-    snprintf(path, sizeof path, "%s/Sensor/Scaling/Scalingtype/@choice", base);
-    xpath_string(d->views[5], scaling, sizeof scaling, path, "Connector", connector);
+    snprintf(channel, sizeof channel, "/Amplifier/Connector%d/Mode/AnalogInChannel", connector);
+    xpath_string(d->views[5], scaling, sizeof scaling, "%s/Sensor/Scaling/Scalingtype/@choice", channel);
     if (strcmp(scaling, "ZeroSpan") == 0) {
-        double zero, espan, pspan;
-        snprintf(path, sizeof path, "%s/Sensor/Scaling/Scalingtype/ZeroSpan/ElecZero", base);
-        zero = xpath_number(d->views[5], 0, path, "Connector", connector);
-        snprintf(path, sizeof path, "%s/Sensor/Scaling/Scalingtype/ZeroSpan/ElecSpan", base);
-        espan = xpath_number(d->views[5], 1, path, "Connector", connector);
-        snprintf(path, sizeof path, "%s/Sensor/Scaling/Scalingtype/ZeroSpan/PhysSpan", base);
-        pspan = xpath_number(d->views[5], 1, path, "Connector", connector);
+        double zero = xpath_number(d->views[5], 0, "%s/Sensor/Scaling/Scalingtype/ZeroSpan/ElecZero", channel);
+        double espan = xpath_number(d->views[5], 1, "%s/Sensor/Scaling/Scalingtype/ZeroSpan/ElecSpan", channel);
+        double pspan = xpath_number(d->views[5], 1, "%s/Sensor/Scaling/Scalingtype/ZeroSpan/PhysSpan", channel);
         phys = espan != 0 ? (elec - zero) * pspan / espan : 0;
     } else if (strcmp(scaling, "LinTable") == 0) {
-        int count, i;
-        snprintf(path, sizeof path, "%s/Sensor/Scaling/Scalingtype/LinTable/Count", base);
-        count = (int)xpath_number(d->views[5], 0, path, "Connector", connector);
+        int count = (int)xpath_number(d->views[5], 0, "%s/Sensor/Scaling/Scalingtype/LinTable/Count", channel), i;
         for (i = 1; i < count; i++) {
-            char p1[320];
-            double x1, y1, x2, y2;
-            snprintf(p1, sizeof p1, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/X", base, i);
-            x1 = xpath_number(d->views[5], 0, p1, "Connector", connector);
-            snprintf(p1, sizeof p1, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/Y", base, i);
-            y1 = xpath_number(d->views[5], 0, p1, "Connector", connector);
-            snprintf(p1, sizeof p1, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/X", base, i + 1);
-            x2 = xpath_number(d->views[5], 0, p1, "Connector", connector);
-            snprintf(p1, sizeof p1, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/Y", base, i + 1);
-            y2 = xpath_number(d->views[5], 0, p1, "Connector", connector);
+            double x1 = xpath_number(d->views[5], 0, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/X", channel, i);
+            double y1 = xpath_number(d->views[5], 0, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/Y", channel, i);
+            double x2 = xpath_number(d->views[5], 0, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/X", channel, i + 1);
+            double y2 = xpath_number(d->views[5], 0, "%s/Sensor/Scaling/Scalingtype/LinTable/Point[@address='%d']/Y", channel, i + 1);
             if ((elec <= x2 || i == count - 1) && x2 != x1) { phys = y1 + (elec - x1) * (y2 - y1) / (x2 - x1); break; }
         }
     }
-    snprintf(path, sizeof path, "%s/ZeroOffset/Offset", base);
-    return phys - xpath_number(d->views[5], 0, path, "Connector", connector);
+    return phys - xpath_number(d->views[5], 0, "%s/ZeroOffset/Offset", channel);
 }
 
 static double fiber_number(qx_device *d, int connector, int channel, const char *element)
 {
-    char value[64];
-    xpath_string(d->views[8], value, sizeof value, "/AdditionalConnector/Connector[@address='%d']/Mode/Fiber/FiberChannel[@address='%d']/%s",
-                 connector, channel, element);
-    return atof(value);
+    return xpath_number(d->views[8], 0, "/AdditionalConnector/Connector[@address='%d']/Mode/Fiber/FiberChannel[@address='%d']/%s",
+                        connector, channel, element);
 }
 
 /* The wavelength of a fiber channel's peak: its reference wavelength moved by the signal line; a peak
@@ -1057,7 +1046,7 @@ static double signal_value(qx_device *d, const signal_entry *s)
         return wavelength - fiber_number(d, s->connector, s->fiber_channel, "ZeroOffset/Offset");
     }
     if (s->pin > 0) {
-        xpath_string(d->views[8], mode, sizeof mode, "/AdditionalConnector/DigitalIO/Pin[@address='%s%d']/Mode/@choice", "", s->pin);
+        xpath_string(d->views[8], mode, sizeof mode, "/AdditionalConnector/DigitalIO/Pin[@address='%d']/Mode/@choice", s->pin);
         if (strcmp(mode, "DigitalOut") == 0) return s->pin < MAX_ADDR ? d->digital_out[s->pin] : 0;
         return generated(d, s->reference) > 0 ? 1 : 0;
     }
@@ -1085,7 +1074,7 @@ static int teds_state(qx_device *d, int address)
     if (t->len > 0 && t->damaged) return 2;
     if (t->len == 0 || !t->active) return 0;
     if (now_seconds() < d->param_busy_until[address]) return 5;
-    xpath_string(d->views[5], use, sizeof use, "/Amplifier/%s%d/Mode/AnalogInChannel/Sensor/TedsOptions/UseTeds", "Connector", address);
+    xpath_string(d->views[5], use, sizeof use, "/Amplifier/Connector%d/Mode/AnalogInChannel/Sensor/TedsOptions/UseTeds", address);
     return strcmp(use, "0") == 0 ? 9 : 1;
 }
 
@@ -1403,8 +1392,8 @@ int SELDAVIK_XDAQ_GetAnalogMeasVal(uint64_t uuid, uint32_t connector, uint32_t s
     pthread_mutex_lock(&qx_lock);
     if ((d = connected_device(uuid)) != NULL) {
         char ref[128];
-        xpath_string(d->views[5], ref, sizeof ref, "/Amplifier/%s%d[Mode/@choice='AnalogInChannel']/Mode/AnalogInChannel/SyncSignal[@address='%d']/Output/SignalReference",
-                     "Connector", (int)connector, (int)signal);
+        xpath_string(d->views[5], ref, sizeof ref, "/Amplifier/Connector%d[Mode/@choice='AnalogInChannel']/Mode/AnalogInChannel/SyncSignal[@address='%d']/Output/SignalReference",
+                     (int)connector, (int)signal);
         if (!*ref) result = ERR_PAR_INVALIDADDR;
         else {
             *value = scale_type == 1 ? electrical_value(d, (int)connector, ref) : physical_value(d, (int)connector, ref);
@@ -1447,34 +1436,29 @@ int SELDAVIK_XCTRL_Execute(uint64_t uuid, const char *control, uint64_t timestam
     if ((d = connected_device(uuid)) != NULL) {
         int address = argc > 0 && argv[0] ? atoi(argv[0]) : 0;
         const char *arg = argc > 1 && argv[1] ? argv[1] : "";
-        char mode[32], path[160];
+        char mode[32];
         snprintf(d->last_error, sizeof d->last_error, "%s", "");
         if (!control) result = ERR_SRV_PARAMERROR;
         else if (strcmp(control, "SETDIGITALIO") == 0) {
-            snprintf(path, sizeof path, "/AdditionalConnector/DigitalIO/Pin[@address='%d']/Mode/@choice", address);
-            xpath_string(d->views[8], mode, sizeof mode, "%s", path);
+            xpath_string(d->views[8], mode, sizeof mode, "/AdditionalConnector/DigitalIO/Pin[@address='%d']/Mode/@choice", address);
             if (argc < 2 || address <= 0 || address >= MAX_ADDR || strcmp(mode, "DigitalOut") != 0) result = ERR_PAR_INVALIDADDR;
             else {
                 d->digital_out[address] = strcmp(arg, "1") == 0 || strcasecmp(arg, "High") == 0 || strcasecmp(arg, "true") == 0;
                 result = QX_SUCCESS;
             }
         } else if (strcmp(control, "SHUNTCALIBRATION") == 0) {
-            snprintf(path, sizeof path, "/Amplifier/Connector%d/Mode/@choice", address);
-            xpath_string(d->views[5], mode, sizeof mode, "%s", path);
+            xpath_string(d->views[5], mode, sizeof mode, "/Amplifier/Connector%d/Mode/@choice", address);
             if (argc < 2 || address <= 0 || address >= MAX_ADDR || strcmp(mode, "AnalogInChannel") != 0) result = ERR_PAR_INVALIDADDR;
             else { d->shunt[address] = strcmp(arg, "1") == 0; result = QX_SUCCESS; }
         } else if (strcmp(control, "RESETCANCONTROLLER") == 0) {
-            snprintf(path, sizeof path, "/Amplifier/Connector%d/Mode/@choice", address);
-            xpath_string(d->views[5], mode, sizeof mode, "%s", path);
+            xpath_string(d->views[5], mode, sizeof mode, "/Amplifier/Connector%d/Mode/@choice", address);
             if (strcmp(mode, "CanBus") != 0) {
-                snprintf(path, sizeof path, "/AdditionalConnector/Connector[@address='%d']/Mode/@choice", address);
-                xpath_string(d->views[8], mode, sizeof mode, "%s", path);
+                xpath_string(d->views[8], mode, sizeof mode, "/AdditionalConnector/Connector[@address='%d']/Mode/@choice", address);
             }
             if (address <= 0 || address >= MAX_ADDR || strcmp(mode, "CanBus") != 0) result = ERR_PAR_INVALIDADDR;
             else { d->can_resets[address]++; result = QX_SUCCESS; }
         } else if (strcmp(control, "SETANALOGOUTPUTVOLTAGE") == 0) {
-            snprintf(path, sizeof path, "/AdditionalConnector/Connector[@address='%d']/Mode/@choice", address);
-            xpath_string(d->views[8], mode, sizeof mode, "%s", path);
+            xpath_string(d->views[8], mode, sizeof mode, "/AdditionalConnector/Connector[@address='%d']/Mode/@choice", address);
             if (argc < 2 || address <= 0 || address >= MAX_ADDR || strcmp(mode, "AnalogOut") != 0) result = ERR_PAR_INVALIDADDR;
             else if (fabs(atof(arg)) > 10) result = ERR_PAR_OUTOFRANGE;
             else { d->analog_out[address] = atof(arg); result = QX_SUCCESS; }
