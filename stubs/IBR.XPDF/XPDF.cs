@@ -87,16 +87,16 @@ namespace IBR
             }
             content.Append("ET\n");
 
+            var encoding = Encoding.GetEncoding("ISO-8859-1");
             var objects = new List<string>
             {
                 "<< /Type /Catalog /Pages 2 0 R >>",
                 "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
-                "<< /Length " + Encoding.GetEncoding("ISO-8859-1").GetByteCount(content.ToString()) + " >>\nstream\n" + content + "endstream",
+                "<< /Length " + encoding.GetByteCount(content.ToString()) + " >>\nstream\n" + content + "endstream",
                 "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"
             };
 
-            var encoding = Encoding.GetEncoding("ISO-8859-1");
             var pdf = new MemoryStream();
             var offsets = new List<long>();
             Action<string> write = s => { var b = encoding.GetBytes(s); pdf.Write(b, 0, b.Length); };
