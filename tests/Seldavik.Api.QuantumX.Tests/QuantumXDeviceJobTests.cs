@@ -404,7 +404,7 @@ namespace Seldavik.Api.QuantumX.Tests
             }
         }
 
-        private static string Messages(List<Common.Entities.Problems.Problem> problems)
+        private static string Messages(List<Problem> problems)
         {
             return string.Join("; ", problems.Select(problem => problem.Message));
         }
