@@ -10,7 +10,6 @@ using Seldavik.Api.Common.Entities.Problems;
 using Seldavik.Api.Common.Entities.Signals;
 using Seldavik.Api.Common.Entities.Statuses;
 using Seldavik.Api.Common.Enums;
-using Seldavik.Api.Common.Exceptions;
 using Seldavik.Api.Common.Messaging;
 using Seldavik.Api.Common.Messaging.DataTransferObjects;
 using Seldavik.Api.QuantumX.Connectors;
