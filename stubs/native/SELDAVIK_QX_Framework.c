@@ -98,7 +98,6 @@ typedef struct
     int can_resets[MAX_ADDR];
     teds_slot teds[MAX_ADDR];
     char last_problems[16384];
-    size_t last_problems_len;
     char last_error[1024];
 } qx_device;
 
@@ -340,7 +339,6 @@ static void node_path(xmlNodePtr n, char *out, size_t size)
 static void problems_clear(qx_device *d)
 {
     d->last_problems[0] = 0;
-    d->last_problems_len = 0;
 }
 
 static void problem_add(qx_device *d, const char *type, int id, const char *text, const char *value, xmlNodePtr context)
@@ -350,16 +348,14 @@ static void problem_add(qx_device *d, const char *type, int id, const char *text
     if (context) node_path(context, path, sizeof path);
     snprintf(message, sizeof message, "<Message><Type>%s</Type><Id>%d</Id><Text>%s</Text><Value>%s</Value><Context>%s</Context></Message>",
              type, id, text, value ? value : "", path);
-    if (d->last_problems_len + strlen(message) + 16 < sizeof d->last_problems) {
+    if (strlen(d->last_problems) + strlen(message) + 16 < sizeof d->last_problems)
         strcat(d->last_problems, message);
-        d->last_problems_len = strlen(d->last_problems);
-    }
 }
 
 /* The reply the framework hands out for the last problems. */
 static size_t problems_reply(qx_device *d, char *out, size_t size)
 {
-    if (d->last_problems_len == 0) { *out = 0; return 0; }
+    if (!d->last_problems[0]) { *out = 0; return 0; }
     snprintf(out, size, "<Reply>%s</Reply>", d->last_problems);
     return strlen(out);
 }
@@ -899,7 +895,7 @@ static int write_view(qx_device *d, int view, const char *xpath, const unsigned 
         check_view(d, d->views[5], xmlDocGetRootElement(d->views[5]), rates, count);
     }
     /* only warnings are left: the write was taken with adapted values */
-    return d->last_problems_len > 0 ? WARN_CHANGED_OUTPUTRATE : QX_SUCCESS;
+    return d->last_problems[0] ? WARN_CHANGED_OUTPUTRATE : QX_SUCCESS;
 }
 
 /* ---------------------------------------------------------------- signals and values */
@@ -1307,7 +1303,7 @@ int SELDAVIK_XPAR_GetLastErrMsg(const char **data, size_t *len)
 {
     int i;
     for (i = 0; i < qx_count; i++)
-        if (qx_devices[i].connected && qx_devices[i].last_problems_len > 0)
+        if (qx_devices[i].connected && qx_devices[i].last_problems[0])
             return SELDAVIK_XPAR_GetLastErrMsgByUuid(qx_devices[i].uuid, data, len);
     *data = NULL;
     *len = 0;
