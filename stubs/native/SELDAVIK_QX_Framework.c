@@ -1414,9 +1414,11 @@ int SELDAVIK_XSTAT_GetErrorStatusString(uint64_t uuid, unsigned char *data, size
 
 /* ---------------------------------------------------------------- exports: controls */
 
+/* A connector of the module, at an address the per-connector state (TEDS, LED) has room for. */
 static int existing_connector(qx_device *d, int address)
 {
     char path[128];
+    if (address <= 0 || address >= MAX_ADDR) return 0;
     snprintf(path, sizeof path, "/Amplifier/Connector%d", address);
     if (xpath_node(d->views[5], path)) return 1;
     snprintf(path, sizeof path, "/AdditionalConnector/Connector[@address='%d']", address);
@@ -1535,7 +1537,7 @@ int SELDAVIK_XCTRL_SetLedMode(uint64_t uuid, uint32_t led, uint32_t mode)
     pthread_mutex_lock(&qx_lock);
     if ((d = connected_device(uuid)) != NULL) {
         if (mode > 3) result = ERR_PAR_OUTOFRANGE;
-        else if (led >= MAX_ADDR || (led != 0 && !existing_connector(d, (int)led))) result = ERR_PAR_INVALIDADDR;
+        else if (led != 0 && !existing_connector(d, (int)led)) result = ERR_PAR_INVALIDADDR;
         else { d->led[led] = (int)mode; result = QX_SUCCESS; }
     }
     pthread_mutex_unlock(&qx_lock);
@@ -1572,7 +1574,7 @@ int SELDAVIK_XPAR_ReadTedsBinary(uint64_t uuid, uint32_t connector, char *tid, u
     pthread_mutex_lock(&qx_lock);
     if ((d = connected_device(uuid)) != NULL) {
         problems_clear(d);
-        if (connector == 0 || connector >= MAX_ADDR || !existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
+        if (!existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
         else if (d->teds[connector].len == 0) {
             problem_add(d, "error", ERR_TEDS_DATA, error_text_of(ERR_TEDS_DATA), "", NULL);
             result = ERR_TEDS_DATA;
@@ -1595,7 +1597,7 @@ int SELDAVIK_XPAR_WriteTedsBinary(uint64_t uuid, uint32_t connector, const char 
     pthread_mutex_lock(&qx_lock);
     if ((d = connected_device(uuid)) != NULL) {
         problems_clear(d);
-        if (connector == 0 || connector >= MAX_ADDR || !existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
+        if (!existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
         else if (size == 0 || size > TEDS_MAX) {
             problem_add(d, "error", ERR_PAR_OUTOFRANGE, "TEDS image size outside of the valid range (1..496 bytes).", "", NULL);
             result = ERR_PAR_OUTOFRANGE;
@@ -1652,7 +1654,7 @@ int SELDAVIK_XCTRL_ActivateTeds(uint64_t uuid, uint32_t connector, uint64_t time
     pthread_mutex_lock(&qx_lock);
     if ((d = connected_device(uuid)) != NULL) {
         problems_clear(d);
-        if (connector == 0 || connector >= MAX_ADDR || !existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
+        if (!existing_connector(d, (int)connector)) result = ERR_PAR_INVALIDADDR;
         else if (d->teds[connector].len == 0) {
             problem_add(d, "error", ERR_TEDS_DATA, error_text_of(ERR_TEDS_DATA), "", NULL);
             result = ERR_TEDS_DATA;
