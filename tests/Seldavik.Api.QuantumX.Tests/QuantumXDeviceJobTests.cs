@@ -80,19 +80,19 @@ namespace Seldavik.Api.QuantumX.Tests
             {
                 var channel = (QuantumXAnalogInChannel)device.Connectors[1].Channels.Single();
                 var signal = (AnalogInSignal)channel.Signals.Single();
-                Assert.True(device.SetDeviceName("QX-Renamed", out var problems), Messages(problems));
-                Assert.True(device.SetChannelName(channel, "Pressure", out problems), Messages(problems));
-                Assert.True(device.SetSignalName(signal, "Pressure raw", out problems), Messages(problems));
-                Assert.True(device.SetUnit(channel, "bar", out problems), Messages(problems));
+                Assert.True(device.SetDeviceName("QX-Renamed", out var problems), problems.BuildReadableString());
+                Assert.True(device.SetChannelName(channel, "Pressure", out problems), problems.BuildReadableString());
+                Assert.True(device.SetSignalName(signal, "Pressure raw", out problems), problems.BuildReadableString());
+                Assert.True(device.SetUnit(channel, "bar", out problems), problems.BuildReadableString());
                 signal.SampleRate = 200;
-                Assert.True(device.AssignSignal(signal, out problems), Messages(problems));
+                Assert.True(device.AssignSignal(signal, out problems), problems.BuildReadableString());
                 channel.Zero.Offset = 0.5;
-                Assert.True(device.AssignZero(channel, out problems), Messages(problems));
+                Assert.True(device.AssignZero(channel, out problems), problems.BuildReadableString());
                 channel.AutoCalibrationMode = AutoCalibrationMode.Off;
-                Assert.True(device.AssignAutoCalibrationMode(channel, out problems), Messages(problems));
+                Assert.True(device.AssignAutoCalibrationMode(channel, out problems), problems.BuildReadableString());
                 device.TimeSource = new NtpTimeSource("127.0.0.1");
-                Assert.True(device.AssignTimeSource(out problems), Messages(problems));
-                Assert.True(device.SetDataRateDomain(DataRateDomainType.Decimal, out problems), Messages(problems));
+                Assert.True(device.AssignTimeSource(out problems), problems.BuildReadableString());
+                Assert.True(device.SetDataRateDomain(DataRateDomainType.Decimal, out problems), problems.BuildReadableString());
 
                 device = SimulatedQuantumX.Reconnect(device);
                 channel = (QuantumXAnalogInChannel)device.Connectors[1].Channels.Single();
@@ -142,20 +142,20 @@ namespace Seldavik.Api.QuantumX.Tests
             var device = SimulatedQuantumX.ScanAndConnect();
             try
             {
-                Assert.True(device.AdditionalFeatures.EnableConnector((QuantumXOffConnector)device.Connectors[3], out var enabled, out var problems), Messages(problems));
+                Assert.True(device.AdditionalFeatures.EnableConnector((QuantumXOffConnector)device.Connectors[3], out var enabled, out var problems), problems.BuildReadableString());
                 Assert.IsType<QuantumXAnalogInConnector>(enabled);
 
-                Assert.True(device.ChangingConnectorType((IQuantumXConnector)device.Connectors[0], ConnectorType.CanBus, out problems), Messages(problems));
+                Assert.True(device.ChangingConnectorType((IQuantumXConnector)device.Connectors[0], ConnectorType.CanBus, out problems), problems.BuildReadableString());
                 device = SimulatedQuantumX.Reconnect(device);
                 var can = Assert.IsType<QuantumXCanConnector>(device.Connectors[0]);
                 can.BitRate = 250000;
-                Assert.True(device.SetCanBusParameters(can, out problems), Messages(problems));
+                Assert.True(device.SetCanBusParameters(can, out problems), problems.BuildReadableString());
                 device.ResetCanController(can, out problems);
                 Assert.Empty(problems);
 
                 var output = (QuantumXAnalogOutChannel)device.Connectors[4].Channels.Single();
                 var input = device.Connectors[1].Channels.Single().Signals.Single();
-                Assert.True(device.SetInputSignalReference(output, device, input, out problems), Messages(problems));
+                Assert.True(device.SetInputSignalReference(output, device, input, out problems), problems.BuildReadableString());
 
                 device = SimulatedQuantumX.Reconnect(device);
                 Assert.IsType<QuantumXAnalogInConnector>(device.Connectors[3]);
@@ -177,10 +177,10 @@ namespace Seldavik.Api.QuantumX.Tests
             {
                 var fiber = (QuantumXFbgConnector)device.Connectors[5];
                 var channels = fiber.Channels.Cast<FbgChannel>().ToList();
-                Assert.True(device.SetFbgDetectionThreshold(fiber, -25, out var problems), Messages(problems));
-                Assert.True(device.SetFbgChannelActivation(channels, true, out problems), Messages(problems));
+                Assert.True(device.SetFbgDetectionThreshold(fiber, -25, out var problems), problems.BuildReadableString());
+                Assert.True(device.SetFbgChannelActivation(channels, true, out problems), problems.BuildReadableString());
                 // channel 2 swings by 0.3 nm around 1540 nm: a detection range of 1545 to 1546 nm misses its peak
-                Assert.True(device.SetFbgChannelDetectionRange(channels[1], 1545, 1546, out problems), Messages(problems));
+                Assert.True(device.SetFbgChannelDetectionRange(channels[1], 1545, 1546, out problems), problems.BuildReadableString());
 
                 device = SimulatedQuantumX.Reconnect(device);
                 fiber = (QuantumXFbgConnector)device.Connectors[5];
@@ -265,9 +265,9 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.Throws<CommunicationFailedException>(() => device.SetAnalogOut(output, 12m));
 
                 var connector = device.Connectors[1];
-                Assert.True(device.SetShunt(connector, ShuntMode.ShuntEnabled, out var problems), Messages(problems));
+                Assert.True(device.SetShunt(connector, ShuntMode.ShuntEnabled, out var problems), problems.BuildReadableString());
                 Assert.Equal(ShuntMode.ShuntEnabled, device.GetShunt(connector));
-                Assert.True(device.SetShunt(connector, ShuntMode.ShuntDisabled, out problems), Messages(problems));
+                Assert.True(device.SetShunt(connector, ShuntMode.ShuntDisabled, out problems), problems.BuildReadableString());
                 Assert.Equal(ShuntMode.ShuntDisabled, device.GetShunt(connector));
             }
             finally
@@ -289,12 +289,12 @@ namespace Seldavik.Api.QuantumX.Tests
 
                 sensor.ManufacturerName = "Sensor works";
                 sensor.SerialNumber = "4711";
-                Assert.True(device.WriteTeds(connector, out problems, sensor, "0123456789ABCDEF"), Messages(problems));
+                Assert.True(device.WriteTeds(connector, out problems, sensor, "0123456789ABCDEF"), problems.BuildReadableString());
                 var read = device.ReadTeds(connector, out var tid, out problems);
                 Assert.Equal("0123456789ABCDEF", tid);
                 Assert.IsType<VoltageSensor>(read);
-                Assert.True(device.ActivateTeds(connector, out problems), Messages(problems));
-                Assert.True(device.SetTedsUsageMode(connector, TedsUsageMode.Off, out problems), Messages(problems));
+                Assert.True(device.ActivateTeds(connector, out problems), problems.BuildReadableString());
+                Assert.True(device.SetTedsUsageMode(connector, TedsUsageMode.Off, out problems), problems.BuildReadableString());
 
                 // the activated TEDS parametrised the connector's sensor
                 device = SimulatedQuantumX.Reconnect(device);
@@ -321,7 +321,7 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.Contains(errors, error => error.Channel == open);
 
                 device.TimeSource = new NtpTimeSource("127.0.0.1");
-                Assert.True(device.AssignTimeSource(out problems), Messages(problems));
+                Assert.True(device.AssignTimeSource(out problems), problems.BuildReadableString());
                 device.GetTimeSourceQuality(out double offsetInMs, out string quality);
                 Assert.InRange(offsetInMs, 0, 1);
                 Assert.Equal(10, quality.Split(',').Length);
@@ -329,7 +329,7 @@ namespace Seldavik.Api.QuantumX.Tests
 
                 // an NTP server the module does not reach leaves it out of sync: user mode only
                 device.TimeSource = new NtpTimeSource("192.0.2.1");
-                Assert.True(device.AssignTimeSource(out problems), Messages(problems));
+                Assert.True(device.AssignTimeSource(out problems), problems.BuildReadableString());
                 Assert.Contains(device.GetDeviceErrorStatusList(out problems), error => error.ErrorCode == -1015009);
                 Assert.Equal(new List<DataAcquisitionMode> { DataAcquisitionMode.UserMode }, device.GetPossibleDataAcquisitionModes());
             }
@@ -345,9 +345,9 @@ namespace Seldavik.Api.QuantumX.Tests
             var device = SimulatedQuantumX.ScanAndConnect();
             try
             {
-                Assert.True(device.FlashLed(LedFlashMode.Yellow, out var problems), Messages(problems));
-                Assert.True(device.EnableRouting(out problems), Messages(problems));
-                Assert.True(device.ChangeIp("127.0.0.1", "255.0.0.0", false, "0.0.0.0", 15001, "eth0", out problems), Messages(problems));
+                Assert.True(device.FlashLed(LedFlashMode.Yellow, out var problems), problems.BuildReadableString());
+                Assert.True(device.EnableRouting(out problems), problems.BuildReadableString());
+                Assert.True(device.ChangeIp("127.0.0.1", "255.0.0.0", false, "0.0.0.0", 15001, "eth0", out problems), problems.BuildReadableString());
                 string folder = Path.Combine(Path.GetTempPath(), "qx-certificates-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(folder);
                 var certificates = device.GetCalibrationCertificateFileInfos(ReleaseType.Latest, folder, out problems);
@@ -359,7 +359,7 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.False(device.IsConnected);
                 device = SimulatedQuantumX.Reconnect(device);
                 Assert.True(device.IsRoutingEnabled);
-                Assert.True(device.DisableRouting(out problems), Messages(problems));
+                Assert.True(device.DisableRouting(out problems), problems.BuildReadableString());
                 device.SetDeviceName("QX-Renamed", out problems);
                 device.Reset(out problems);
                 Assert.Empty(problems);
@@ -402,11 +402,6 @@ namespace Seldavik.Api.QuantumX.Tests
             {
                 DaqEnvironment.GetInstance().Disconnect(device);
             }
-        }
-
-        private static string Messages(List<Problem> problems)
-        {
-            return string.Join("; ", problems.Select(problem => problem.Message));
         }
     }
 }

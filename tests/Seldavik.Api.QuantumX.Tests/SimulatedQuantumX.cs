@@ -48,7 +48,7 @@ namespace Seldavik.Api.QuantumX.Tests
             {
                 Thread.Sleep(100);
             }
-            Assert.True(device.IsConnected, string.Join("; ", problems.Select(problem => problem.Message)));
+            Assert.True(device.IsConnected, problems.BuildReadableString());
             return device;
         }
     }
