@@ -6,7 +6,7 @@
 //   slot = <slot> <amplifier type code> <amplifier serial> <board[,second board]> <board serial> <connectors>
 //   sensor = <slot> <connector> <adaptation>,<function> <electrical 1> <engineering 1> <electrical 2> <engineering 2> <unit code>
 //   can = <slot> <channel> <port> <CAN id>
-//   teds = <slot> <connector>
+//   teds = <slot> <connector> <hex bytes of the TEDS chip>
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -151,7 +151,7 @@ namespace Seldavik.Stubs.DeviceServer
                 c.CanId = int.Parse(can[3], INV);
             }
             foreach (string[] teds in _settings.GetAll("teds").Select(Fields).Where(line => int.Parse(line[0], INV) == number))
-                slot.Channels[int.Parse(teds[1], INV)].TedsChip = new byte[0];
+                slot.Channels[int.Parse(teds[1], INV)].TedsChip = FromHex(teds[2]);
             foreach (Channel c in slot.Channels.Values)
                 c.Name = string.Format(INV, "{0}.{1}", number, c.Position);
             _slots[number] = slot;

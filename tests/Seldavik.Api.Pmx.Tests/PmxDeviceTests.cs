@@ -231,6 +231,10 @@ namespace Seldavik.Api.Pmx.Tests
                 var withoutChip = device.Connectors[1];
                 Assert.Equal(TedsValidationValueType.True, ((ChannelTedsStatus)Assert.Single(device.GetDeviceStatusList(withChip, out _))).Value);
                 Assert.Equal(TedsValidationValueType.False, ((ChannelTedsStatus)Assert.Single(device.GetDeviceStatusList(withoutChip, out _))).Value);
+                var shipped = device.ReadTeds(withChip, out _, out var shippedProblems);
+                Assert.Empty(shippedProblems);
+                Assert.Equal("LC-1001", Assert.IsType<BridgeSensor>(shipped).SerialNumber);
+
 
                 var sensor = SensorFactory.CreateSensor(SensorType.Voltage);
                 sensor.Scaling = new TwoPointScaling(0, 10, "bar", 0, 200);
