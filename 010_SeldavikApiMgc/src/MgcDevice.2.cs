@@ -293,6 +293,10 @@ namespace Seldavik.Api.Mgc
         /// </summary>
         public override void SetDigitalIO(DigitalSignal digitalSignal, DigitalValueType value)
         {
+            if ((FindConnector(digitalSignal) as DigitalConnector)?.Direction != DirectionType.Output)
+            {
+                throw new InvalidOperationException($"Connector of signal {digitalSignal.GetUniqueID()} must have the DirectionType {DirectionType.Output}!");
+            }
             lock (SyncLock)
             {
                 _comManager.SetDigitalIO((MgcDigitalSignal)digitalSignal, value);

@@ -119,6 +119,8 @@ namespace Seldavik.Api.Mgc.Tests
                 device.SetDigitalIO(pin, DigitalValueType.Low);
                 device.ReadSingleMeasurementValue(new List<Signal> { pin });
                 Assert.Equal(0, pin.GetSingleMeasurementValue().Value);
+                var inputPin = device.Connectors.OfType<MgcDigitalConnector>().First(c => c.Direction == DirectionType.Input).Channels[0].Signals[0];
+                Assert.Throws<InvalidOperationException>(() => device.SetDigitalIO((DigitalSignal)inputPin, DigitalValueType.High));
 
                 var analogOut = (MgcAnalogOutSignal)AnalogOutChannel(device, 1).Signals[0];
                 device.SetAnalogOut(analogOut, 5m);
@@ -237,6 +239,10 @@ namespace Seldavik.Api.Mgc.Tests
                 var noTeds = device.Connectors.OfType<MgcAnalogInConnector>().First(c => c.Slot == 2);
                 Assert.Equal(TedsValidationValueType.Valid, ((ChannelTedsStatus)Assert.Single(device.GetDeviceStatusList(withChip, out _))).Value);
                 Assert.Equal(TedsValidationValueType.NotSupported, ((ChannelTedsStatus)Assert.Single(device.GetDeviceStatusList(noTeds, out _))).Value);
+                var shipped = device.ReadTeds(withChip, out _, out var shippedProblems);
+                Assert.Empty(shippedProblems);
+                Assert.Equal("LC-1001", Assert.IsType<BridgeSensor>(shipped).SerialNumber);
+
 
                 var sensor = SensorFactory.CreateSensor(SensorType.Voltage);
                 sensor.Scaling = new TwoPointScaling(0, 10, "bar", 0, 200);
