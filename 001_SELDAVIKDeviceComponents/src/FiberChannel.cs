@@ -233,8 +233,8 @@ namespace SELDAVIK.DeviceComponents
             // 3.
             sb.AppendAttributeStart("FiberChannel", "address", mIndex + 1);
             sb.AppendElement("Active", (int)mActive);
-            // The name is escaped before writing; the other string values here go out unescaped.
-            sb.AppendElement("ChannelName", XMLTool2.String2XML(mChannelName));
+            // AppendElement escapes the name, as it does every string value.
+            sb.AppendElement("ChannelName", mChannelName);
             // UNKNOWN is the reset value, so it is left out of the XML, and reading then leaves
             // the field at UNKNOWN.
             if (mOriginOfName != eOriginOfNameTypes.UNKNOWN)

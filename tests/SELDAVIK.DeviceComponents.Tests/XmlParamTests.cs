@@ -81,7 +81,7 @@ namespace SELDAVIK.DeviceComponents.Tests
 
             Assert.Equal(2, channel.Number);
             Assert.Equal(eActive.ACTIVE, channel.Active);
-            Assert.Equal("FBG 3", channel.ChannelName);
+            Assert.Equal("FBG &B <3>", channel.ChannelName);
             Assert.Equal("um/m", channel.OutputUnit.UserText);
             Assert.Equal(1520.0, channel.DetectionRange.WavelengthLow);
             Assert.Equal(1550.5, channel.Sensor.RefWavelength);
@@ -164,7 +164,7 @@ namespace SELDAVIK.DeviceComponents.Tests
 
         private static FiberChannel FilledFiberChannel(int index)
         {
-            var channel = new FiberChannel { Number = index, Active = eActive.ACTIVE, ChannelName = "FBG " + (index + 1) };
+            var channel = new FiberChannel { Number = index, Active = eActive.ACTIVE, ChannelName = "FBG &B <" + (index + 1) + ">" };
             channel.OutputUnit.UserText = "um/m";
             channel.DetectionRange.WavelengthLow = 1520.0;
             channel.DetectionRange.WavelengthHigh = 1530.0;
