@@ -375,8 +375,9 @@ static double max_electrical(const char *sensor)
     return strcmp(sensor, "Bridge") == 0 ? 2.0 : 10.0;
 }
 
-static void analog_in_connector_xml(sbuf *b, const sim_device *sim, int address)
+static void analog_in_connector_xml(sbuf *b, qx_device *d, int address)
 {
+    const sim_device *sim = d->sim;
     char mode[32], sensor[32], unit[32] = "V";
     int connected, can, k, code, any = 0;
     double rate, amplitude = 1, frequency, span;
@@ -398,10 +399,11 @@ static void analog_in_connector_xml(sbuf *b, const sim_device *sim, int address)
     drift_xml(b);
     sb_printf(b, "</Bridge></Sensortype><Scaling><Scalingtype choice=\"ZeroSpan\"><Off/><Internal/><ZeroSpan><ElecZero>0</ElecZero>"
                  "<ElecSpan>%g</ElecSpan><PhysSpan>%g</PhysSpan></ZeroSpan></Scalingtype></Scaling>"
-                 "<PhysUnit>%d</PhysUnit><PhysUnitUsr>%s</PhysUnitUsr><Supply>0</Supply><TedsOptions><UseTeds>2</UseTeds></TedsOptions>"
+                 "<PhysUnit>%d</PhysUnit><PhysUnitUsr>%s</PhysUnitUsr><Supply>0</Supply><TedsOptions><UseTeds>%d</UseTeds></TedsOptions>"
                  "<Identification><SensorId/><SensorName/><ManuName/><SerialNumber/><TypeName/><CalDate/><CalPeriod>0</CalPeriod>"
                  "<CalInitials/><Location/></Identification></Sensor><ZeroOffset><Target>0</Target><Offset>0</Offset><Inhibit>0</Inhibit></ZeroOffset>",
-              max_electrical(sensor), span, code > 0 ? code : PHYSUNIT_USERDEFINED, code > 0 ? "" : unit);
+              max_electrical(sensor), span, code > 0 ? code : PHYSUNIT_USERDEFINED, code > 0 ? "" : unit,
+              address < MAX_ADDR && d->teds[address].len > 0 ? 2 : 0); /* TEDS used if available where a chip is plugged, else ignored */
     for (k = 1; k < 8; k++) {
         char ref[64];
         snprintf(ref, sizeof ref, "AnalogIn_Connector%d.Signal%d", address, k);
@@ -466,7 +468,7 @@ static xmlDocPtr build_view(qx_device *d, int view)
     case 5:
         sb_printf(&b, "<Amplifier>");
         n = sim_get_all(sim, "connector", lines, MAX_ADDR);
-        for (i = 0; i < n && i < MAX_ADDR; i++) analog_in_connector_xml(&b, sim, atoi(lines[i]));
+        for (i = 0; i < n && i < MAX_ADDR; i++) analog_in_connector_xml(&b, d, atoi(lines[i]));
         sb_printf(&b, "</Amplifier>");
         break;
     case 8:
@@ -513,7 +515,7 @@ static xmlDocPtr build_view(qx_device *d, int view)
                 if (sscanf(lines[i], "%d %31s", &pin, mode) != 2) continue;
                 sb_printf(&b, "<Pin address=\"%d\"><Mode choice=\"%s\"><DigitalIn><Polarity>0</Polarity><Default>0</Default>"
                               "<Input address=\"1\"><ModuleReference/><SignalReference/></Input></DigitalIn><DigitalOut><Polarity>0</Polarity></DigitalOut></Mode>"
-                              "<Signal address=\"1\"><SignalName>Pin %d</SignalName><OriginOfName>0</OriginOfName><Output><SignalReference>Digital_Pin%d.Signal1</SignalReference>"
+                              "<Signal address=\"1\"><SignalName>Pin %d</SignalName><OriginOfName>0</OriginOfName><Output><SignalReference>DigitalIO_Index%d.Signal1</SignalReference>"
                               "<Description/><DaqAvailable>1</DaqAvailable><RtAvailable>0</RtAvailable></Output></Signal></Pin>",
                           pin, mode, pin, pin);
             }
@@ -851,8 +853,13 @@ static int write_view(qx_device *d, int view, const char *xpath, const unsigned 
     double rates[64];
     char domain_text[16];
     int errors;
+    const unsigned char *declaration_end = len > 5 && memcmp(data, "<?xml", 5) == 0 ? memchr(data, '>', len) : NULL;
     problems_clear(d);
     if (!valid_view(view)) return ERR_PAR_VIEWINVALID;
+    if (declaration_end) { /* a view written back as read: its XML declaration may not stand inside <Written> */
+        len -= (size_t)(declaration_end + 1 - data);
+        data = declaration_end + 1;
+    }
     sb_printf(&b, "<Written>%.*s</Written>", (int)len, (const char *)data);
     fragment = parse_xml(b.s, b.len);
     free(b.s);

@@ -24,6 +24,7 @@ namespace SELDAVIK.QuantumX.Tests
             var daq = new QXSimpleDAQ_();
             daq.SubscribeSignal(_uuid.ToString(), 0, 0, 0, eConnectorTypes.AnalogIn, 1, 1000);
             daq.SubscribeSignal_4(_uuid.ToString(), "AnalogIn_Connector2.Signal1", 2, 20);
+            daq.SubscribeDigitalIOSignal(_uuid.ToString(), 1, 3, 1000);
             try
             {
                 daq.StartDAQ(false);
@@ -45,6 +46,7 @@ namespace SELDAVIK.QuantumX.Tests
                 SignalDescription buffered = daq.GetSignalDescription(1);
                 Assert.InRange(buffered.NumValidMeasurements, 1u, 1000u);
                 Assert.Equal(SignalDescription.eMeasValType.DOUBLE, buffered.MeasuringValueType);
+                Assert.InRange(daq.GetSignalDescription(3).NumValidMeasurements, 1u, 1000u);
             }
             finally
             {

@@ -90,6 +90,11 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.True(device.AssignZero(channel, out problems), problems.BuildReadableString());
                 channel.AutoCalibrationMode = AutoCalibrationMode.Off;
                 Assert.True(device.AssignAutoCalibrationMode(channel, out problems), problems.BuildReadableString());
+                // connector 3 has no TEDS chip: assigning it activates no TEDS
+                var open = device.Connectors[2].Channels.Single();
+                open.Name = "Open";
+                open.Signals.Single().SampleRate = 200;
+                Assert.True(device.AssignConnector(device.Connectors[2], out problems), problems.BuildReadableString());
                 device.TimeSource = new NtpTimeSource("127.0.0.1");
                 Assert.True(device.AssignTimeSource(out problems), problems.BuildReadableString());
                 Assert.True(device.SetDataRateDomain(DataRateDomainType.Decimal, out problems), problems.BuildReadableString());
@@ -103,6 +108,9 @@ namespace Seldavik.Api.QuantumX.Tests
                 Assert.Equal(AutoCalibrationMode.Off, channel.AutoCalibrationMode);
                 Assert.Equal("127.0.0.1", Assert.IsType<NtpTimeSource>(device.TimeSource).ServerIpAddress);
                 Assert.Equal(DataRateDomainType.Decimal, device.DataRateDomain);
+                open = device.Connectors[2].Channels.Single();
+                Assert.Equal("Open", open.Name);
+                Assert.Equal(200m, open.Signals.Single().SampleRate);
             }
             finally
             {
@@ -286,6 +294,7 @@ namespace Seldavik.Api.QuantumX.Tests
                 var sensor = ((AnalogInChannel)connector.Channels.Single()).Sensor;
                 Assert.Null(device.ReadTeds(connector, out _, out var problems));
                 Assert.NotEmpty(problems);
+                Assert.False(device.ActivateTeds(connector, out problems));
 
                 sensor.ManufacturerName = "Sensor works";
                 sensor.SerialNumber = "4711";
@@ -293,6 +302,8 @@ namespace Seldavik.Api.QuantumX.Tests
                 var read = device.ReadTeds(connector, out var tid, out problems);
                 Assert.Equal("0123456789ABCDEF", tid);
                 Assert.IsType<VoltageSensor>(read);
+                // the connector had no chip, so its TEDS usage was off
+                Assert.True(device.SetTedsUsageMode(connector, TedsUsageMode.AUTOMATIC_AT_ASSIGNMENT, out problems), problems.BuildReadableString());
                 Assert.True(device.ActivateTeds(connector, out problems), problems.BuildReadableString());
                 Assert.True(device.SetTedsUsageMode(connector, TedsUsageMode.Off, out problems), problems.BuildReadableString());
 
