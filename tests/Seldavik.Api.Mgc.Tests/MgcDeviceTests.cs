@@ -243,7 +243,6 @@ namespace Seldavik.Api.Mgc.Tests
                 Assert.Empty(shippedProblems);
                 Assert.Equal("LC-1001", Assert.IsType<BridgeSensor>(shipped).SerialNumber);
 
-
                 var sensor = SensorFactory.CreateSensor(SensorType.Voltage);
                 sensor.Scaling = new TwoPointScaling(0, 10, "bar", 0, 200);
                 sensor.SerialNumber = "SN-4711";

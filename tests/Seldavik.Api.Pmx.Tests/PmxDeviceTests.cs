@@ -235,7 +235,6 @@ namespace Seldavik.Api.Pmx.Tests
                 Assert.Empty(shippedProblems);
                 Assert.Equal("LC-1001", Assert.IsType<BridgeSensor>(shipped).SerialNumber);
 
-
                 var sensor = SensorFactory.CreateSensor(SensorType.Voltage);
                 sensor.Scaling = new TwoPointScaling(0, 10, "bar", 0, 200);
                 sensor.SerialNumber = "SN-4711";
