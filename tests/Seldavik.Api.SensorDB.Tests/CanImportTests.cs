@@ -73,6 +73,26 @@ SIG_VALTYPE_ 291 Speed : 1;
         }
 
         [Fact]
+        public void FloatSignalWithRangeBeyondDecimalIsImported()
+        {
+            using (var database = new TestDatabase())
+            {
+                var db = database.Db;
+                var file = Path.Combine(Path.GetTempPath(), "float-" + Guid.NewGuid().ToString("N") + ".dbc");
+                File.WriteAllText(file, "VERSION \"\"\nBO_ 291 Engine: 8 ECU\n SG_ Speed : 0|32@1- (1,0) [-3.4E+038|3.4E+038] \"km/h\" Dashboard\n");
+                try
+                {
+                    db.ImportCANDatabase(file, db.GetCategories().Single(), false);
+                    Assert.Equal(3, db.GetCategories().Count);
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
         public void InvalidFileIsRefusedAndLeavesNothingBehind()
         {
             using (var database = new TestDatabase())

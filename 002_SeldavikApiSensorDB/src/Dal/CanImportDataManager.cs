@@ -494,11 +494,12 @@ namespace Seldavik.Api.SensorDB.Dal
             canBusScaling.Offset = Convert.ToDecimal(subTokens[1].Val());
 
             subTokens = mainTokens[4 + tokenIncr].Replace("[", "").Replace("]", "").Split(new char[] { '|' });
-            canBusScaling.MinEngineeringRange = Convert.ToDecimal(subTokens[0].Val());
+            double minRangeVal = subTokens[0].Val();
+            canBusScaling.MinEngineeringRange = minRangeVal > (double)decimal.MinValue ? Convert.ToDecimal(minRangeVal) : decimal.MinValue;
 
             double rangeVal = subTokens[1].Val();
-            // Values at or above decimal.MaxValue are clamped, because Convert.ToDecimal would
-            // throw on them.
+            // Values outside the decimal range are clamped, at both ends, because Convert.ToDecimal
+            // would throw on them.
             canBusScaling.MaxEngineeringRange = rangeVal < (double)decimal.MaxValue ? Convert.ToDecimal(rangeVal) : decimal.MaxValue;
 
             int tokenIndex = 5 + tokenIncr;
