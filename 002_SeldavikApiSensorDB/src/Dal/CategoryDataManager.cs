@@ -181,12 +181,18 @@ namespace Seldavik.Api.SensorDB.Dal
 
         internal List<Category> GetCategories(DbConnection conn)
         {
+            return GetCategories(conn, null);
+        }
+
+        private List<Category> GetCategories(DbConnection conn, DbTransaction transaction)
+        {
             var categoryList = new List<Category>();
             const string message = "Error reading all category data.";
             try
             {
                 using (var cmd = conn.CreateCommand())
                 {
+                    cmd.Transaction = transaction;
                     var strBuilder = new StringBuilder();
                     strBuilder.Append("SELECT C.*, T.Description AS Description ");
                     strBuilder.Append("FROM Category C ");
@@ -415,7 +421,7 @@ namespace Seldavik.Api.SensorDB.Dal
             {
                 
                 // 1. siblings ermitteln
-                var allCategories = GetCategories(conn);
+                var allCategories = GetCategories(conn, transaction);
                 // Siblings are read inside the same transaction, so the row just inserted or
                 // updated is seen with its new ParentID and PositionNo; it is filtered out here so
                 // it can be put back at its intended place.
