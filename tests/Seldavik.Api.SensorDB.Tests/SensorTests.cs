@@ -122,6 +122,18 @@ namespace Seldavik.Api.SensorDB.Tests
         }
 
         [Fact]
+        public void TableScalingWithoutPointsIsListed()
+        {
+            using (var database = new TestDatabase())
+            {
+                var db = database.Db;
+                db.InsertSensor(new BridgeSensor { Description = "Bridge", Category = AddCategory(db, "C"), Scaling = new TableScaling { EngineeringUnit = "N" } });
+
+                Assert.Empty(((TableScaling)db.GetSensors().Single().Scaling).ScalingPoints);
+            }
+        }
+
+        [Fact]
         public void CanBusSensorRoundTripsWithItsScalingAndSettings()
         {
             using (var database = new TestDatabase())

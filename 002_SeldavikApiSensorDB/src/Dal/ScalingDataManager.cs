@@ -253,22 +253,27 @@ namespace Seldavik.Api.SensorDB.Dal
                 case ScalingType.TwoPoint:
                 case ScalingType.ZeroSpan:
                 case ScalingType.Table:
-                    // The dictionary indexer throws KeyNotFoundException when a scaling has no
-                    // detail rows in its table, and that exception ends up wrapped by GetScalings.
-                    // The single-sensor path behaves differently and leaves the scaling unfilled.
-                    var tmpPointScaling = pointScalings[scaling.ScalingID];
+                    // A scaling with no detail rows in its table gets an empty point list, as
+                    // in the single-sensor path.
+                    List<ScalingPoint> tmpPointScaling;
+                    if (!pointScalings.TryGetValue(scaling.ScalingID, out tmpPointScaling))
+                    {
+                        tmpPointScaling = new List<ScalingPoint>();
+                    }
                     ((PointScalingBase)scaling).SetScalingPoints(tmpPointScaling);
                     break;
 
                 case ScalingType.Polynomial:
-                    // This has the same missing-key behaviour as the point case. For polynomial
-                    // scalings, only MaxElectricalRange and the segment list are copied; the list
-                    // object itself is shared with the temporary instance.
-                    var tmpPolynomialScaling = polynomialScalings[scaling.ScalingID];
-
-                    var ms = (PolynomialScaling)scaling;
-                    ms.MaxElectricalRange = tmpPolynomialScaling.MaxElectricalRange;
-                    ms.PolynomialSegments = tmpPolynomialScaling.PolynomialSegments;
+                    // A scaling with no detail rows is left unfilled, as in the single-sensor
+                    // path. For polynomial scalings, only MaxElectricalRange and the segment list
+                    // are copied; the list object itself is shared with the temporary instance.
+                    PolynomialScaling tmpPolynomialScaling;
+                    if (polynomialScalings.TryGetValue(scaling.ScalingID, out tmpPolynomialScaling))
+                    {
+                        var ms = (PolynomialScaling)scaling;
+                        ms.MaxElectricalRange = tmpPolynomialScaling.MaxElectricalRange;
+                        ms.PolynomialSegments = tmpPolynomialScaling.PolynomialSegments;
+                    }
                     break;
 
                 case ScalingType.Gage:
