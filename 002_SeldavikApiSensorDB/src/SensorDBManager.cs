@@ -1158,14 +1158,14 @@ namespace Seldavik.Api.SensorDB
 
         /// <summary>
         /// Refuses to delete the current fallback language. The comparison here uses the name
-        /// exactly as passed, without lower-casing. If GetFallbackLanguage returns null, the
-        /// property access throws and is reported as a generic delete failure.
+        /// exactly as passed, without lower-casing. Without a fallback language, any language may
+        /// be deleted.
         /// </summary>
         void ISensorDB.DeleteLanguage(string twoLetterISOLanguageName)
         {
             try
             {
-                if (_sensorDBDataManager.GetFallbackLanguage().TwoLetterISOLanguageName == twoLetterISOLanguageName)
+                if (_sensorDBDataManager.GetFallbackLanguage()?.TwoLetterISOLanguageName == twoLetterISOLanguageName)
                 {
                     throw new FallbackLanguageDeleteException("The fallback language cannot be deleted. Set another language as fallback language first.");
                 }

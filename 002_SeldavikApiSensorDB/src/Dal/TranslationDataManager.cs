@@ -185,9 +185,11 @@ namespace Seldavik.Api.SensorDB.Dal
             try
             {
                 var fallbackLanguage = GetFallbackLanguage();
-                // Without a fallback language, GetTranslations receives null and throws inside
-                // this try. The caller then gets a DataException and nothing is inserted.
-                var fallbackTranslations = GetTranslations(fallbackLanguage);
+                // Without a fallback language there is nothing to copy, so the new language is
+                // inserted without translations.
+                var fallbackTranslations = fallbackLanguage != null
+                    ? GetTranslations(fallbackLanguage)
+                    : new List<Translation>();
 
                 conn = CreateDbConnection();
                 conn.Open();
