@@ -24,9 +24,10 @@ namespace Seldavik.Api.SensorDB.Dal.Utils
             for (var index = 0; index < inputStr.Length; index++)
             {
                 var c = inputStr[index];
-                // Any digit, sign or exponent letter is kept wherever it appears, so "1-2"
-                // collects "1-2" and the conversion throws FormatException.
-                if (char.IsNumber(c) || c == '.' || c == '+' || c == '-' || c == 'e' || c == 'E')
+                // Any digit or sign is kept wherever it appears, and an exponent letter when digits
+                // precede and follow it, so "1-2" collects "1-2" and the conversion throws FormatException.
+                if (char.IsNumber(c) || c == '.' || c == '+' || c == '-' ||
+                    ((c == 'e' || c == 'E') && IsExponent(inputStr, index, resultStr)))
                 {
                     resultStr += inputStr[index];
                 }
@@ -47,5 +48,16 @@ namespace Seldavik.Api.SensorDB.Dal.Utils
         }
 
         #endregion Public methods
+
+        private static bool IsExponent(string inputStr, int index, string resultStr)
+        {
+            var next = index + 1;
+            if (next < inputStr.Length && (inputStr[next] == '+' || inputStr[next] == '-'))
+            {
+                next++;
+            }
+
+            return Regex.IsMatch(resultStr, @"\d") && next < inputStr.Length && char.IsNumber(inputStr[next]);
+        }
     }
 }
