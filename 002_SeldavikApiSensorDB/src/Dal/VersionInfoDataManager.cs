@@ -121,13 +121,13 @@ namespace Seldavik.Api.SensorDB.Dal
                     // The delete-then-insert replaces whatever rows exist, so the table holds
                     // exactly the saved row after a commit.
                     cmdText.Append("DELETE FROM Version; ");
-                    // IsSeldavikDb is not written here, so the new row gets the column's default
-                    // rather than the value in versionInfo.
-                    cmdText.Append("INSERT INTO Version (VersionID, Description) ");
-                    cmdText.Append("             VALUES (@VERSIONID, @DESCRIPTION) ");
+                    // IsSeldavikDb is written from versionInfo so the new row keeps the flag.
+                    cmdText.Append("INSERT INTO Version (VersionID, Description, IsSeldavikDb) ");
+                    cmdText.Append("             VALUES (@VERSIONID, @DESCRIPTION, @ISSELDAVIKDB) ");
                     cmd.CommandText = cmdText.ToString();
                     cmd.AddParameter("@VERSIONID", DbType.String, versionInfo.VersionNumber);
                     cmd.AddParameter("@DESCRIPTION", DbType.String, versionInfo.Description);
+                    cmd.AddParameter("@ISSELDAVIKDB", DbType.Boolean, versionInfo.IsSeldavikDb);
 
                     if (LogManager.IsDatabaseLoggingEnabled)
                     {
