@@ -158,13 +158,16 @@ namespace Seldavik.Api.SensorDB.DbSpecific
                 // Splitting on '=' leaves each key at the end of a piece that still contains the
                 // preceding value. For example, "Data Source='a.vdb5';Open Mode=X" splits into
                 // "Data Source", "'a.vdb5';Open Mode" and "X". Cutting at the last ';' and
-                // trimming quotes then gives "Data Source", "a.vdb5" and "X".
+                // trimming quotes then gives "Data Source", "a.vdb5" and "X". The text after the
+                // last ';' of each piece is its key, wherever the data source key stands.
                 var parts = _connectionInfo.ConnectionString.Split('=');
+                var keys = new string[parts.Length];
 
                 for (int i = 0; i < parts.Length; i++)
                 {
                     // remove remaining parts from connectionstring
                     var endIndex = parts[i].LastIndexOf(';');
+                    keys[i] = parts[i].Substring(endIndex + 1).Trim();
                     if (endIndex >= 0)
                     {
                         parts[i] = parts[i].Remove(endIndex, parts[i].Length - endIndex);
@@ -175,7 +178,7 @@ namespace Seldavik.Api.SensorDB.DbSpecific
 
                 for (int i = 0; i < parts.Length; i++)
                 {
-                    if (string.Equals(parts[i], "data source", StringComparison.InvariantCultureIgnoreCase) && parts.Length > (i + 1))
+                    if (string.Equals(keys[i], "data source", StringComparison.InvariantCultureIgnoreCase) && parts.Length > (i + 1))
                     {
                         VistaDbFilePath = Path.GetFullPath(parts[i + 1]);
 
