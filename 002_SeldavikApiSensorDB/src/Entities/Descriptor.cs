@@ -41,8 +41,8 @@ namespace Seldavik.Api.SensorDB.Entities
         public string ContentType
         {
             // Only the last extension counts: "report.v2.pdf" gives "PDF". A name without an
-            // extension gives an empty string. ToUpper uses the current culture.
-            get { return Path.GetExtension(FileName).Replace(".", "").ToUpper(); }
+            // extension, or no name, gives an empty string. ToUpper uses the current culture.
+            get { return (Path.GetExtension(FileName) ?? "").Replace(".", "").ToUpper(); }
         }
         #endregion
     }
