@@ -326,9 +326,9 @@ namespace Seldavik.Api.SensorDB
 
         /// <summary>
         /// Deletes several categories at once. Duplicate ids are dropped first, and an empty list
-        /// does nothing. A single id goes through DeleteCategory and its checks. Two or more ids
-        /// are processed one root tree at a time: a child check runs first, then the per-level
-        /// delete lists are built and passed to the data manager.
+        /// does nothing. A single id goes through DeleteCategory and its checks. For two or more ids
+        /// a child check runs over all root trees first; then, one root tree at a time, the
+        /// per-level delete lists are built and passed to the data manager.
         /// </summary>
         void ISensorDB.DeleteCategories(List<int> categoryIds)
         {
@@ -356,15 +356,21 @@ namespace Seldavik.Api.SensorDB
                         // category can only sit under one root, so each root's list contains only
                         // its own descendants.
                         List<HierarchicalCategory> allHierarchicalCategories = ThisInterface.GetHierarchicalCategories();
+                        Category firstInvalidDeleteOfCategory = null;
+                        foreach (HierarchicalCategory categoryTreeToCheck in allHierarchicalCategories)
+                        {
+                            CheckForInvalidChildCategoryDeletion(distinctedCategoryIds, categoryTreeToCheck, ref firstInvalidDeleteOfCategory);
+                        }
+
                         foreach (HierarchicalCategory hierarchicalCategory in allHierarchicalCategories)
                         {
-                            Category invalidDeleteOfCategory = null;
+                            Category invalidDeleteOfCategory = firstInvalidDeleteOfCategory;
 
                             // pre-check if there will be any orphan categories/sensors
                             CheckForInvalidChildCategoryDeletion(distinctedCategoryIds, hierarchicalCategory, ref invalidDeleteOfCategory);
 
-                            // This check runs before anything is deleted in this root tree. Trees
-                            // handled in earlier loop passes have already been deleted by then.
+                            // This check runs before anything is deleted in this root tree. All
+                            // root trees are checked before the first delete, so a refusal deletes nothing.
                             if (invalidDeleteOfCategory != null)
                             {
                                 throw new CategoryHasChildsException(string.Format("Error deleting categories with category ids: {0}. Category with id {1} ({2}) has either sensors or sub categories which are not in deletion list.", string.Join(", ", categoryIds), invalidDeleteOfCategory.CategoryID, invalidDeleteOfCategory.Description));

@@ -70,6 +70,13 @@ namespace Seldavik.Api.SensorDB.Tests
                 Assert.Throws<CategoryHasChildsException>(() => db.DeleteCategory(child.CategoryID));
                 Assert.Throws<CategoryHasChildsException>(() => db.DeleteCategories(new List<int> { parent.CategoryID, child.CategoryID }));
                 Assert.Equal(3, db.GetCategories().Count);
+
+                // A refusal in a second root tree deletes nothing in the first.
+                var leaf = Add(db, "Leaf", root.CategoryID, 1);
+                var secondRoot = Add(db, "Second root", null, 5);
+                Add(db, "Other", secondRoot.CategoryID, 0);
+                Assert.Throws<CategoryHasChildsException>(() => db.DeleteCategories(new List<int> { leaf.CategoryID, secondRoot.CategoryID }));
+                Assert.True(db.CategoryExist(leaf.CategoryID));
             }
         }
     }
