@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -22,6 +23,10 @@ namespace SELDAVIK.TEDS
             /// </summary>
             public static readonly IFormatProvider Point = CultureInfo.InvariantCulture;
         }
+
+        // A serializer built with overrides is a new generated assembly each time, so one is kept
+        // per type and names.
+        private static readonly ConcurrentDictionary<string, XmlSerializer> Serializers = new ConcurrentDictionary<string, XmlSerializer>();
 
         /// <summary>
         /// Serializes an object to XML text.
@@ -56,7 +61,8 @@ namespace SELDAVIK.TEDS
 
             using (StringWriter writer = new StringWriter(CultureInfo.InvariantCulture))
             {
-                new XmlSerializer(typeof(T), overrides).Serialize(writer, value);
+                string key = string.Join("|", typeof(T).AssemblyQualifiedName, rootName, collectionName, itemName);
+                Serializers.GetOrAdd(key, k => new XmlSerializer(typeof(T), overrides)).Serialize(writer, value);
                 return writer.ToString();
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -9,6 +10,21 @@ namespace Seldavik.Api.SensorDB.Utils
     /// </summary>
     internal static class SerializationHelper
     {
+        private static readonly ConcurrentDictionary<string, XmlSerializer> Serializers =
+            new ConcurrentDictionary<string, XmlSerializer>();
+
+        private static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
+        {
+            var key = type.AssemblyQualifiedName;
+            if (extraTypes != null)
+            {
+                foreach (var extraType in extraTypes)
+                {
+                    key += "|" + (extraType == null ? string.Empty : extraType.AssemblyQualifiedName);
+                }
+            }
+            return Serializers.GetOrAdd(key, k => new XmlSerializer(type, extraTypes));
+        }
         /// <summary>
         /// Serializes an instance of type T to an XML string.
         /// </summary>
@@ -22,7 +38,7 @@ namespace Seldavik.Api.SensorDB.Utils
             // extraTypes lets XmlSerializer write derived types that sit behind members declared
             // as a base class. Without them Serialize throws InvalidOperationException for such an
             // instance.
-            var serializer = new XmlSerializer(typeof(T), extraTypes);
+            var serializer = GetSerializer(typeof(T), extraTypes);
             using (var writer = new StringWriter())
             {
                 serializer.Serialize(writer, instance);
@@ -41,7 +57,7 @@ namespace Seldavik.Api.SensorDB.Utils
         /// <param name="extraTypes">Additional types to serialize.</param>
         internal static void XmlSerializeToFile<T>(string filename, T instance, Type[] extraTypes)
         {
-            var serializer = new XmlSerializer(typeof(T), extraTypes);
+            var serializer = GetSerializer(typeof(T), extraTypes);
             // FileMode.Create truncates an existing file to zero length, or creates it if it does
             // not exist.
             using (var stream = new FileStream(filename, FileMode.Create))
@@ -61,7 +77,7 @@ namespace Seldavik.Api.SensorDB.Utils
         internal static T XmlDeserializeFromString<T>(string xmlContent, Type[] extraTypes)
         {
             T result = default(T);
-            var serializer = new XmlSerializer(typeof(T), extraTypes);
+            var serializer = GetSerializer(typeof(T), extraTypes);
             // The serializer is built from the same typeof(T) and extraTypes as when writing.
             // Reading XML written with other extra types can fail.
             using (var reader = new StringReader(xmlContent))
@@ -84,7 +100,7 @@ namespace Seldavik.Api.SensorDB.Utils
         internal static T XmlDeserializeFromFile<T>(string filename, Type[] extraTypes)
         {
             T result = default(T);
-            var serializer = new XmlSerializer(typeof(T), extraTypes);
+            var serializer = GetSerializer(typeof(T), extraTypes);
             // FileMode.Open requires an existing file and throws FileNotFoundException otherwise.
             using (var stream = new FileStream(filename, FileMode.Open))
             {
