@@ -222,9 +222,9 @@ namespace Seldavik.Api.Scan
                      // read addresses of each interface
                      maxElements = new UIntPtr(10u);
 
-                     // The address buffers hold at most 10 entries and are shared by all
-                     // interfaces of this device, so each read overwrites the previous interface's
-                     // addresses.
+                     // The address buffers start with 10 entries, grow when an interface reports
+                     // more, and are shared by all interfaces of this device, so each read
+                     // overwrites the previous interface's addresses.
                      var interfaceAddresses = new SeldavikScanDll.stSELDAVIK_Scan_Address[(int)maxElements.ToUInt32()];
                      var interfaceAddressesV6 = new SeldavikScanDll.stSELDAVIK_Scan_AddressV6[(int)maxElements.ToUInt32()];
 
@@ -234,6 +234,10 @@ namespace Seldavik.Api.Scan
                      for (int i = 0; i < device.Interfaces.Count; i++)
                      {
                         // IPv4
+                        if (interfaceAddresses.Length < (int)readInterfacesArray[i].NumAddresses.ToUInt32())
+                        {
+                           interfaceAddresses = new SeldavikScanDll.stSELDAVIK_Scan_Address[(int)readInterfacesArray[i].NumAddresses.ToUInt32()];
+                        }
                         retExecution = SeldavikScanDll.SELDAVIK_Scan_ReadDeviceInterfaceAddressesList(device.Uuid, (ushort) i, interfaceAddresses, readInterfacesArray[i].NumAddresses);
 
                         // A failed address read leaves the interface without IPv4 addresses
@@ -247,6 +251,10 @@ namespace Seldavik.Api.Scan
                         }
 
                         // IPv6
+                        if (interfaceAddressesV6.Length < (int)readInterfacesArray[i].NumAddressesV6.ToUInt32())
+                        {
+                           interfaceAddressesV6 = new SeldavikScanDll.stSELDAVIK_Scan_AddressV6[(int)readInterfacesArray[i].NumAddressesV6.ToUInt32()];
+                        }
                         retExecution = SeldavikScanDll.SELDAVIK_Scan_ReadDeviceInterfaceAddressesV6List(device.Uuid, (ushort) i, interfaceAddressesV6, readInterfacesArray[i].NumAddressesV6);
 
                         if (retExecution == SELDAVIK_SCAN_SUCCESS)
