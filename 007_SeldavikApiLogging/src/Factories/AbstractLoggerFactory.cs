@@ -25,21 +25,17 @@ namespace Seldavik.Api.Logging.Factories
         /// <returns>Logger</returns>
         public ILogger GetLogger(string name)
         {
-            // The first lookup runs without the lock so existing loggers are returned cheaply; a
-            // miss is checked again under the lock before a logger is created, so one name never
-            // gets two loggers.
-            if (_loggers.TryGetValue(name, out ILogger log) == false)
+            // The lookup and any creation run under the lock, so one name never gets two loggers.
+            ILogger log;
+            lock (_syncLoggers)
             {
-                lock (_syncLoggers)
+                if (_loggers.TryGetValue(name, out log) == false)
                 {
-                    if (_loggers.TryGetValue(name, out log) == false)
-                    {
-                        log = CreateLogger(name);
-                        _loggers.Add(name, log);
-                        // The added event is raised while the lock is still held, so handlers see
-                        // the logger only after it is in the cache.
-                        LogManager.RaiseLoggerAddedEventAsync(log);
-                    }
+                    log = CreateLogger(name);
+                    _loggers.Add(name, log);
+                    // The added event is raised while the lock is still held, so handlers see
+                    // the logger only after it is in the cache.
+                    LogManager.RaiseLoggerAddedEventAsync(log);
                 }
             }
 
