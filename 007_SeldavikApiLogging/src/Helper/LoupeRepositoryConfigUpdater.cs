@@ -155,7 +155,7 @@ namespace Seldavik.Api.Logging.Helper
       var xsi = doc.CreateAttribute(XML_NAMESPACE_NAME_XSI);
       xsi.Value = XML_NAMESPACE_VALUE_XSI;
 
-      var localRepositoryListNode = doc.CreateElement(XML_ELEMENT_LOCAL_REPOSITORY_LIST_ELEMENT);
+      var localRepositoryListNode = doc.CreateElement(XML_ELEMENT_LOCAL_REPOSITORY_LIST_ELEMENT, XML_NAMESPACE_VALUE_DEFAULT);
 
       localRepositoryListNode.Attributes.SetNamedItem(xsd);
       localRepositoryListNode.Attributes.SetNamedItem(xsi);
