@@ -112,6 +112,10 @@ namespace Seldavik.Api.Logging
 
           _logLevelsActive = value;
 
+          IsDatabaseLoggingEnabled = (_logLevelsActive & LogLevel.All) == LogLevel.All ||
+               ((_logLevelsActive & LogLevel.Database) == LogLevel.Database && (_logLevelsActive & LogLevel.Debug) == LogLevel.Debug
+                && _logLevelsActive != LogLevel.Off);
+
           ReconfiguringLogLevelsOfUnderlyingLogger();
 
           LogCurrentLogLevels();
@@ -352,7 +356,12 @@ namespace Seldavik.Api.Logging
     {
       lock (_syncInstance)
       {
-        // This throws if Start has never created a factory, because _loggerFactory is then null.
+        // An empty list is returned if Start has never created a factory.
+        if (_loggerFactory == null)
+        {
+          return new List<ILogger>();
+        }
+
         return new List<ILogger>(_loggerFactory.GetAllLoggers().Select(l => l.Value));
       }
     }

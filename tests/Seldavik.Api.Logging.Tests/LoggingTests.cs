@@ -25,6 +25,8 @@ namespace Seldavik.Api.Logging.Tests
       logger.Warn("warn line");
       logger.Error(context, new InvalidOperationException("boom"), "error line");
       var enabled = $"{logger.IsTraceEnabled} {logger.IsDebugEnabled} {LogManager.GetAllLoggers().Any(l => l.Name == "Sample")}";
+      LogManager.LogLevelsActive |= LogLevel.Database;
+      enabled += $" {LogManager.IsDatabaseLoggingEnabled}";
       LogManager.Flush();
       LogManager.Stop();
       return enabled;
@@ -34,7 +36,7 @@ namespace Seldavik.Api.Logging.Tests
     {
       var logger = LogManager.CreateLogger("Sample");
       logger.Error("nowhere");
-      return $"{LogManager.IsLoggingRunning} {logger.GetType().Name} {LogManager.CurrentLogFile}";
+      return $"{LogManager.IsLoggingRunning} {logger.GetType().Name} {LogManager.CurrentLogFile} {LogManager.GetAllLoggers().Count}";
     }
   }
 
@@ -67,7 +69,7 @@ namespace Seldavik.Api.Logging.Tests
     public void WritesEachEnabledLevelWithItsContext(LoggingFramework framework, string pattern)
     {
       var folder = NewFolder();
-      Assert.Equal("False True True", InOwnDomain(r => r.Run(framework, folder)));
+      Assert.Equal("False True True True", InOwnDomain(r => r.Run(framework, folder)));
       var text = File.ReadAllText(Directory.GetFiles(folder, pattern).Single());
       Assert.Contains("debug line", text);
       Assert.Contains("info 42", text);
@@ -81,7 +83,7 @@ namespace Seldavik.Api.Logging.Tests
     [Fact]
     public void LoggersAreEmptyUntilLoggingStarts()
     {
-      Assert.Equal("False LoggerEmpty ", InOwnDomain(r => r.NotStarted()));
+      Assert.Equal("False LoggerEmpty  0", InOwnDomain(r => r.NotStarted()));
     }
 
     [Fact]
