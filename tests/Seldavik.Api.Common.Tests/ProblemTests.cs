@@ -8,6 +8,7 @@ using Seldavik.Api.Common.Enums;
 using Seldavik.Api.Logging;
 using Seldavik.Api.Logging.Enums;
 using Seldavik.Api.Logging.Logger;
+using Seldavik.Api.SensorDB.Entities.Sensors;
 using Xunit;
 
 namespace Seldavik.Api.Common.Tests
@@ -52,6 +53,10 @@ namespace Seldavik.Api.Common.Tests
             Assert.Equal("Device:\"SN1\"/Connector:\"2\"/Channel:\"2,1\"/Signal:\"NotSet\"", onChannel.Position);
             Assert.Equal("Device:\"SN1\"/Connector:\"2\"/Channel:\"2,1\"/Signal:\"2,1,2\"", onSignal.Position);
             Assert.Equal("No device could be connected using current ConnectionInfo (127.0.0.1:5001)", onConnection.Message);
+
+            var sensor = new VoltageSensor { UniqueName = "V1" };
+            ((TestChannel)device.Connectors[0].Channels[0]).Sensor = sensor;
+            Assert.Equal("Device:\"SN1\"/Connector:\"1\"/Channel:\"1,1\"/Sensor:\"V1\"", new OperationFailedError(device, sensor, SettingType.Sensor).Position);
         }
 
         [Fact]

@@ -380,7 +380,8 @@ namespace Seldavik.Api.Common.Entities.Problems
         /// <summary>
         /// Builds a slash-separated path, for example
         /// Device:"D1"/Connector:"C2"/Channel:"Ch3"/Signal:"S4". Levels are appended from the top
-        /// down, and building stops at the first level whose ID is null or empty.
+        /// down, and building stops at the first level whose ID is null or empty. The last level is
+        /// the signal, or the sensor where the signal is not set.
         /// </summary>
         private string GetPosition()
         {
@@ -421,7 +422,7 @@ namespace Seldavik.Api.Common.Entities.Problems
                 }
 
                 // check if a signal is specified
-                if (!string.IsNullOrEmpty(SignalUniqueID))
+                if (!string.IsNullOrEmpty(SignalUniqueID) && (SignalUniqueID != SIGNAL_UNIQUEID_NOT_SET || SensorUniqueID == SENSOR_UNIQUEID_NOT_SET))
                 {
                     stringBuilder.AppendFormat("/Signal:\"{0}\"", SignalUniqueID);
                 }
