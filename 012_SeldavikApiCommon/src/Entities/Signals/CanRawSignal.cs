@@ -19,9 +19,9 @@ namespace Seldavik.Api.Common.Entities.Signals
             var timeStampValues = new double[numberOfCmValues];
             var statusValues = new MeasurementValueState[numberOfCmValues];
 
-            // The loop runs over the whole input array, not numberOfValuesToAdd, so the array must
-            // hold exactly whole 10-value records.
-            for (int i = 0; i < measurementValues.Length; i = i + 10)
+            // The loop runs over the whole 10-value records within numberOfValuesToAdd, so the array
+            // may be longer than the values in use.
+            for (int i = 0; i < numberOfCmValues * 10; i = i + 10)
             {
                 var timeStamp = measurementValues[i];
                 var id = measurementValues[i + 1];
