@@ -104,8 +104,8 @@ namespace Seldavik.Api.Common.Entities.Signals
                 for (int counter = 0; counter < updatedValueCount; counter++)
                 {
                     // Casting to int drops any fractional part of the stored value. Because the
-                    // test is > 0, bit 31 (a negative mask) always gives 0.
-                    this.ContinuousMeasurementValues.Values[counter] = (((int) digitalCompressedGroupSignal.ContinuousMeasurementValues.Values[counter]) & this.MaskedBitValue) > 0 ? 1.0 : 0.0;
+                    // test is != 0, bit 31 (a negative mask) is decoded like any other bit.
+                    this.ContinuousMeasurementValues.Values[counter] = (((int) digitalCompressedGroupSignal.ContinuousMeasurementValues.Values[counter]) & this.MaskedBitValue) != 0 ? 1.0 : 0.0;
                 }
 
                 // Copies the group's overrun flag, so every bit of a group reports the same
