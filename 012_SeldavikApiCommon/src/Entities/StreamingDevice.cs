@@ -208,19 +208,25 @@ namespace Seldavik.Api.Common.Entities
                 // StreamingManager property is lost after this call.
                 _streamingManager = new StreamingManager(0, "", false);
 
-                _streamingManager.Connect(this);
-                _streamingManager.WaitUntilStreamingIsInitialized(this);
+                try
+                {
+                    _streamingManager.Connect(this);
+                    _streamingManager.WaitUntilStreamingIsInitialized(this);
 
-                // query actual signals
-                var signalList = _streamingManager.GetSignalPathList(this);
+                    // query actual signals
+                    var signalList = _streamingManager.GetSignalPathList(this);
 
-                // If any call above throws, Disconnect and Dispose are skipped and the field keeps
-                // the half-used manager.
-                _streamingManager.Disconnect(this);
-                _streamingManager.Dispose();
-                _streamingManager = null;
+                    _streamingManager.Disconnect(this);
 
-                return signalList;
+                    return signalList;
+                }
+                finally
+                {
+                    // Dispose runs even if any call above throws. It disconnects only a device
+                    // this manager connected, so a failed Connect is reported as it is.
+                    _streamingManager.Dispose();
+                    _streamingManager = null;
+                }
             }
         }
 
@@ -241,14 +247,20 @@ namespace Seldavik.Api.Common.Entities
                 // replaces any manager assigned earlier.
                 _streamingManager = new StreamingManager(0, "", false);
 
-                _streamingManager.Connect(this);
-                _streamingManager.WaitUntilStreamingIsInitialized(this);
+                try
+                {
+                    _streamingManager.Connect(this);
+                    _streamingManager.WaitUntilStreamingIsInitialized(this);
 
-                _streamingManager.FillSignalInformation(this);
+                    _streamingManager.FillSignalInformation(this);
 
-                _streamingManager.Disconnect(this);
-                _streamingManager.Dispose();
-                _streamingManager = null;
+                    _streamingManager.Disconnect(this);
+                }
+                finally
+                {
+                    _streamingManager.Dispose();
+                    _streamingManager = null;
+                }
             }
         }
         #endregion
