@@ -447,18 +447,21 @@ namespace Seldavik.Api.QuantumX.Core
           })
           as QuantumXFbgChannel;
 
-        // adding the previously retrieved hardware engineering range
-        demandedFbgChannel.Sensor.Scaling.MinEngineeringRange =
-          realizedFbgChannel.Sensor.Scaling.MinEngineeringRange;
-        // Both the engineering and the hardware engineering ranges are copied from the realized
-        // channel into the demanded sensor before comparing, so the sensor comparison below sees
-        // the module's ranges on both sides and reports no difference for them.
-        demandedFbgChannel.Sensor.Scaling.MaxEngineeringRange =
-          realizedFbgChannel.Sensor.Scaling.MaxEngineeringRange;
-        demandedFbgChannel.Sensor.Scaling.MinHardwareEngineeringRange =
-          realizedFbgChannel.Sensor.Scaling.MinHardwareEngineeringRange;
-        demandedFbgChannel.Sensor.Scaling.MaxHardwareEngineeringRange =
-          realizedFbgChannel.Sensor.Scaling.MaxHardwareEngineeringRange;
+        if (realizedFbgChannel != null)
+        {
+          // adding the previously retrieved hardware engineering range
+          demandedFbgChannel.Sensor.Scaling.MinEngineeringRange =
+            realizedFbgChannel.Sensor.Scaling.MinEngineeringRange;
+          // Both the engineering and the hardware engineering ranges are copied from the realized
+          // channel into the demanded sensor before comparing, so the sensor comparison below sees
+          // the module's ranges on both sides and reports no difference for them.
+          demandedFbgChannel.Sensor.Scaling.MaxEngineeringRange =
+            realizedFbgChannel.Sensor.Scaling.MaxEngineeringRange;
+          demandedFbgChannel.Sensor.Scaling.MinHardwareEngineeringRange =
+            realizedFbgChannel.Sensor.Scaling.MinHardwareEngineeringRange;
+          demandedFbgChannel.Sensor.Scaling.MaxHardwareEngineeringRange =
+            realizedFbgChannel.Sensor.Scaling.MaxHardwareEngineeringRange;
+        }
 
         // comparing sensors
         SensorComparer.CompareAndTakeChanges(demandedFbgChannel.Sensor, realizedFbgChannel?.Sensor,
