@@ -107,7 +107,7 @@ namespace Seldavik.Api.QuantumX.Core
 
         /// <summary>
         /// Serializes the connect and disconnect calls, the writes, the TEDS calls, file reads,
-        /// unit conversion and the buffer dictionaries. Monitor locks are re-entrant, so Unload can
+        /// unit conversion, the view, control and status reads and the buffer dictionaries. Monitor locks are re-entrant, so Unload can
         /// call DisconnectFromTcpIpDev while it holds this lock.
         /// </summary>
         private static readonly Object SyncLock = new Object();
@@ -398,43 +398,46 @@ namespace Seldavik.Api.QuantumX.Core
         /// <returns>xml data</returns>
         internal static String ReadXmlView(UInt64 devUuid, XmlViewType view)
         {
-            // This read takes no lock. The buffer belongs to the device and is the same one used
-            // by ReadXsdView and ReadXmlSection.
-            Byte[] xmlDataBuffer = _xmlViewDataBuffers[devUuid];
-            UIntPtr dataLength = UIntPtr.Zero;
-            // The third argument, 1, is the currentChoicesOnly flag passed to the native call. The
-            // buffer's full length is given as the maximum the native call may write.
-            Int32 result = SELDAVIK_XPAR_ReadXML(devUuid, (UInt32)view, 1, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.LongLength);
-
-            if (result != SUCCESS)
+            lock (SyncLock)
             {
-                if (result == ERROR_INVALID_VIEW)
-                {
-                    return String.Empty;
-                }
+                // This read holds SyncLock. The buffer belongs to the device and is the same one used
+                // by ReadXsdView and ReadXmlSection.
+                Byte[] xmlDataBuffer = _xmlViewDataBuffers[devUuid];
+                UIntPtr dataLength = UIntPtr.Zero;
+                // The third argument, 1, is the currentChoicesOnly flag passed to the native call. The
+                // buffer's full length is given as the maximum the native call may write.
+                Int32 result = SELDAVIK_XPAR_ReadXML(devUuid, (UInt32)view, 1, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.LongLength);
 
-                Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXML(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
-                String msg = String.Format("Error reading xml from QuantumX device {0} for view {1}.{2}{3})", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), view, Environment.NewLine, FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
-
-                if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                if (result != SUCCESS)
                 {
-                    throw new DeviceNotConnectedException(msg);
-                }
+                    if (result == ERROR_INVALID_VIEW)
+                    {
+                        return String.Empty;
+                    }
+
+                    Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXML(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+                    String msg = String.Format("Error reading xml from QuantumX device {0} for view {1}.{2}{3})", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), view, Environment.NewLine, FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+
+                    if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                    {
+                        throw new DeviceNotConnectedException(msg);
+                    }
 
    
-                throw new FrameworkDllException(msg);
+                    throw new FrameworkDllException(msg);
+                }
+
+                if (Logger.IsDebugEnabled)
+                {
+                    Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXML(...) successful.");
+                }
+
+                // The double cast turns the native size_t into an Int32. A length up to the buffer
+                // size, 2000000, fits.
+                String xml = Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
+
+                return xml;
             }
-
-            if (Logger.IsDebugEnabled)
-            {
-                Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXML(...) successful.");
-            }
-
-            // The double cast turns the native size_t into an Int32. A length up to the buffer
-            // size, 2000000, fits.
-            String xml = Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
-
-            return xml;
         }
 
         /// <summary>
@@ -445,26 +448,29 @@ namespace Seldavik.Api.QuantumX.Core
         /// <returns>xsd data</returns>
         internal static String ReadXsdView(UInt64 devUuid, XmlViewType view)
         {
-            Byte[] xmlDataBuffer = _xmlViewDataBuffers[devUuid];
-            UIntPtr dataLength = UIntPtr.Zero;
-
-            // XSD text is written into the same view buffer as XML reads, and its length comes
-            // back through the ref argument.
-            Int32 result = SELDAVIK_XPAR_ReadXSD(devUuid, (uint)view, xmlDataBuffer, ref dataLength, (UIntPtr)xmlDataBuffer.Length);
-
-            if (result == SUCCESS)
+            lock (SyncLock)
             {
-                return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
-            }
+                Byte[] xmlDataBuffer = _xmlViewDataBuffers[devUuid];
+                UIntPtr dataLength = UIntPtr.Zero;
 
-            if (result == ERROR_INVALID_VIEW)
-            {
-                return String.Empty;
-            }
+                // XSD text is written into the same view buffer as XML reads, and its length comes
+                // back through the ref argument.
+                Int32 result = SELDAVIK_XPAR_ReadXSD(devUuid, (uint)view, xmlDataBuffer, ref dataLength, (UIntPtr)xmlDataBuffer.Length);
 
-            // Every non-success code other than an invalid view becomes FrameworkDllException
-            // here; there is no DeviceNotConnectedException branch.
-            throw new FrameworkDllException(String.Format("Error reading xsd from QuantumX device {0} for view {1}.{2}{3}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), view, Environment.NewLine, FrameworkDllWrapperResultManager.GetResultCodeDescription(result)));
+                if (result == SUCCESS)
+                {
+                    return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
+                }
+
+                if (result == ERROR_INVALID_VIEW)
+                {
+                    return String.Empty;
+                }
+
+                // Every non-success code other than an invalid view becomes FrameworkDllException
+                // here; there is no DeviceNotConnectedException branch.
+                throw new FrameworkDllException(String.Format("Error reading xsd from QuantumX device {0} for view {1}.{2}{3}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), view, Environment.NewLine, FrameworkDllWrapperResultManager.GetResultCodeDescription(result)));
+            }
         }
         
         /// <summary>
@@ -473,37 +479,40 @@ namespace Seldavik.Api.QuantumX.Core
         /// </summary>
         internal static String ReadXmlSection(UInt64 devUuid, XmlViewType view, String xPath)
         {
-            Byte[] xmlDataBuffer = _xmlViewDataBuffers[devUuid];
-            UIntPtr dataLength = UIntPtr.Zero;
-            // The fourth argument, 1, is the currentChoicesOnly flag, the same as in ReadXmlView.
-            Int32 result = SELDAVIK_XPAR_ReadXMLSect(devUuid, (UInt32)view, 1, xPath, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
-
-            if (result != SUCCESS)
+            lock (SyncLock)
             {
-                if (result == ERROR_INVALID_VIEW)
+                Byte[] xmlDataBuffer = _xmlViewDataBuffers[devUuid];
+                UIntPtr dataLength = UIntPtr.Zero;
+                // The fourth argument, 1, is the currentChoicesOnly flag, the same as in ReadXmlView.
+                Int32 result = SELDAVIK_XPAR_ReadXMLSect(devUuid, (UInt32)view, 1, xPath, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
+
+                if (result != SUCCESS)
                 {
-                    return String.Empty;
+                    if (result == ERROR_INVALID_VIEW)
+                    {
+                        return String.Empty;
+                    }
+
+                    Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXMLSect(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+
+                    String msg = String.Format("Error reading xml from QuantumX device {0} for view {1}{2}{3}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), view, Environment.NewLine, FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+                    if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                    {
+                        throw new DeviceNotConnectedException(msg);
+                    }
+                    else
+                    {
+                        throw new FrameworkDllException(msg);
+                    }
                 }
 
-                Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXMLSect(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+                if (Logger.IsDebugEnabled)
+                {
+                    Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXMLSect(...) successful.");
+                }
 
-                String msg = String.Format("Error reading xml from QuantumX device {0} for view {1}{2}{3}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), view, Environment.NewLine, FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
-                if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
-                {
-                    throw new DeviceNotConnectedException(msg);
-                }
-                else
-                {
-                    throw new FrameworkDllException(msg);
-                }
+                return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
             }
-
-            if (Logger.IsDebugEnabled)
-            {
-                Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XPAR_ReadXMLSect(...) successful.");
-            }
-
-            return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
         }
 
         /// <summary>
@@ -859,44 +868,47 @@ namespace Seldavik.Api.QuantumX.Core
 
         internal static String ExecuteControlXml(UInt64 devUuid, String controlName, String xmlParameters)
         {
-            // The result XML is written into the device's 100000-byte control buffer, which the
-            // status reads share.
-            Byte[] xmlDataBuffer = _xmlControlDataBuffers[devUuid];
-            UIntPtr dataLength = UIntPtr.Zero;
-
-            // Result of the function will be written into xmlDataBuffer
-
-            Int32 result = SELDAVIK_XCTRL_ExecuteXMLPars(devUuid, controlName, 0, xmlParameters, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
-
-            if (result != SUCCESS)
+            lock (SyncLock)
             {
-                Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XCTRL_ExecuteXMLPars(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+                // The result XML is written into the device's 100000-byte control buffer, which the
+                // status reads share.
+                Byte[] xmlDataBuffer = _xmlControlDataBuffers[devUuid];
+                UIntPtr dataLength = UIntPtr.Zero;
 
-                String errorText = GetErrorTxt(devUuid, result);
-                String msg = String.Format("Error executing read control {0} on QuantumX device {1} (Error code {2}) - {3}", controlName, Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), result, errorText);
-                if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                // Result of the function will be written into xmlDataBuffer
+
+                Int32 result = SELDAVIK_XCTRL_ExecuteXMLPars(devUuid, controlName, 0, xmlParameters, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
+
+                if (result != SUCCESS)
                 {
-                    throw new DeviceNotConnectedException(msg);
+                    Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XCTRL_ExecuteXMLPars(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+
+                    String errorText = GetErrorTxt(devUuid, result);
+                    String msg = String.Format("Error executing read control {0} on QuantumX device {1} (Error code {2}) - {3}", controlName, Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), result, errorText);
+                    if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                    {
+                        throw new DeviceNotConnectedException(msg);
+                    }
+
+                    throw new FrameworkDllException(msg);
                 }
 
-                throw new FrameworkDllException(msg);
-            }
+                if (Logger.IsDebugEnabled)
+                {
+                    Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XCTRL_ExecuteXMLPars(...) successful.");
+                }
 
-            if (Logger.IsDebugEnabled)
-            {
-                Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XCTRL_ExecuteXMLPars(...) successful.");
-            }
+                // A length above the buffer size means the result was cut off, so this throws instead
+                // of decoding partial data.
+                if (dataLength.ToUInt32() > xmlDataBuffer.Length)
+                {
+                    string msg = String.Format("Error executing read control {0} on QuantumX device {1} (Xml buffer size {2} to small. {3} bytes required)", controlName, Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), xmlDataBuffer.Length, dataLength);
+                    Logger.Error(BuildLogContextByUUid(devUuid), msg);
+                    throw new FrameworkDllException(msg);
+                }
 
-            // A length above the buffer size means the result was cut off, so this throws instead
-            // of decoding partial data.
-            if (dataLength.ToUInt32() > xmlDataBuffer.Length)
-            {
-                string msg = String.Format("Error executing read control {0} on QuantumX device {1} (Xml buffer size {2} to small. {3} bytes required)", controlName, Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), xmlDataBuffer.Length, dataLength);
-                Logger.Error(BuildLogContextByUUid(devUuid), msg);
-                throw new FrameworkDllException(msg);
+                return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
             }
-
-            return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
         }
 
         /// <summary>
@@ -908,31 +920,34 @@ namespace Seldavik.Api.QuantumX.Core
         {
             try
             {
-                Byte[] xmlDataBuffer = _xmlControlDataBuffers[devUuid];
-                UIntPtr dataLength = UIntPtr.Zero;
-
-                // Result of the function will be written into xmlDataBuffer
-                int result = SELDAVIK_XSTAT_GetModuleStatusString(devUuid, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
-                if (result != SUCCESS)
+                lock (SyncLock)
                 {
-                    Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XSTAT_GetModuleStatusString(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+                    Byte[] xmlDataBuffer = _xmlControlDataBuffers[devUuid];
+                    UIntPtr dataLength = UIntPtr.Zero;
 
-                    String errorText = GetErrorTxt(devUuid, result);
-                    String msg = String.Format("Error reading status XML from QuantumX device {0} (Error code {1}) - {2}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), result, errorText);
-                    if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                    // Result of the function will be written into xmlDataBuffer
+                    int result = SELDAVIK_XSTAT_GetModuleStatusString(devUuid, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
+                    if (result != SUCCESS)
                     {
-                        throw new DeviceNotConnectedException(msg);
+                        Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XSTAT_GetModuleStatusString(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+
+                        String errorText = GetErrorTxt(devUuid, result);
+                        String msg = String.Format("Error reading status XML from QuantumX device {0} (Error code {1}) - {2}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), result, errorText);
+                        if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                        {
+                            throw new DeviceNotConnectedException(msg);
+                        }
+
+                        throw new FrameworkDllException(msg);
                     }
 
-                    throw new FrameworkDllException(msg);
-                }
+                    if (Logger.IsTraceEnabled)
+                    {
+                        Logger.Trace(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XSTAT_GetModuleStatusString(...) successful.");
+                    }
 
-                if (Logger.IsTraceEnabled)
-                {
-                    Logger.Trace(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XSTAT_GetModuleStatusString(...) successful.");
+                    return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
                 }
-
-                return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
             }
             catch (EntryPointNotFoundException epnfex)
             {
@@ -951,32 +966,35 @@ namespace Seldavik.Api.QuantumX.Core
         {
             try
             {
-                Byte[] xmlDataBuffer = _xmlControlDataBuffers[devUuid];
-                UIntPtr dataLength = UIntPtr.Zero;
-
-                // Result of the function will be written into xmlDataBuffer
-                int result = SELDAVIK_XSTAT_GetErrorStatusString(devUuid, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
-
-                if (result != SUCCESS)
+                lock (SyncLock)
                 {
-                    Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XSTAT_GetErrorStatusString(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+                    Byte[] xmlDataBuffer = _xmlControlDataBuffers[devUuid];
+                    UIntPtr dataLength = UIntPtr.Zero;
 
-                    String errorText = GetErrorTxt(devUuid, result);
-                    String msg = String.Format("Error reading error status XML from QuantumX device {0} (Error code {1}) - {2}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), result, errorText);
-                    if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                    // Result of the function will be written into xmlDataBuffer
+                    int result = SELDAVIK_XSTAT_GetErrorStatusString(devUuid, xmlDataBuffer, out dataLength, (UIntPtr)xmlDataBuffer.Length);
+
+                    if (result != SUCCESS)
                     {
-                        throw new DeviceNotConnectedException(msg);
+                        Logger.Error(BuildLogContextByUUid(devUuid), () => "FrameworkDllWrapper.SELDAVIK_XSTAT_GetErrorStatusString(...) failed." + Environment.NewLine + FrameworkDllWrapperResultManager.GetResultCodeDescription(result));
+
+                        String errorText = GetErrorTxt(devUuid, result);
+                        String msg = String.Format("Error reading error status XML from QuantumX device {0} (Error code {1}) - {2}", Seldavik.Api.QuantumX.Utils.UuidConverter.ToString(devUuid), result, errorText);
+                        if (result == ERR_CON_CONHNDLR_UUIDUNKNOWN)
+                        {
+                            throw new DeviceNotConnectedException(msg);
+                        }
+
+                        throw new FrameworkDllException(msg);
                     }
 
-                    throw new FrameworkDllException(msg);
-                }
+                    if (Logger.IsDebugEnabled)
+                    {
+                        Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XSTAT_GetErrorStatusString(...) successful.");
+                    }
 
-                if (Logger.IsDebugEnabled)
-                {
-                    Logger.Debug(BuildLogContextByUUid(devUuid), "FrameworkDllWrapper.SELDAVIK_XSTAT_GetErrorStatusString(...) successful.");
+                    return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
                 }
-
-                return Encoding.UTF8.GetString(xmlDataBuffer, 0, (Int32)(UInt32)dataLength);
             }
             catch (EntryPointNotFoundException epnfex)
             {
