@@ -946,7 +946,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 return String.Format("/{0}/{1}{2}/{3}/{4}/{5}[@{6}=\"{7}\"]",
                     "Amplifier",
                     "Connector",
-                    channel.XmlAddressPosition,
+                    connector.XmlAddressPosition,
                     "Mode", 
                     "CanBus",
                      "CanTransmit", 
@@ -961,7 +961,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                     "AdditionalConnector",
                     "Connector",
                     "address",
-                    channel.XmlAddressPosition,
+                    connector.XmlAddressPosition,
                     "Mode",
                     "CanBus",
                     "CanTransmit",
@@ -981,7 +981,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
             StringBuilder sb = new StringBuilder();
             sb.Append(TagConverter.ToStartTag(channelRootElement,
                 "address", channel.XmlAddressPosition.ToString()));
-            sb.Append(TagConverter.ToElement("ChannelName", channel.Name));
+            sb.Append(TagConverter.ToElement("ChannelName", channelName));
             sb.Append(TagConverter.ToEndTag(channelRootElement));
 
             return sb.ToString();
