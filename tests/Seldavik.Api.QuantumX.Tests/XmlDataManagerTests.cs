@@ -51,6 +51,14 @@ namespace Seldavik.Api.QuantumX.Tests
             "<Connector2><Mode choice=\"Off\"><Off/></Mode></Connector2>" +
             "</Amplifier>";
 
+        private const string CAN_VIEW =
+            "<Amplifier><Connector1><Mode choice=\"CanBus\"><CanBus><ActiveBitrate>500000</ActiveBitrate><ListenOnly>0</ListenOnly>" +
+            "<ActiveSamplePointRatio>0.8</ActiveSamplePointRatio><ActiveSJW>1</ActiveSJW><Termination>0</Termination><Supply>0</Supply>" +
+            "<CanTransmit address=\"1\"><Active>1</Active><ChannelName>Out</ChannelName><OriginOfName>0</OriginOfName></CanTransmit>" +
+            "<CanRawReceiver address=\"1\"><Active>0</Active><ChannelName>CAN raw</ChannelName><AsyncSignal address=\"1\"><Output>" +
+            "<SignalReference>CanRaw_Connector1.Signal1</SignalReference><DaqAvailable>1</DaqAvailable><RtAvailable>0</RtAvailable></Output></AsyncSignal></CanRawReceiver>" +
+            "</CanBus></Mode></Connector1></Amplifier>";
+
         private readonly QuantumXDevice _device = new QuantumXDevice("127.0.0.1");
 
         [Fact]
@@ -178,6 +186,58 @@ namespace Seldavik.Api.QuantumX.Tests
             Assert.Equal(new object[] { 291, true, 8, 16 }, new object[] { sensor.MessageID, sensor.IsExtendedFrameFormat, sensor.StartBit, sensor.SignalLength });
             var scaling = Assert.IsType<CanBusScaling>(sensor.Scaling);
             Assert.Equal(new[] { -40m, 0.5m, -40m, 200m }, new[] { scaling.Offset, scaling.Factor, scaling.MinEngineeringRange, scaling.MaxEngineeringRange });
+        }
+
+        [Fact]
+        public void CanConnectorWithATransmitChannel_IsWrittenBackWithItsRawReceiver()
+        {
+            var device = new QuantumXDevice("127.0.0.1") { Model = "MX840B", Extension = string.Empty };
+            var manager = new XmlConnectorDataManager(device);
+            var connector = Assert.IsType<QuantumXCanConnector>(manager.ReadStandardConnectors(CAN_VIEW)[0]);
+            device.Connectors.Add(connector);
+            Assert.IsType<QuantumXCanOutChannel>(connector.Channels[0]);
+
+            var written = XElement.Parse(manager.GenerateStandardConnectorXml(connector, new List<Problem>()));
+
+            Assert.Equal("CAN raw", (string)written.Descendants("CanRawReceiver").Single().Element("ChannelName"));
+        }
+
+        [Fact]
+        public void CanOutChannel_RenameGoesToItsOwnConnectorWithTheNewName()
+        {
+            var device = new QuantumXDevice("127.0.0.1");
+            var connector = (QuantumXCanConnector)new XmlConnectorDataManager(device).ReadStandardConnectors(CAN_VIEW.Replace("Connector1>", "Connector3>"))[0];
+            device.Connectors.Add(connector);
+            var channel = connector.Channels.OfType<QuantumXCanOutChannel>().Single();
+            var manager = new XmlChannelDataManager(device);
+
+            Assert.StartsWith("/Amplifier/Connector3/", manager.GetCanOutChannelXPath(channel));
+            Assert.Contains("<ChannelName>New</ChannelName>", manager.GenerateCanOutChannelNameXml(channel, "New", new List<Problem>()));
+        }
+
+        [Fact]
+        public void AnalogOutSignalNamedWithAnAmpersand_IsWrittenAsWellFormedXml()
+        {
+            var signal = new QuantumXAnalogOutSignal { Name = "In & Out", Scaling = new Seldavik.Api.Common.Entities.Scalings.OutputTableScaling(), SelectedFilter = new NoFilter() };
+
+            var written = XElement.Parse(new XmlSignalDataManager(_device).GenerateAnalogOutSignalXml(signal, new List<Problem>(), true));
+
+            Assert.Equal("In & Out", (string)written.Element("Identification").Element("ConnectorName"));
+        }
+
+        [Fact]
+        public void PolynomialSegmentWithoutTerms_IsWrittenBackWithCountZero()
+        {
+            var sensorXml = new XElement("AnalogInChannel", XElement.Parse(SENSOR_XML)).Element("Sensor");
+            sensorXml.Element("Scaling").Element("Scalingtype").ReplaceAll(new XAttribute("choice", "Polynom"),
+                XElement.Parse("<Polynom><Count>1</Count><Segment address=\"1\"><Start>0</Start><Count>0</Count></Segment></Polynom>"));
+            var sensor = new XmlSensorDataManager(_device).ReadSensor(sensorXml);
+
+            var written = XElement.Parse(new XmlScalingDataManager(_device).GenerateScalingXml(sensor, new List<Problem>()));
+
+            var segment = written.Element("Scalingtype").Element("Polynom").Element("Segment");
+            Assert.Equal("0", (string)segment.Element("Count"));
+            Assert.Empty(segment.Elements("Coeff"));
         }
 
         private static Scaling ReadWithScaling(XmlSensorDataManager manager, string scalingTypeXml)

@@ -873,9 +873,9 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 xml.Append(TagConverter.ToEndTag("ErrorMode"));
             }
 
-            // Raw channel XML is written only when the raw channel sits at index 0; a raw channel
-            // at any other index is not emitted here.
-            var rawChannel = connector.Channels[0] as QuantumXCanRawChannel;
+            // Raw channel XML is written for the first raw channel found at any index in the
+            // channel list.
+            var rawChannel = connector.Channels.OfType<QuantumXCanRawChannel>().FirstOrDefault();
             if (rawChannel != null)
             {
                 xml.Append(_xmlChannelDataManager.GenerateCanRawChannelXml(rawChannel, problems));
