@@ -656,7 +656,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 var sortedTermsDict = sortedTerms.ToDictionary(key => key.Exponent, value => value.Coefficient);
 
                 // term count is the highest exponent + 1 to include all potentially missing intermediate terms
-                int exponentCount = sortedTerms[sortedTerms.Count - 1].Exponent + 1;
+                int exponentCount = sortedTerms.Count > 0 ? sortedTerms[sortedTerms.Count - 1].Exponent + 1 : 0;
 
                 // coefficient
                 for (int eIndex = 0; eIndex < exponentCount; eIndex++)
