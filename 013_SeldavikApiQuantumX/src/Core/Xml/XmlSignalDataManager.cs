@@ -459,14 +459,14 @@ namespace Seldavik.Api.QuantumX.Core.Xml
 
             // The surrounding AnalogOut and Identification tags are optional, so the same scaling
             // and filter body can also be placed inside an AnalogOut element written elsewhere.
-            // When the tags are written, the name is inserted as it stands inside ConnectorName.
+            // When the tags are written, the name is inserted with XML escaping inside ConnectorName.
             if (generateSurroundingTag)
             {
                 signalXml.Append(TagConverter.ToStartTag("AnalogOut"));
                 signalXml.Append(TagConverter.ToStartTag("Identification"));
                 signalXml.Append(TagConverter.ToStartTag("ConnectorName"));
 
-                signalXml.Append(signal.Name);
+                signalXml.Append(XmlStringEscaper.Escape(signal.Name));
 
                 signalXml.Append(TagConverter.ToEndTag("ConnectorName"));
                 signalXml.Append(TagConverter.ToEndTag("Identification"));
