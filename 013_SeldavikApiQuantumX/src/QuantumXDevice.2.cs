@@ -320,21 +320,24 @@ namespace Seldavik.Api.QuantumX
                     if (this.TimeSource is NtpTimeSource)
                     {
                         _comManager.ReadNtpTimeSourceQuality(out offsetInMs, out quality);
+                        // No exception means device is reachable and context is valid.
+                        this.IsConnected = true;
                         // This return is redundant, because the branches are exclusive and the
                         // method ends after them anyway.
                         return;
                     }
                     else if (this.TimeSource is PtpTimeSource)
+                    {
                         _comManager.ReadPtpTimeSourceQuality(out offsetInMs, out quality);
+                        // No exception means device is reachable and context is valid.
+                        this.IsConnected = true;
+                    }
                     else
                     {
                         // double.MaxValue marks an offset that cannot be measured, so callers can
                         // tell it apart from any real offset.
                         offsetInMs = double.MaxValue;
                         quality = "TimeSource does not support quality request!";
-
-                        // No exception means device is reachable and context is valid.
-                        this.IsConnected = true;
                     }
                 }
                 catch (DeviceNotConnectedException)

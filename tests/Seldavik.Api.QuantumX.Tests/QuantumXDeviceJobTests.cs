@@ -351,6 +351,17 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
+        public void TimeSourceQualityWithoutAQueryLeavesADisconnectedDeviceDisconnected()
+        {
+            var device = SimulatedQuantumX.ScanAndConnect();
+            DaqEnvironment.GetInstance().Disconnect(device);
+            Assert.IsType<AutoTimeSource>(device.TimeSource);
+            device.GetTimeSourceQuality(out double offsetInMs, out _);
+            Assert.Equal(double.MaxValue, offsetInMs);
+            Assert.False(device.IsConnected);
+        }
+
+        [Fact]
         public void Q9_LedResetRebootRoutingIpAndCalibrationCertificates()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
