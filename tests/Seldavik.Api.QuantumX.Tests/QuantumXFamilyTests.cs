@@ -34,6 +34,13 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
+        public void OfflineJackType_OfADeviceWithoutLabelComesFromTheDefaultAmplifier()
+        {
+            var device = new QuantumXDevice("127.0.0.1");
+            Assert.Equal("D-SUB-15HD", device.GetSupportedJackType(new QuantumXAnalogInSignal(), true));
+        }
+
+        [Fact]
         public void OfflineSkills_FollowTheDataRateDomainOfTheDevice()
         {
             var device = (QuantumXDevice)DaqEnvironment.GetInstance().Scan("QuantumX").Single();

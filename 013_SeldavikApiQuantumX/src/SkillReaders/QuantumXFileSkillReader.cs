@@ -328,7 +328,7 @@ namespace Seldavik.Api.QuantumX.SkillReaders
             QuantumXDevice quantumXDevice = (QuantumXDevice)device;
             // A label with a dash, such as "Q.bloxX1-DA1", gets "_XR" appended to the amplifier's
             // jack type.
-            if (quantumXDevice.ModuleLabel.Contains("-"))
+            if (quantumXDevice.ModuleLabel != null && quantumXDevice.ModuleLabel.Contains("-"))
             {
                 return GetAmplifier(quantumXDevice).JackType + "_XR";
             }
