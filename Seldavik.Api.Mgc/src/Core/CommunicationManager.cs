@@ -167,9 +167,9 @@ namespace Seldavik.Api.Mgc.Core
                 if (!string.IsNullOrWhiteSpace(connectorelementsString) && connectorelementsString != "?")
                 {
                     List<string> connectorNumbersString = connectorelementsString.Split(',').ToList();
-                    foreach (string slnbr in connectorNumbersString)
+                    foreach (string connectorNr in connectorNumbersString)
                     {
-                        connectorNumbers.Add(System.Convert.ToInt32(slnbr));
+                        connectorNumbers.Add(System.Convert.ToInt32(connectorNr));
                     }
                 }
             }

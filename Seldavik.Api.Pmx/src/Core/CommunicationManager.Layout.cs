@@ -138,9 +138,9 @@ namespace Seldavik.Api.Pmx.Core
             string connectorelementsString = SendMessage(CONNECTOR_QUERY_ALL);
             if (!string.IsNullOrWhiteSpace(connectorelementsString) && connectorelementsString != "?")
             {
-                foreach (string slnbr in connectorelementsString.Split(','))
+                foreach (string connectorNr in connectorelementsString.Split(','))
                 {
-                    connectorNumbers.Add(System.Convert.ToInt32(slnbr));
+                    connectorNumbers.Add(System.Convert.ToInt32(connectorNr));
                 }
             }
             return connectorNumbers;
