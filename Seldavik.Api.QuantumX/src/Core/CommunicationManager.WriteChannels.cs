@@ -141,8 +141,8 @@ namespace Seldavik.Api.QuantumX.Core
             // as the section path, so both must stay in step.
             var generateXml = GenerateCanChannelActivationXml(canChannels, activate, problems);
             string data = @"<" + xmlViewName + ">" + generateXml + @"</" + xmlViewName + ">";
-            var japDeviceListOptions = FrameworkDllWrapper.WriteXmlSection(_device.Uuid, quantumXConnector.XmlView, xmlViewName, data);
-            AddToProblemList(problems, japDeviceListOptions, ProblemContextType.AdditionalFeature);
+            var writeProblems = FrameworkDllWrapper.WriteXmlSection(_device.Uuid, quantumXConnector.XmlView, xmlViewName, data);
+            AddToProblemList(problems, writeProblems, ProblemContextType.AdditionalFeature);
 
             // The in-memory activation flag is changed only when the module reported no error, so
             // the objects keep matching the device after a failed write. Raw CAN channels are
