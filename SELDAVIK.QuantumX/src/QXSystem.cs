@@ -216,8 +216,8 @@ namespace SELDAVIK.QuantumX
             {
                 // The section path is XMLPath and tag joined with "/". For example, "Settings" and
                 // "Rate" become "Settings/Rate".
-                var xgLib = ReadXMLSect(UUID, view, XMLPath + "/" + tag);
-                using (var xml = new DeviceComponents.XMLTool2(xgLib))
+                var xmlSection = ReadXMLSect(UUID, view, XMLPath + "/" + tag);
+                using (var xml = new DeviceComponents.XMLTool2(xmlSection))
                 {
                     var node = xml.SelectedNode;
                     // A null SelectedNode throws here and ends up as a null result.
