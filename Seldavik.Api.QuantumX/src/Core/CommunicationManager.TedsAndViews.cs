@@ -282,15 +282,15 @@ namespace Seldavik.Api.QuantumX.Core
             // The TEDS status is checked first. A NotValidated status or no status yields a
             // not-supported warning, an incorrect checksum yields a not-available warning, and the
             // device is only accessed in the remaining cases.
-            ChannelTedsStatus option = GetTedsStatus(connector.Channels[0] as IQuantumXChannel);
-            if (option == null || option.Value == TedsValidationValueType.NotValidated)
+            ChannelTedsStatus tedsStatus = GetTedsStatus(connector.Channels[0] as IQuantumXChannel);
+            if (tedsStatus == null || tedsStatus.Value == TedsValidationValueType.NotValidated)
             {
                 // The status of the teds checksum is not available.
-                problems.Add(new TedsNotSupportedWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = (option != null) ? option.Value.ToString() : null });
+                problems.Add(new TedsNotSupportedWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = (tedsStatus != null) ? tedsStatus.Value.ToString() : null });
             }
-            else if (option.Value == TedsValidationValueType.ChecksumIncorrect)
+            else if (tedsStatus.Value == TedsValidationValueType.ChecksumIncorrect)
             {
-                problems.Add(new TedsNotAvailableWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = option.Value.ToString()});
+                problems.Add(new TedsNotAvailableWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = tedsStatus.Value.ToString()});
             }
             else
             {
@@ -327,20 +327,20 @@ namespace Seldavik.Api.QuantumX.Core
             }
 
             List<Problem> problems = new List<Problem>();
-            ChannelTedsStatus option = GetTedsStatus(connector.Channels[0] as IQuantumXChannel);
-            if (option == null || option.Value == TedsValidationValueType.NotValidated)
+            ChannelTedsStatus tedsStatus = GetTedsStatus(connector.Channels[0] as IQuantumXChannel);
+            if (tedsStatus == null || tedsStatus.Value == TedsValidationValueType.NotValidated)
             {
                 // The status of the teds checksum is not available.
                 problems.Add(new TedsNotSupportedWarning(_device, connector.Channels[0], SettingType.Device)
                 {
-                    OriginalErrorCode = (option != null) ? option.Value.ToString() : null
+                    OriginalErrorCode = (tedsStatus != null) ? tedsStatus.Value.ToString() : null
                 });
             }
-            else if (option.Value == TedsValidationValueType.ChecksumIncorrect)
+            else if (tedsStatus.Value == TedsValidationValueType.ChecksumIncorrect)
             {
                 problems.Add(new TedsNotAvailableWarning(_device, connector.Channels[0], SettingType.Device)
                 {
-                    OriginalErrorCode = option.Value.ToString()
+                    OriginalErrorCode = tedsStatus.Value.ToString()
                 });
             }
             else
@@ -377,15 +377,15 @@ namespace Seldavik.Api.QuantumX.Core
 
             List<Problem> problems = new List<Problem>();
 
-            ChannelTedsStatus option = GetTedsStatus(connector.Channels[0] as IQuantumXChannel);
-            if (option == null || option.Value == TedsValidationValueType.NotValidated)
+            ChannelTedsStatus tedsStatus = GetTedsStatus(connector.Channels[0] as IQuantumXChannel);
+            if (tedsStatus == null || tedsStatus.Value == TedsValidationValueType.NotValidated)
             {
                 // The status of the teds checksum is not available.
-                problems.Add(new TedsNotSupportedWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = (option != null) ? option.Value.ToString() : null });
+                problems.Add(new TedsNotSupportedWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = (tedsStatus != null) ? tedsStatus.Value.ToString() : null });
             }
-            else if (option.Value == TedsValidationValueType.ChecksumIncorrect)
+            else if (tedsStatus.Value == TedsValidationValueType.ChecksumIncorrect)
             {
-                problems.Add(new TedsNotAvailableWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = option.Value.ToString() });
+                problems.Add(new TedsNotAvailableWarning(_device, connector.Channels[0], SettingType.Device) { OriginalErrorCode = tedsStatus.Value.ToString() });
             }
             else
             {
