@@ -317,9 +317,9 @@ namespace Seldavik.Api.QuantumX.Core
                 if (qxConnector != null && qxConnector.XmlAddressPosition == connectorXmlPosition)
                 {
                     // Look for any of the passed connector types.
-                    bool connectorIsFromLookedForType = connectorTypes.All(type => qxConnector.GetType() != type);
+                    bool connectorIsNotFromLookedForType = connectorTypes.All(type => qxConnector.GetType() != type);
 
-                    if (connectorIsFromLookedForType == false)
+                    if (connectorIsNotFromLookedForType == false)
                     {
                         // The first connector at the position with an accepted type wins; others
                         // at the same position are skipped.
