@@ -428,7 +428,7 @@ namespace Seldavik.Api.Common.Entities.Values
                 // --------------------------------------------------------------------------------
                 // Peek values from circular buffer
                 // --------------------------------------------------------------------------------
-                bool readBeforePeekOccurred = _bufferOverflowOccurred;
+                bool readBeforePeekOverflowOccurred = _bufferOverflowOccurred;
                 // Saves the reader state so that peeking can reuse the reading code without
                 // consuming anything.
                 bool readBeforePeekValueAdded = _valueHasBeenAdded;
@@ -442,7 +442,7 @@ namespace Seldavik.Api.Common.Entities.Values
                 // The output buffer is still filled, and its UpdatedValueCount still adds to its
                 // TotalValueCount.
                 _valueHasBeenAdded = readBeforePeekValueAdded;
-                _bufferOverflowOccurred = readBeforePeekOccurred;
+                _bufferOverflowOccurred = readBeforePeekOverflowOccurred;
             }
         }
 
