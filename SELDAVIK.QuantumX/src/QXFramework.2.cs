@@ -1452,7 +1452,7 @@ namespace SELDAVIK.QuantumX
          #endregion
 
          #region FPGA
-         #region open/dose DRIVER
+         #region open/close DRIVER
          ERRHAL_FPGAOPENDRV                                     = -120500,
          ERRHAL_FPGACLOSEDRV                                    = -120501,
          #endregion

@@ -64,7 +64,7 @@ namespace Seldavik.Api.Logging.Logger
         /// <value><c>true</c> if [is error enabled]; otherwise, <c>false</c>.</value>
         bool IsErrorEnabled { get; set; }
         
-        #region gloabl methods that effect all loggers
+        #region global methods that effect all loggers
 
         /// <summary>
         /// Updates the lof levels. 

@@ -79,7 +79,7 @@ namespace Seldavik.Api.SensorDB.Dal
             }
         }
 
-        #region pub ic Methods
+        #region Public Methods
 
         #region Category Data Handling
 

@@ -21,7 +21,7 @@ namespace Seldavik.Api.SensorDB.Dal
         {            
         }
 
-        #region pub ic Methods
+        #region Public Methods
 
         /// <summary>
         /// Opens its own short-lived connection. Callers that are already inside a transaction use
@@ -663,7 +663,7 @@ namespace Seldavik.Api.SensorDB.Dal
 
         #endregion
 
-        #region pri vate Methods
+        #region Private Methods
 
         /// <summary>
         /// Direct casts, so a NULL in any of the three columns throws, and GetLanguages wraps that
