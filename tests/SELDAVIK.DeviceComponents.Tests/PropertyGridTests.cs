@@ -6,7 +6,7 @@ using Xunit;
 namespace SELDAVIK.DeviceComponents.Tests
 {
     /// <summary>
-    /// K2: what a PropertyGrid shows, read through TypeDescriptor as the grid reads it.
+    /// What a PropertyGrid shows, read through TypeDescriptor as the grid reads it.
     /// </summary>
     public class PropertyGridTests
     {

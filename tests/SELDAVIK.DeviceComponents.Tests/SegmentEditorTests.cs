@@ -24,7 +24,7 @@ namespace SELDAVIK.DeviceComponents.Tests
     }
 
     /// <summary>
-    /// K3: the polynomial segment editor opens as a drop-down and edits a segment.
+    /// The polynomial segment editor opens as a drop-down and edits a segment.
     /// </summary>
     public class SegmentEditorTests
     {

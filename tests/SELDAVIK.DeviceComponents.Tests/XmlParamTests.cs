@@ -8,7 +8,7 @@ using Xunit;
 namespace SELDAVIK.DeviceComponents.Tests
 {
     /// <summary>
-    /// K1: the parameter classes written to XML and read back.
+    /// The parameter classes written to XML and read back.
     /// </summary>
     public class XmlParamTests
     {

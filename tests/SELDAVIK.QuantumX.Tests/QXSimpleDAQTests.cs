@@ -6,7 +6,7 @@ using Xunit;
 namespace SELDAVIK.QuantumX.Tests
 {
     /// <summary>
-    /// X2: continuous acquisition through QXSimpleDAQ on the streaming stand-in.
+    /// Continuous acquisition through QXSimpleDAQ on the streaming stand-in.
     /// </summary>
     [Collection("QuantumX")]
     public class QXSimpleDAQTests

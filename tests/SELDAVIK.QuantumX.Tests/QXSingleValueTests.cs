@@ -6,7 +6,7 @@ using Xunit;
 namespace SELDAVIK.QuantumX.Tests
 {
     /// <summary>
-    /// X3: single points and single/system shots through QXSimpleDAQ. The simulated module has sines of
+    /// Single points and single/system shots through QXSimpleDAQ. The simulated module has sines of
     /// amplitude 5 (connector 1, bridge) and 2 (connector 2) and no sensor on connector 3.
     /// </summary>
     [Collection("QuantumX")]

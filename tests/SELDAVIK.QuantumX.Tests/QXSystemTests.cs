@@ -8,7 +8,7 @@ using Xunit;
 namespace SELDAVIK.QuantumX.Tests
 {
     /// <summary>
-    /// X1: device information, log parameters, module status and files of a QuantumX module through QXSystem.
+    /// Device information, log parameters, module status and files of a QuantumX module through QXSystem.
     /// </summary>
     [Collection("QuantumX")]
     public class QXSystemTests

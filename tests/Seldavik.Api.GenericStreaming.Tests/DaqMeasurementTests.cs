@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Seldavik.Api.GenericStreaming.Tests
 {
-    // C8
     [Collection(SimulatedDevice.COLLECTION)]
     public class DaqMeasurementTests
     {

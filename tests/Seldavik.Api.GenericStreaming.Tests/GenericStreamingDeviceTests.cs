@@ -16,7 +16,6 @@ namespace Seldavik.Api.GenericStreaming.Tests
     [Collection(SimulatedDevice.COLLECTION)]
     public class GenericStreamingDeviceTests
     {
-        // G1
         [Fact]
         public void ScannedDeviceConnectsViaTheStreamListsItsSignalsAndMeasures()
         {
@@ -54,7 +53,6 @@ namespace Seldavik.Api.GenericStreaming.Tests
             }
         }
 
-        // C2
         [Fact]
         public void ScanFindsTheFamilysDevicesWithTheirStreamAndRefusesUnknownFamilies()
         {
@@ -76,7 +74,6 @@ namespace Seldavik.Api.GenericStreaming.Tests
             Assert.Throws<FamilyNameNotSetException>(() => environment.Scan(""));
         }
 
-        // C3
         [Fact]
         public void ConnectReconnectAndDisconnectRaiseTheirEvents()
         {
@@ -111,7 +108,6 @@ namespace Seldavik.Api.GenericStreaming.Tests
             }
         }
 
-        // C3
         [Fact]
         public void ConnectFailsWhereNoStreamAnswersAndReconnectRefusesAnotherDevice()
         {
@@ -129,7 +125,6 @@ namespace Seldavik.Api.GenericStreaming.Tests
             Assert.False(otherDevice.IsConnected);
         }
 
-        // C4
         [Fact]
         public void EachSignalHasItsOwnChannelAndConnectorNamedAfterItsPath()
         {

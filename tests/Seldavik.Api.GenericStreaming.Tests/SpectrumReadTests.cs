@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Seldavik.Api.GenericStreaming.Tests
 {
-    // C9
     [Collection(SimulatedDevice.COLLECTION)]
     public class SpectrumReadTests
     {

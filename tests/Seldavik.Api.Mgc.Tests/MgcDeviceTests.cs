@@ -25,7 +25,6 @@ namespace Seldavik.Api.Mgc.Tests
     [Collection(SimulatedMgc.COLLECTION)]
     public class MgcDeviceTests
     {
-        // M1
         [Fact]
         public void ScannedDeviceConnectsAndReadsSlotsAmplifiersConnectorsCanAndOutputs()
         {
@@ -60,7 +59,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M2
         [Fact]
         public void SensorSetupOfTheAmplifiersIsReadBack()
         {
@@ -104,7 +102,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M3
         [Fact]
         public void OutputsLinksAndCanChannelActivationGoToTheDevice()
         {
@@ -154,7 +151,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M4
         [Fact]
         public void SingleAnalogCanAndDigitalValuesAreRead()
         {
@@ -182,7 +178,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M5
         [Fact]
         public void ContinuousMeasurementThroughDaqMeasurement()
         {
@@ -228,7 +223,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M6
         [Fact]
         public void TedsStatusWriteReadAndActivate()
         {
@@ -267,7 +261,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M7
         [Fact]
         public void ErrorStatusTimeSourceSyncModeAndTimeChannelFormat()
         {
@@ -309,7 +302,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M8
         [Fact]
         public void ResetRestoresFactorySettingsAndRebootIsAccepted()
         {
@@ -340,7 +332,6 @@ namespace Seldavik.Api.Mgc.Tests
             }
         }
 
-        // M9
         [Fact]
         public void RawCommandsThroughAdditionalFeatures()
         {

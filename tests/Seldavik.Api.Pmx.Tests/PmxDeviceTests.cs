@@ -26,7 +26,6 @@ namespace Seldavik.Api.Pmx.Tests
     [Collection(SimulatedPmx.COLLECTION)]
     public class PmxDeviceTests
     {
-        // P1
         [Fact]
         public void ScannedDeviceConnectsAndReadsSlotsConnectorsPinsAndSensors()
         {
@@ -61,7 +60,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P2
         [Fact]
         public void ConnectorSettingsGoToTheDeviceAndARejectedValueIsAProblem()
         {
@@ -105,7 +103,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P3
         [Fact]
         public void OutputsAreSetAndAnAnalogOutputFollowsItsInputSignal()
         {
@@ -145,7 +142,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P4
         [Fact]
         public void SingleValuesAreReadLiveForOneSignalOrAllSignals()
         {
@@ -176,7 +172,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P5
         [Fact]
         public void ContinuousMeasurementDeliversEveryGroupAndTheDigitalPins()
         {
@@ -220,7 +215,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P6
         [Fact]
         public void TedsStatusWriteReadAndActivate()
         {
@@ -258,7 +252,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P7
         [Fact]
         public void ErrorsShuntLedResetAndTimeSource()
         {
@@ -307,7 +300,6 @@ namespace Seldavik.Api.Pmx.Tests
             }
         }
 
-        // P8
         [Fact]
         public void PeakValuesAndParameterSets()
         {

@@ -19,7 +19,7 @@ using Xunit;
 namespace Seldavik.Api.QuantumX.Tests
 {
     /// <summary>
-    /// The QuantumX jobs through DaqEnvironment on the simulated device of SimulatedDevices.ini
+    /// The QuantumX device through DaqEnvironment on the simulated device of SimulatedDevices.ini
     /// (native stand-in SELDAVIK_QX_Framework): connectors 1 bridge, 2 and 3 voltage (3 without
     /// sensor), 4 off, analog output 5, fiber connector 6 with two FBG channels, digital pins 1 (out) and 2 (in).
     /// </summary>
@@ -27,7 +27,7 @@ namespace Seldavik.Api.QuantumX.Tests
     public class QuantumXDeviceJobTests
     {
         [Fact]
-        public void Q1_ScannedDeviceConnectsWithConnectorsChannelsAndSignalsOfItsViews()
+        public void ScannedDeviceConnectsWithConnectorsChannelsAndSignalsOfItsViews()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -54,7 +54,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q2_ConfigurationIsReadFromTheSystemAndCommunicationViews()
+        public void ConfigurationIsReadFromTheSystemAndCommunicationViews()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -73,7 +73,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q3_ParametrisingGoesToTheDeviceAndIsReadBack()
+        public void ParametrisingGoesToTheDeviceAndIsReadBack()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -119,7 +119,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q3_ValuesTheDeviceRejectsOrAdaptsComeBackAsProblems()
+        public void ValuesTheDeviceRejectsOrAdaptsComeBackAsProblems()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -145,7 +145,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q3_ConnectorsAreEnabledSwitchedToCanAndReferenceAnInputSignal()
+        public void ConnectorsAreEnabledSwitchedToCanAndReferenceAnInputSignal()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -178,7 +178,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q3_FbgThresholdChannelActivationAndDetectionRangeGoToTheDevice()
+        public void FbgThresholdChannelActivationAndDetectionRangeGoToTheDevice()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -209,7 +209,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q4_SupportedSettingsFollowTheSkillsOfTheConnectedDevice()
+        public void SupportedSettingsFollowTheSkillsOfTheConnectedDevice()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -227,7 +227,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q5_SingleAndElectricalValuesAreComputedLiveAndAnOpenInputIsOverflow()
+        public void SingleAndElectricalValuesAreComputedLiveAndAnOpenInputIsOverflow()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -259,7 +259,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q6_DigitalAndAnalogOutputsAndShuntAreSet()
+        public void DigitalAndAnalogOutputsAndShuntAreSet()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -285,7 +285,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q7_TedsIsWrittenReadActivatedAndItsUsageModeSet()
+        public void TedsIsWrittenReadActivatedAndItsUsageModeSet()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -320,7 +320,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q8_StatusListsTellTheOpenInputTimeSourceQualityAndPossibleAcquisitionModes()
+        public void StatusListsTellTheOpenInputTimeSourceQualityAndPossibleAcquisitionModes()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -362,7 +362,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q9_LedResetRebootRoutingIpAndCalibrationCertificates()
+        public void LedResetRebootRoutingIpAndCalibrationCertificates()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try
@@ -396,7 +396,7 @@ namespace Seldavik.Api.QuantumX.Tests
         }
 
         [Fact]
-        public void Q10_ContinuousMeasurementDeliversTheSignalsOfTheDevice()
+        public void ContinuousMeasurementDeliversTheSignalsOfTheDevice()
         {
             var device = SimulatedQuantumX.ScanAndConnect();
             try

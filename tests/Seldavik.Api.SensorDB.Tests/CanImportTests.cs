@@ -10,7 +10,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D6: import of a CAN database (.dbc) through SensorDBManager.
+    /// Import of a CAN database (.dbc) through SensorDBManager.
     /// </summary>
     public class CanImportTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D2: the category tree through SensorDBManager.
+    /// The category tree through SensorDBManager.
     /// </summary>
     public class CategoryTests
     {

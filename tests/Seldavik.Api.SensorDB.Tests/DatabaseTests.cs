@@ -4,7 +4,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D1: open a database made from the shipped schema, read its version, pack it.
+    /// Open a database made from the shipped schema, read its version, pack it.
     /// </summary>
     public class DatabaseTests
     {

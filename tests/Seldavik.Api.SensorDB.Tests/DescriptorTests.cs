@@ -8,7 +8,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D4: descriptors and their attachments through SensorDBManager.
+    /// Descriptors and their attachments through SensorDBManager.
     /// </summary>
     public class DescriptorTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D5: languages and translations through SensorDBManager.
+    /// Languages and translations through SensorDBManager.
     /// </summary>
     public class LanguageTests
     {

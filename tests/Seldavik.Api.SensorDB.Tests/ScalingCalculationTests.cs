@@ -6,7 +6,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D8: electrical to physical values and back, for each scaling type, through the scaling
+    /// Electrical to physical values and back, for each scaling type, through the scaling
     /// entities as the drivers use them.
     /// </summary>
     public class ScalingCalculationTests

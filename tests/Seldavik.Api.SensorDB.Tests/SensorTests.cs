@@ -11,7 +11,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D3: sensors with their scalings through SensorDBManager.
+    /// Sensors with their scalings through SensorDBManager.
     /// </summary>
     public class SensorTests
     {

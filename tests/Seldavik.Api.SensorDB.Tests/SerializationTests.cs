@@ -11,7 +11,7 @@ using Xunit;
 namespace Seldavik.Api.SensorDB.Tests
 {
     /// <summary>
-    /// D7: XML serialization of sensors (every sensor and scaling type known) and cloning.
+    /// XML serialization of sensors (every sensor and scaling type known) and cloning.
     /// </summary>
     public class SerializationTests
     {
