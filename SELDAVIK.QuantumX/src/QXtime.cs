@@ -77,8 +77,7 @@ namespace SELDAVIK.QuantumX
 
     public static implicit operator Decimal(QXTime time)
     {
-      Decimal decimalTime = (Decimal)time.QXTimeStamp / c_FracPerSecond;
-      return decimalTime;
+      return (Decimal)time.QXTimeStamp / c_FracPerSecond;
     }
 
     public static implicit operator DateTime(QXTime time)

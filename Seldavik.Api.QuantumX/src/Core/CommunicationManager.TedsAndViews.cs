@@ -48,8 +48,7 @@ namespace Seldavik.Api.QuantumX.Core
                 // entry; the catch logs it and rethrows.
                 List<ChannelTedsStatus> channelTedsStatuses =
                     deviceStatuses[StatusType.ChannelTeds].FindAll(ds => ds is ChannelTedsStatus).ConvertAll(ds => ds as ChannelTedsStatus);
-                ChannelTedsStatus channelTedsStatus = channelTedsStatuses.Find(stat => stat.Channel.Equals(channel));
-                return channelTedsStatus;
+                return channelTedsStatuses.Find(stat => stat.Channel.Equals(channel));
             }
             catch (Exception ex)
             {
@@ -482,8 +481,7 @@ namespace Seldavik.Api.QuantumX.Core
 
         internal string ReadXmlSection(XmlViewType view, string xPath)
         {
-            string xmlSection= FrameworkDllWrapper.ReadXmlSection(_device.Uuid, view, xPath);
-            return xmlSection;
+            return FrameworkDllWrapper.ReadXmlSection(_device.Uuid, view, xPath);
         }
 
         internal List<Problem> WriteXmlView(string xmlViewContent, XmlViewType view)

@@ -524,8 +524,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         #region OffScaling
         private OffScaling ReadOffScaling(XElement scalingElement)
         {
-            var scaling = ScalingFactory.CreateScaling(ScalingType.Off) as OffScaling;
-            return scaling;
+            return ScalingFactory.CreateScaling(ScalingType.Off) as OffScaling;
         }
 
         private string GenerateOffScalingXml(OffScaling scaling, out string scalingTypeTagName)
@@ -538,8 +537,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
         #region InternalScaling
         private InternalScaling ReadInternalScaling(XElement scalingElement)
         {
-            var scaling = ScalingFactory.CreateScaling(ScalingType.Internal) as InternalScaling;
-            return scaling;
+            return ScalingFactory.CreateScaling(ScalingType.Internal) as InternalScaling;
         }
 
         private string GenerateInternalScalingXml(InternalScaling scaling, out string scalingTypeTagName)

@@ -2613,8 +2613,7 @@ namespace Seldavik.Api.QuantumX.Core.Xml
                 // the same as a missing TedsOptions element, which gives Undefined.
                 try
                 {
-                    var tedsUsageMode = (TedsUsageMode)EnumConverter<QuantumXTedsUsageMode>.ToAdditionalValueFromValue(tedsUsageNumber);
-                    return tedsUsageMode;
+                    return (TedsUsageMode)EnumConverter<QuantumXTedsUsageMode>.ToAdditionalValueFromValue(tedsUsageNumber);
                 }
                 catch
                 {
