@@ -22,7 +22,7 @@ namespace SELDAVIK.DeviceComponents
         {
             // A new domain requests CLASSIC while its current state stays UNKNOWN until set
             // internally.
-            mRequest = (eDataRateDomain)eDataRateDomain.CLASSIC;
+            mRequest = eDataRateDomain.CLASSIC;
             mCurrentState = eDataRateDomain.UNKNOWN;
         }
 

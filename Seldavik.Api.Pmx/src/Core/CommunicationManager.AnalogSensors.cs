@@ -273,7 +273,7 @@ namespace Seldavik.Api.Pmx.Core
             string dummy = "?";
             Boolean mA4to20Used = false;
             CurrentSensor currentSensor = (pmxAnalogInConnector.Channels[0] as AnalogInChannel).Sensor as CurrentSensor;
-            TwoPointScaling scaling = (currentSensor as CurrentSensor).Scaling as TwoPointScaling;
+            TwoPointScaling scaling = currentSensor.Scaling as TwoPointScaling;
             // Stores the number of errors before executing current function
             int beginErrors = GetNumberOfErrorsFromProblemList(problemsDuringAssign);
 

@@ -373,7 +373,7 @@ namespace Seldavik.Api.QuantumX.Core
 
             var problems = new List<Problem>();
             // checks
-            var connector = _device.FindConnector(fbgChannel as Channel) as QuantumXFbgConnector;
+            var connector = _device.FindConnector(fbgChannel) as QuantumXFbgConnector;
             if (connector != null)
             {
                 if (connector.Position > 0)
