@@ -112,6 +112,9 @@ namespace Seldavik.Api.Logging
 
           _logLevelsActive = value;
 
+          // Database logging counts as enabled only when All is set, or when both Database and
+          // Debug are set. Example: Database|Info gives false, while Database|Debug gives true.
+          // Start and Stop set the levels through here, so the flag always follows them.
           IsDatabaseLoggingEnabled = (_logLevelsActive & LogLevel.All) == LogLevel.All ||
                ((_logLevelsActive & LogLevel.Database) == LogLevel.Database && (_logLevelsActive & LogLevel.Debug) == LogLevel.Debug
                 && _logLevelsActive != LogLevel.Off);
@@ -255,12 +258,6 @@ namespace Seldavik.Api.Logging
               ReconfiguringLogLevelsOfUnderlyingLogger();
             }
           }
-
-          // Database logging counts as enabled only when All is set, or when both Database and
-          // Debug are set. Example: Database|Info gives false, while Database|Debug gives true.
-          IsDatabaseLoggingEnabled = (LogLevelsActive & LogLevel.All) == LogLevel.All ||
-               ((LogLevelsActive & LogLevel.Database) == LogLevel.Database && (LogLevelsActive & LogLevel.Debug) == LogLevel.Debug
-                && LogLevelsActive != LogLevel.Off);
 
           // This must be set before CreateLogger, which otherwise would return a LoggerEmpty.
           IsLoggingRunning = true;
