@@ -356,26 +356,22 @@ namespace Seldavik.Api.SensorDB
                         // category can only sit under one root, so each root's list contains only
                         // its own descendants.
                         List<HierarchicalCategory> allHierarchicalCategories = ThisInterface.GetHierarchicalCategories();
-                        Category firstInvalidDeleteOfCategory = null;
+                        Category invalidDeleteOfCategory = null;
                         foreach (HierarchicalCategory categoryTreeToCheck in allHierarchicalCategories)
                         {
-                            CheckForInvalidChildCategoryDeletion(distinctedCategoryIds, categoryTreeToCheck, ref firstInvalidDeleteOfCategory);
+                            // pre-check if there will be any orphan categories/sensors
+                            CheckForInvalidChildCategoryDeletion(distinctedCategoryIds, categoryTreeToCheck, ref invalidDeleteOfCategory);
+                        }
+
+                        // All root trees are checked before the first delete, so a refusal deletes
+                        // nothing.
+                        if (invalidDeleteOfCategory != null)
+                        {
+                            throw new CategoryHasChildsException(string.Format("Error deleting categories with category ids: {0}. Category with id {1} ({2}) has either sensors or sub categories which are not in deletion list.", string.Join(", ", categoryIds), invalidDeleteOfCategory.CategoryID, invalidDeleteOfCategory.Description));
                         }
 
                         foreach (HierarchicalCategory hierarchicalCategory in allHierarchicalCategories)
                         {
-                            Category invalidDeleteOfCategory = firstInvalidDeleteOfCategory;
-
-                            // pre-check if there will be any orphan categories/sensors
-                            CheckForInvalidChildCategoryDeletion(distinctedCategoryIds, hierarchicalCategory, ref invalidDeleteOfCategory);
-
-                            // This check runs before anything is deleted in this root tree. All
-                            // root trees are checked before the first delete, so a refusal deletes nothing.
-                            if (invalidDeleteOfCategory != null)
-                            {
-                                throw new CategoryHasChildsException(string.Format("Error deleting categories with category ids: {0}. Category with id {1} ({2}) has either sensors or sub categories which are not in deletion list.", string.Join(", ", categoryIds), invalidDeleteOfCategory.CategoryID, invalidDeleteOfCategory.Description));
-                            }
-
                             // Ids are grouped by depth so the data manager can remove children
                             // before the parents they reference.
                             System.Collections.Generic.SortedDictionary<int, List<int>> orderedListOfIdsToDelete = BuildOrderedDeleteCategoryIdListInForeignKeyOrder(hierarchicalCategory, distinctedCategoryIds);
