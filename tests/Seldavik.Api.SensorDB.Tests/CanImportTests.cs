@@ -24,6 +24,7 @@ BO_ 2147484160 Gearbox: 4 TCU
  SG_ Pressure m1 : 8|16@1+ (0.1,0) [0|100] ""bar"" Dashboard
 
 SIG_VALTYPE_ 291 Speed : 1;
+SIG_VALTYPE_ 2147484160 Pressure : 2;
 ";
 
         [Fact]
@@ -64,6 +65,7 @@ SIG_VALTYPE_ 291 Speed : 1;
                     Assert.Equal(CanSignalType.ModeDependent, gearbox[1].SignalType);
                     Assert.Equal(1, gearbox[1].ModeSignalModeValue);
                     Assert.Equal(8, gearbox[1].ModeSignalBitCount);
+                    Assert.Equal(RawValueFormat.Float64, gearbox[1].RawValueFormat);
                 }
                 finally
                 {

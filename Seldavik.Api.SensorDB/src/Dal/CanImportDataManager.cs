@@ -114,7 +114,7 @@ namespace Seldavik.Api.SensorDB.Dal
 
         /// <summary>
         /// The SIG_VALTYPE_ entries are read in a separate first pass, because signal lines need
-        /// them to decide on Float32.
+        /// them to decide on Float32 or Float64.
         /// </summary>
         private List<CANSigValType> ReadCANSigValTypes(string filename)
         {
@@ -278,12 +278,13 @@ namespace Seldavik.Api.SensorDB.Dal
                 rawValueFormat = RawValueFormat.UnsignedInt32;
             }
 
-            // A matching SIG_VALTYPE_ entry overrides the format with Float32 regardless of sign.
+            // A matching SIG_VALTYPE_ entry overrides the format regardless of sign: value type 2
+            // is a 64 bit double, any other a 32 bit float.
             foreach (CANSigValType svt in sigValTypes)
             {
                 if (svt.MsgID == messageData.MessageID && svt.SigName == signalName)
                 {
-                    rawValueFormat = RawValueFormat.Float32;
+                    rawValueFormat = svt.ValType == 2 ? RawValueFormat.Float64 : RawValueFormat.Float32;
                     // SigValTypes found as last, so this has to be invoked after the other section(s)
                     break;
                 }

@@ -68,15 +68,15 @@ namespace Seldavik.Api.QuantumX.Core.DataComparer
         {
             if (demandedAnalogInChannel != null && realizedChannel != null)
             {
-                // Either channel's Sensor may be null. The generic pass tolerates that, but
-                // reading .Scaling on the next calls does not.
+                // Either channel's Sensor may be null. The generic passes tolerate that, and
+                // AdaptEngineeringRange returns without a Scaling on both sides.
                 Sensor demandedSensor = demandedAnalogInChannel.Sensor;
                 Sensor realizedSensor = realizedChannel.Sensor;
 
                 GenericCompareAndTakeChanges(demandedSensor, realizedSensor, _excludedSensorProperties,
                     deviceForAddingProblems, demandedSensor, Common.Enums.SettingType.Sensor, problems);
 
-                GenericCompareAndTakeChanges(demandedSensor.Scaling, realizedSensor.Scaling,
+                GenericCompareAndTakeChanges(demandedSensor?.Scaling, realizedSensor?.Scaling,
                     _excludedScalingProperties, deviceForAddingProblems, demandedSensor,
                     Common.Enums.SettingType.Scaling, problems);
 
@@ -96,7 +96,7 @@ namespace Seldavik.Api.QuantumX.Core.DataComparer
                 GenericCompareAndTakeChanges(demandedSensor, realizedSensor, _excludedSensorProperties,
                     deviceForAddingProblems, demandedSensor, Common.Enums.SettingType.Sensor, problems);
 
-                GenericCompareAndTakeChanges(demandedSensor.Scaling, realizedSensor.Scaling,
+                GenericCompareAndTakeChanges(demandedSensor?.Scaling, realizedSensor?.Scaling,
                     _excludedScalingProperties, deviceForAddingProblems, demandedSensor,
                     Common.Enums.SettingType.Scaling, problems);
 
@@ -107,9 +107,15 @@ namespace Seldavik.Api.QuantumX.Core.DataComparer
         private static void AdaptEngineeringRange(Sensor demandedSensor, Sensor realizedSensor,
             QuantumXDevice deviceForAddingProblems, List<Problem> problems)
         {
+            // Without a Scaling on both sides there is no range to narrow; the generic pass has
+            // already reported a demanded Scaling that the device lacks.
+            if (demandedSensor?.Scaling == null || realizedSensor?.Scaling == null)
+            {
+                return;
+            }
+
             // The direction is taken from the user's own range. When Max equals Min, the range
-            // counts as falling. Both Scaling objects must be non-null here, because they are
-            // dereferenced without a check.
+            // counts as falling.
             bool rising = demandedSensor.Scaling.MaxEngineeringRange > demandedSensor.Scaling.MinEngineeringRange;
 
             // The range may only narrow, never widen. For a rising range, demanded 0..100 against
